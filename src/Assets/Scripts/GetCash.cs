@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[System.Serializable]
+public class GetCash : MonoBehaviour
+{
+
+	public BikeInventoryController bikeInventoryController;
+
+	virtual public void Start ()
+	{
+		bikeInventoryController = (BikeInventoryController)(GameObject.FindWithTag("BikeInventory").GetComponent(typeof(BikeInventoryController))) as BikeInventoryController;
+	}
+
+	virtual public void OnFingerUp ()
+	{
+		
+		bikeInventoryController.AddCash();
+	}
+
+}

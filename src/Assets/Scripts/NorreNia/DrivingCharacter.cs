@@ -1,0 +1,45 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class DrivingCharacter : MonoBehaviour
+{
+
+    public GameObject[] characters;
+    private int charSelect;
+    private GameObject[] instantiatedChars;
+
+    public virtual void Awake()
+    {
+
+        instantiatedChars = new GameObject[characters.Length];
+        for (int i = 0; i < characters.Length; i++)
+        {
+            GameObject g = (GameObject)Instantiate(characters[i], Vector3.zero, Quaternion.identity);
+            g.transform.parent = transform;
+            g.transform.localRotation = Quaternion.Euler(0, 0, 0);
+            g.transform.localPosition = new Vector3(0, 0, 0);
+            g.transform.localScale = new Vector3(1, 1, 1);
+            instantiatedChars[i] = g;
+        }
+
+    }
+
+    // Called whenever the object's active state is set to true
+    public virtual void OnEnable()
+    {
+        // Choose a random character from the instantiated characters
+        charSelect = UnityEngine.Random.Range(0, instantiatedChars.Length);
+
+        // Disable all of the other characters in the character array
+        for (int i = 0; i < instantiatedChars.Length; i++)
+        {
+            if (i != charSelect)
+            {
+                instantiatedChars[i].SetActiveRecursively(false);
+            }
+        }
+
+    }
+    public virtual void Main() { }
+}

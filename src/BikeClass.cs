@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum BikeClass {
+	Cruisers,
+	Sportbikes,
+	OldSchool,
+	Novelty
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum BikeFXState {
+	Off,
+	On,
+	Ignore
+}

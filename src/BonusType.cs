@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public enum BonusType {
+	Car,
+	Wheelie,
+	Jump,
+	JumpTrick,
+	LandedJump,
+	Slalom,
+	BonusCone,
+	HazardCone,
+	Gift,
+	None
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum CarName {
+	Sedan,
+	Tahoe,
+	Mustang,
+	Lotus,
+	Semi
+}

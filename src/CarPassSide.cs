@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum CarPassSide {
+	None,
+	Left,
+	Right
+}

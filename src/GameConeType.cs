@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum GameConeType {
+	Orange,
+	Red,
+	Green,
+	None
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum JumpingCharacterType {
+	None,
+	Megan,
+	Krypton,
+	ScaryHarry
+}

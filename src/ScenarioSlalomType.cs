@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum ScenarioSlalomType {
+	None,
+	All,
+	ObjectsOnly,
+	CarsOnly
+}

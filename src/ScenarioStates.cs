@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum ScenarioStates {
+	Hold,
+	SetScenario,
+	ExecuteScenario,
+	CheckEndScenario,
+	FinishScenario,
+	FinishLevel,
+	SpawnFinishLine
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum ScoreNetwork {
+    Local,
+    Global,
+    GameCenter,
+    Facebook
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum ScoreSubmitStatus {
+	None,
+	WaitingForSessionId,
+	GotSessionId,
+	ErrorGettingSessionId,
+	Submitting,
+	SubmitError,
+	Success
+}

@@ -1,0 +1,3458 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class playerScript : MonoBehaviour
+{
+    public bool useMouseInput;
+    public bool touchControls;
+    public bool isAlive;
+    public bool enableContinues;
+    public bool enableCash;
+    public bool enableWheelieBob;
+    public GlobalState globalState;
+    [HideInInspector]
+    public GlobalScoreHandler globalScoreHandler;
+    public GameObject leftShoulder;
+    public GameObject rightShoulder;
+    public BoxCollider sidewallCollisionLeft;
+    public BoxCollider sidewallCollisionRight;
+    public GameObject roadCollision;
+    public float sidewallCollisionLeftX;
+    public float sidewallCollisionRightX;
+    public NailWarning nailWarningLeft;
+    public NailWarning nailWarningRight;
+    public float nailDeathTime;
+    public Vector3 jumpBonusPosition;
+    public BikeState bikeState;
+    public FloatingText3D floatingText;
+    public FloatingText3D[] floatingTextPool;
+    public uint floatingTextIndex;
+    public AchievementUI achievementUI;
+    public GameObject continueUI;
+    public Transform continueText;
+    public GameObject endGameUI;
+    public GameObject bustedText;
+    public GameObject levelPassedUI;
+    public GameObject endGameUINoCash;
+    public GameObject endGameUIWithCash;
+    public UIScrollingElement cashBonusUI;
+    public UIScrollingElement cashTotalUI;
+    public GameObject inGameScoreObj;
+    public UIScrollingElement yourScoreUI;
+    public TextMesh yourScoreText;
+    public TextMesh scoreNumText;
+    public TextMesh highScoreText;
+    public TextMesh highScoreNumb;
+    public Transform riderReference;
+    public Transform bikeReference;
+    public GameObject animatedRider;
+    public BonusText scoreAddText;
+    public BonusText kudosText;
+    public BonusText bonusText;
+    public CopLights copLights;
+    private Camera mainCamera;
+    public float score;
+    public float playTime;
+    public float distanceTraveled;
+    public float scenarioDistanceTraveled;
+    [HideInInspector]
+    public float jumpStartDistance;
+    private float curJumpScore;
+    public int hiScore;
+    public int continueCountdown;
+    public int cashCountUp;
+    public int cash;
+    public string cashBonusReason;
+    public int cashBonusReasonValue;
+    public float playerSpeed;
+    public float wheeliePitch;
+    private float nextWheelieTime;
+    public bool invincible;
+    public bool giveBonuses;
+    public bool distanceBasedScore;
+    public int applyFriction;
+    public float turnSpeed;
+    public float zmax;
+    public float zmin;
+    public bool fastGear;
+    public bool wheelie;
+    public bool wheelieButtonDown;
+    private bool suspensionCrunching;
+    private float suspensionDownTime;
+    public float wheelieSpeed;
+    public float wheelieAccel;
+    public float decel;
+    public float startOfGameAccel;
+    public float speed;
+    public float accel;
+    public GameObject gameOverScore;
+    public Type powerCube;
+    public turnAndLean tal;
+    public difficultyProgression diffProg;
+    public bool nailDeath;
+    public float nailDeathCounter;
+    public bool crashForce;
+    public bool bikeFriction;
+    public int gameTime;
+    public float wheelieDur;
+    public float totalWheelieDur;
+    public float longestWheelieDur;
+    public float longestWheelie;
+    public int bestJump;
+    public int laneSplits;
+    public GameObject pauseButton;
+    public Countdown countDownObject;
+    public int playerHasWheelied;
+    public AudioClip smallPointSound;
+    public AudioClip bigPointSound;
+    public AudioClip hazardConeSound;
+    public AudioClip lanesplitSound;
+    public AudioClip lanesplitComboSound;
+    public AudioClip crashsnd;
+    public AudioClip gameOverSound;
+    public AudioClip levelPassedSound;
+    public AudioClip poppedTire;
+    public AudioClip hornHonkSound;
+    public AudioClip countdownSound;
+    public AudioClip levelUnlockedSound;
+    public AudioClip coneScoreSound;
+    public AudioClip bustedSound;
+    public AudioSource pitchedAudioSource;
+    public AudioSource audioSource;
+    [HideInInspector]
+    public bool inPose;
+    public TextMesh calibrationText;
+    public bool doCalibration;
+    public GameObject instantDeathButton;
+    [HideInInspector]
+    public bool inJump;
+    [HideInInspector]
+    public int storyHighScore;
+    public mouseDown guiInteraction;
+    public LevelEndAward levelEndAward;
+    public float coneSoundSupressionTime;
+    public ConeHandler coneHandler;
+    public GameObject kryptonLandEffect;
+    public CharSelectScreen charSelectScreenPrefab;
+    public GameObject helmetButton;
+    private int curWheelieCombo;
+    private int curJumpCombo;
+    private int curSlalomCombo;
+    private int curConeCombo;
+    private int curGiftCombo;
+    public bool giveWheelieBonus;
+    private int wheelieBonusIncrement;
+    private int wheelieBonusMaxCombo;
+    public bool doWheelieAchievements;
+    private float lastSpeed;
+    private int curGameLevel;
+    private int curGameMode;
+    private bool endingLevel;
+    private bool setSpeed;
+    private bool jumpUpdate;
+    private GameObject bikeCollision;
+    private Animation animatedBikeAnimation;
+    private Transform animatedBikeShadowPlaneTransform;
+    private bool landing;
+    private Animation riderAnimations;
+    private float calibration;
+    private Matrix4x4 calibrationMatrix;
+    private bool usesAnimatedBike;
+    private GameObject animatedBikeModel;
+    private bool hasTrickAnimations;
+    private ShadowPlane shadowPlane;
+    private GameObject ragdollRider;
+    private GameObject ragdollInstance;
+    private GameObject highResBike;
+    private float targetSpeed;
+    private Vector3 vel;
+    private Vector3 oldpos;
+    private int motost;
+    private int controls;
+    private float curz;
+    private float wheelieStartTime;
+    private float wheelieEndTime;
+    private float nextWheelieBonus;
+    private bool ff;
+    private Vector2 iphoneAccel;
+    private Vector2 iphoneAccelTarget;
+    private Vector3 initialPos;
+    private Quaternion initialRot;
+    private Vector2 iphoneCalibration;
+    private float nextLanesplitCheck;
+    private float lastLanesplitTime;
+    private int lanesplitMultiplier;
+    private float wheelieStart;
+    private int gameStartTime;
+    private int gameEndTime;
+    private bool skipCashCount;
+    [HideInInspector]
+    public Transform _transform;
+    private Rigidbody _rigidbody;
+    private Transform cameraTransform;
+    private float leftShoulderPos;
+    private float rightShoulderPos;
+    private float crashForceMultiplierMin;
+    private float crashForceMultiplierMax;
+    private bool pitchDown;
+    private float pitchPercent;
+    private float wheeliePitchTime;
+    private float wheeliePitchStartTime;
+    private float wheelieBlipTime;
+    private bool wheelieIsUnstable;
+    private bool useWheelieSpeedGage;
+    private bool useBalanceCycle;
+    private float cachedWheeliePitchTime;
+    private float crashTime;
+    private bool hasHornCapability;
+    private bool hasWheelieCapability;
+    private float nextHornTime;
+    private float hornActiveTime;
+    private int lastTouchCount;
+    private bool lowSensitivity;
+    public float playerFrontPos;
+    public float playerRearPos;
+    private bool achv_test;
+    private bool achv_p10000;
+    private bool achv_p15000;
+    private bool achv_p20000;
+    private bool achv_p30000;
+    private bool achv_flattire;
+    private int shoulderPassCount;
+    private CarPassSide lastCarPassSide;
+    [HideInInspector]
+    public bool brokeSlalom;
+    [HideInInspector]
+    public int carsPassed;
+    private int totalCarsPassed;
+    private int chain10k;
+    private int chain15k;
+    private int chain20k;
+    private float longestPlaytime;
+    private float totalPlaytime;
+    private float lastPlaytime;
+    private float averagePlaytime;
+    private int totalGamesPlayed;
+    private int totalScore;
+    private int averageScore;
+    private bool didUpdateStats;
+    private int lastLocalIndex;
+    private float poseSensitivity;
+    private float pitch;
+    private int jumpComboScore;
+    private bool canJump;
+    private string curJumpAnim;
+    private string curLandAnim;
+    private float sensitivity;
+    private float wheelieSensitivity;
+    private bool doWheelieEaseInOut;
+    private float curWheelieSensitivity;
+    private float wheelieMaxSensitivity;
+    private float wheelieStability;
+    private float wheelieMaxStability;
+    private bool wheelieChangeOverTime;
+    private float wheelieChangeDuration;
+    private float wheelieEaseInOut;
+    private float maxAccelTarget;
+    public bool busted;
+    private float pullOverStartTime;
+    private float pullOverStartPos;
+    public WarningIcon warningIcon;
+    public GameObject gageObject;
+    public Gage gage;
+    public ShockIcon shockIcon;
+    private float jumpSensitivity;
+    private int curMaxLevel;
+    private BikeSettings bikeSettings;
+    private int curAwardAmount;
+    private float curAwardQualifyAmount1;
+    private float curAwardQualifyAmount2;
+    private bool calculateBonusAmount;
+    private float passedFinishlineSpeed;
+    private bool passedFinishline;
+    private float coneSoundSupression;
+    private BonusType curBonusType;
+    private bool setTimeStamp;
+    private StoryLevelSettings curStoryLevel;
+    private bool finishingWheelie;
+    private ParticleEmitter normalExhaustEffect;
+    private ParticleEmitter wheelieExhaustEffect;
+    private ParticleEmitter overheatEffect;
+    private CameraShakeParams constantShake;
+    private CameraShakeState shake;
+    private CameraZoomState zoom;
+    private bool allowZoomFX;
+    private float camFov;
+    private bool cameraShakeOnWheelie;
+    private CameraShakeParams cameraShakeOnWheelieParams;
+    private bool constantShakeOnWheelie;
+    private CameraShakeParams constantShakeOnWheelieParams;
+    private bool cameraZoomOnWheelie;
+    private float cameraZoomOnWheelieValue;
+    private float cameraZoomOnWheelieDuration;
+    public static float smoothDeltaTime;
+    [HideInInspector]
+    public bool hasBrakes;
+    private bool canOverheat;
+    private float overheatSpeed;
+    private float overheatCooldownSpeed;
+    private float overheatPercent;
+    private float overheatRecoveryDuration;
+    private float overheatStartCooldownTime;
+    private float overheatCooldownWaitDuration;
+    private bool overheated;
+    private GameObject brakeLight;
+    private bool usesBurst;
+    private float burstDuration;
+    private bool burstCanEndEarly;
+    private float wheelieCooldownDuration;
+    private float burstEndTime;
+    private float burstCompletionPercent;
+    private bool hasThrottleAnimation;
+    private bool pullOver;
+    private AnimationState leanLeft;
+    private AnimationState leanRight;
+    private AnimationState kryptonRun;
+    private bool hasLeanAnimations;
+    private float leanAnimMaxAngle;
+    private JumpingCharacterType jumpingCharacterType;
+    private bool syncAnimationToPlayerSpeed;
+    private bool checkForKryptonLand;
+    private float wheelieEndDist;
+    private float curZoomValue;
+    private float cameraFollowVel;
+    private float cameraFollowX;
+    private float cameraFollowStrength;
+    private bool gotGoodJump;
+    private int iscore;
+    private AchievementDesc newHighScore;
+    private bool setNewHighScore;
+    private int charHighScore;
+    private bool firstTimePlayingCurChar;
+    private int evadedCopsTotal;
+    private int bustedTotal;
+    private float fastestEvadeTime;
+    private int totalGiftsThisCycle;
+    private int totalGifts;
+    private float distancePointMultiplier;
+    private bool wasTouching;
+    private float wasTouchingPos;
+    private int wasTouchingId;
+    private float touchReleaseTime;
+    private float oldAccel;
+    private int wheelieFingerId;
+    private int meganJumpTotal;
+    private int meganSemisJumped;
+    private bool possibleToMeet5kScoreAchievement;
+    private bool possibleToMeet10kScoreAchievement;
+    private bool set5kPref;
+    private bool set10kPref;
+    private bool inBackflip;
+    private bool riderIsJohnny;
+    [HideInInspector]
+    public int burgerAmount;
+    [HideInInspector]
+    public int roseAmount;
+    public TextMesh helmText;
+    private int helmetAmount;
+    private GameObject curHelmet;
+    private HeadFinder headFinder;
+    private HeadFinder ragdollHeadFinder;
+    private bool helmetEquipped;
+    [HideInInspector]
+    public ContinueState continueState;
+    private int bounceZoomIdx;
+
+    // Methods
+    public playerScript()
+    {
+        this.isAlive = true;
+        this.enableContinues = true;
+        this.enableCash = true;
+        this.enableWheelieBob = true;
+        this.nailDeathTime = 3f;
+        this.continueCountdown = 10;
+        this.wheeliePitch = 40f;
+        this.giveBonuses = true;
+        this.turnSpeed = 1f;
+        this.zmax = 2f;
+        this.fastGear = true;
+        this.wheelieSpeed = 50f;
+        this.wheelieAccel = 40f;
+        this.decel = 7f;
+        this.startOfGameAccel = 3.5f;
+        this.speed = 35f;
+        this.accel = 7f;
+        this.powerCube = typeof(GameObject);
+        this.doCalibration = true;
+        this.coneSoundSupressionTime = 0.1f;
+        this.giveWheelieBonus = true;
+        this.wheelieBonusIncrement = 5;
+        this.wheelieBonusMaxCombo = 10;
+        this.doWheelieAchievements = true;
+        this.setSpeed = true;
+        this.vel = Vector3.zero;
+        this.oldpos = Vector3.zero;
+        this.motost = 1;
+        this.controls = 1;
+        this.curz = this.zmin;
+        this.ff = true;
+        this.iphoneAccel = Vector2.zero;
+        this.iphoneAccelTarget = Vector2.zero;
+        this.wheelieIsUnstable = true;
+        this.hasWheelieCapability = true;
+        this.lastLocalIndex = -1;
+        this.curJumpAnim = "Jumping";
+        this.curLandAnim = "Landing";
+        this.wheelieMaxSensitivity = 10f;
+        this.wheelieStability = 5f;
+        this.wheelieMaxStability = 5f;
+        this.curBonusType = BonusType.None;
+        this.cameraZoomOnWheelieValue = 1;
+        this.cameraZoomOnWheelieDuration = 0.5f;
+        this.wheelieCooldownDuration = 0.5f;
+        this.leanAnimMaxAngle = 15f;
+        this.distancePointMultiplier = 1f;
+        this.wheelieFingerId = -1;
+        this.continueState = ContinueState.Countdown;
+    }
+
+    public virtual IEnumerator BounceZoom(float val, float duration)
+    {
+        this.bounceZoomIdx = checked(this.bounceZoomIdx + 1);
+        int prevBounceZoomIdx = this.bounceZoomIdx;
+        this.CameraZoom(val, duration);
+        yield return new WaitForSeconds(duration);
+        if (this.bounceZoomIdx != prevBounceZoomIdx)
+        {
+            yield break;
+        }
+        this.CameraZoom(0f, duration);
+    }
+
+    public virtual IEnumerator BounceZoomEx(float val, float val2, float duration)
+    {
+        this.CameraZoom(val, duration);
+        yield return new WaitForSeconds(duration);
+        this.CameraZoom(val2, duration);
+    }
+
+    public virtual void FixedUpdate()
+    {
+        if (this.isAlive)
+        {
+            return;
+        }
+        if (this.crashForce)
+        {
+            Rigidbody rigidbody = this._rigidbody;
+            Vector3 vector = new Vector3(0f, 5f, 0f);
+            Vector3 position = this._transform.position;
+            rigidbody.AddForceAtPosition(vector, position);
+            this._rigidbody.AddTorque(0f, (float)UnityEngine.Random.Range(-100, -200), (float)UnityEngine.Random.Range(100, 200));
+        }
+        if (this.applyFriction != 0 && !(this.playerSpeed <= 0f) && this.bikeFriction)
+        {
+            this._rigidbody.AddForce(new Vector3(0f, UnityEngine.Random.Range(0f, this.playerSpeed * 1f), this.playerSpeed * 1f));
+            this._rigidbody.AddTorque(0f, (float)UnityEngine.Random.Range(-100, -200), (float)UnityEngine.Random.Range(100, 200));
+        }
+    }
+
+    public virtual void CheckRoseAchievement()
+    {
+        if (this.roseAmount == 10)
+        {
+            this.achievementUI.ShowAchievement("Collect10Roses");
+        }
+    }
+
+    public virtual void CheckBurgerAchievement()
+    {
+        if (this.burgerAmount == 10)
+        {
+            this.achievementUI.ShowAchievement("Collect10Burgers");
+        }
+    }
+
+    public virtual void GiveLaneSplitBonus()
+    {
+        this.laneSplits = checked(this.laneSplits + 1);
+        if (Time.time - this.lastLanesplitTime > 4f)
+        {
+            this.lanesplitMultiplier = 0;
+        }
+        this.lastLanesplitTime = Time.time;
+        this.lanesplitMultiplier = checked(this.lanesplitMultiplier + 1);
+        if (this.lanesplitMultiplier == 1)
+        {
+            this.bonusText.StartBonus("Lane Split!", this.lanesplitSound, false, 0f);
+        }
+        else
+        {
+            if (this.lanesplitMultiplier == 3)
+            {
+                this.achievementUI.ShowAchievement("LaneSplit1");
+            }
+            string text = "Split " + UnityBuiltins.parseInt(this.lanesplitMultiplier) + "X";
+            this.bonusText.StartBonus(text, this.lanesplitComboSound, false, 0f);
+        }
+        int num2 = checked(25 * this.lanesplitMultiplier);
+        this.score += num2;
+        this.scoreAddText.StartBonus("+" + num2, (AudioClip) null, false, 0f);
+    }
+
+    public virtual void LaneSplitLogic()
+    {
+        if (!this.giveBonuses)
+        {
+            return;
+        }
+        if (this.inJump)
+        {
+            return;
+        }
+        if (Time.time < this.nextLanesplitCheck)
+        {
+            return;
+        }
+        float x = this._transform.position.x;
+        if (x < this.globalState.trafficDir.lanePositions[0] && x > this.globalState.trafficDir.lanePositions[1])
+        {
+            if (this.globalState.playerLanesOccupied[0] != 0 && this.globalState.playerLanesOccupied[1] != 0)
+            {
+                this.GiveLaneSplitBonus();
+                this.nextLanesplitCheck = Time.time + 2f;
+            }
+            return;
+        }
+        if (x < this.globalState.trafficDir.lanePositions[1] && x > this.globalState.trafficDir.lanePositions[2])
+        {
+            if (this.globalState.playerLanesOccupied[1] != 0 && this.globalState.playerLanesOccupied[2] != 0)
+            {
+                this.GiveLaneSplitBonus();
+                this.nextLanesplitCheck = Time.time + 2f;
+            }
+        }
+    }
+
+    public virtual void Kudos(float delay, string text)
+    {
+        this.StartCoroutine_Auto(this.KudosEx(delay, text, (float)1));
+    }
+
+    public virtual IEnumerator KudosEx(float delay, string text, float scale)
+    {
+        yield return new WaitForSeconds(delay);
+        this.kudosText.AdjustTextScale(scale);
+        this.kudosText.StartBonus(text, (AudioClip) null, false, 0f);
+    }
+
+    public virtual float CurrentWheelieTime()
+    {
+        float result = (!(this.isAlive && this.wheelie)) ? 0f : Time.time - this.wheelieStartTime;
+        return result;
+    }
+
+    public virtual void GetCurrentWheelieBalanceCycleTime()
+    {
+        if (!this.enableWheelieBob)
+        {
+            return;
+        }
+        float num = this.cachedWheeliePitchTime;
+        AudioSource audioSource = this.pitchedAudioSource;
+        float num2 = num / audioSource.pitch;
+        this.wheeliePitchTime = (float)((double)(num2 - 0.24f) / 2.0);
+    }
+
+    public virtual void SetPoseSensitivity(float sens)
+    {
+        this.poseSensitivity = sens;
+    }
+
+    public virtual void CheckConeScore()
+    {
+        this.score += this.playerSpeed * Time.deltaTime;
+        if (!(Time.time <= this.coneSoundSupression))
+        {
+            AudioSource audioSource = this.audioSource;
+            AudioClip audioClip = this.coneScoreSound;
+            audioSource.PlayOneShot(audioClip);
+            this.coneSoundSupression = Time.time + this.coneSoundSupressionTime;
+        }
+    }
+
+    public virtual void CheckPoseScore()
+    {
+        if (this.inPose)
+        {
+            if (this.wheelie)
+            {
+                this.score += this.playerSpeed * Time.deltaTime;
+            }
+            else
+            {
+                this.score += this.playerSpeed * Time.deltaTime * 0.5f;
+            }
+            if (!(Time.time <= this.coneSoundSupression))
+            {
+                AudioSource audioSource = this.audioSource;
+                AudioClip audioClip = this.coneScoreSound;
+                audioSource.PlayOneShot(audioClip);
+                this.coneSoundSupression = Time.time + this.coneSoundSupressionTime;
+            }
+        }
+    }
+
+    public virtual void StartPoseWheelie()
+    {
+        this.inPose = true;
+    }
+
+    public virtual void StartPoseNoWheelie()
+    {
+        this.inPose = true;
+    }
+
+    public virtual void EndPose()
+    {
+        this.inPose = false;
+    }
+
+    public virtual void ApplyHelmet()
+    {
+    }
+
+    public virtual void PoseLogic()
+    {
+        if (Input.touchCount >= 2 || Input.GetButton("Trick"))
+        {
+            this.inPose = true;
+        }
+        else
+        {
+            this.inPose = false;
+        }
+    }
+
+    public virtual void LeanLogic()
+    {
+        float b = this._transform.localEulerAngles.z;
+        if (!(b <= 180f))
+        {
+            b = MathS.Max(b - 360f, -this.leanAnimMaxAngle);
+            this.leanRight.normalizedTime = 0f;
+            this.leanLeft.normalizedTime = -b / this.leanAnimMaxAngle;
+        }
+        else
+        {
+            b = MathS.Min(b, this.leanAnimMaxAngle);
+            this.leanRight.normalizedTime = b / this.leanAnimMaxAngle;
+            this.leanLeft.normalizedTime = 0f;
+        }
+    }
+
+    public virtual void SetBikeFX(BikeFXState normalExhaustState, BikeFXState wheelieExhaustState, BikeFXState overheatEffectState)
+    {
+        if (normalExhaustState != BikeFXState.Ignore && (bool) this.normalExhaustEffect)
+        {
+            if (!(bool) this.wheelieExhaustEffect && wheelieExhaustState == BikeFXState.On)
+            {
+                this.normalExhaustEffect.emit = true;
+            }
+            else
+            {
+                this.normalExhaustEffect.emit = normalExhaustState == BikeFXState.On;
+            }
+        }
+        if (wheelieExhaustState != BikeFXState.Ignore && (bool) this.wheelieExhaustEffect)
+        {
+            this.wheelieExhaustEffect.emit = wheelieExhaustState == BikeFXState.On;
+        }
+        if (overheatEffectState != BikeFXState.Ignore && (bool) this.overheatEffect)
+        {
+            this.overheatEffect.emit = overheatEffectState == BikeFXState.On;
+        }
+    }
+
+    public virtual void JumpComingUp()
+    {
+        GameObject gameObject = this.shockIcon.gameObject;
+        if (gameObject.active)
+        {
+            this.shockIcon.Alert();
+        }
+    }
+
+    public virtual void StartWheelie()
+    {
+        if (this.wheelie)
+        {
+            return;
+        }
+        bool flag = true;
+        if (Input.touchCount == 1)
+        {
+            Touch touch = Input.GetTouch(0);
+            flag = touch.position.y < this.mainCamera.pixelRect.yMax - this.mainCamera.pixelHeight / 8;
+        }
+        if (!flag)
+        {
+            return;
+        }
+        this.wheelie = true;
+        if (this.jumpingCharacterType == JumpingCharacterType.Megan)
+        {
+            this.SuspensionCrunch(false);
+            this.shockIcon.SetPercent(0f, false);
+        }
+        if (this.hasThrottleAnimation)
+        {
+            this.riderAnimations.CrossFade("ThrottleIntro", 0.2f);
+        }
+        if (this.hasBrakes && (UnityEngine.Object) this.brakeLight != (UnityEngine.Object) null)
+        {
+            this.brakeLight.SetActiveRecursively(true);
+        }
+        this.pitchDown = true;
+        this.bikeState.OnWheelie();
+        this.tal.OnWheelie();
+        this.wheeliePitchStartTime = Time.time;
+        this.wheelieStartTime = Time.time;
+        this.nextWheelieBonus = Time.time + 0.5f;
+        this.suspensionDownTime = Time.time + 0.5f;
+        this.overheated = false;
+        if (this.usesBurst)
+        {
+            this.burstEndTime = Time.time + this.burstDuration;
+        }
+        float num = this.wheeliePitch + this.wheeliePitch * 0.3f;
+        this.tal.SetTargetPitch(num);
+        this.SetBikeFX(BikeFXState.Off, BikeFXState.On, BikeFXState.Ignore);
+        if (this.cameraShakeOnWheelie)
+        {
+            CameraShakeParams cameraShakeParams = this.cameraShakeOnWheelieParams;
+            this.CameraShake(cameraShakeParams);
+        }
+        if (this.constantShakeOnWheelie && !this.wheelieChangeOverTime)
+        {
+            Vector3 positionRange = this.constantShakeOnWheelieParams.positionRange;
+            Vector3 angleRange = this.constantShakeOnWheelieParams.angleRange;
+            this.SetConstantShake(positionRange, angleRange);
+        }
+        if (!this.cameraZoomOnWheelie)
+        {
+            return;
+        }
+        float num2 = this.cameraZoomOnWheelieValue;
+        float num3 = this.cameraZoomOnWheelieDuration;
+        this.CameraZoom(num2, num3);
+    }
+
+    public virtual void WheelieLogic()
+    {
+        if (!this.countDownObject.finishedCountdown)
+        {
+            return;
+        }
+        if (this.busted)
+        {
+            return;
+        }
+        if (this.touchControls)
+        {
+            if (this.wheelieButtonDown && Input.touchCount == 1)
+            {
+                this.wheelieButtonDown = Input.touches[0].fingerId == this.wheelieFingerId;
+            }
+            else if (!this.wheelieButtonDown && Input.touchCount == 2)
+            {
+                this.wheelieButtonDown = true;
+                this.wheelieFingerId = Input.touches[1].fingerId;
+            }
+            else if (Input.touchCount < 2)
+            {
+                this.wheelieButtonDown = false;
+            }
+        }
+        else
+        {
+            this.wheelieButtonDown = Input.touchCount == 1 || (Input.touchCount > 1 && !this.hasTrickAnimations);
+        }
+        if (this.jumpUpdate)
+        {
+            return;
+        }
+        if (this.wheelie)
+        {
+            if (Time.time >= this.nextWheelieBonus)
+            {
+                this.playerHasWheelied = 1;
+            }
+            if (this.usesBurst)
+            {
+                if (Time.time < this.burstEndTime)
+                {
+                    this.gage.SetPercent((Time.time - this.wheelieStartTime) / this.burstDuration, false);
+                }
+                else
+                {
+                    this.FinishWheelie();
+                    return;
+                }
+            }
+            if (this.enableWheelieBob)
+            {
+                if (this.pitchDown && Time.time - this.wheelieStartTime > this.wheelieBlipTime && this.useBalanceCycle && Time.time - this.wheeliePitchStartTime > this.wheeliePitchTime)
+                {
+                    this.tal.SetTargetPitch(this.wheeliePitch - this.wheeliePitch * 0.3f);
+                    this.pitchDown = false;
+                    this.pitchPercent = 0f;
+                    this.wheeliePitchStartTime = Time.time;
+                }
+                else if (!this.pitchDown && Time.time - this.wheelieStartTime > this.wheelieBlipTime && this.useBalanceCycle && Time.time - this.wheeliePitchStartTime > this.wheeliePitchTime)
+                {
+                    this.tal.SetTargetPitch(this.wheeliePitch + this.wheeliePitch * 0.3f);
+                    this.pitchDown = true;
+                    this.wheeliePitchStartTime = Time.time;
+                }
+            }
+            if (this.canOverheat)
+            {
+                this.overheatPercent += Time.deltaTime * this.overheatSpeed;
+                if (this.overheatPercent >= 1f)
+                {
+                    this.overheatPercent = 1f;
+                    this.overheated = true;
+                    this.SetBikeFX(BikeFXState.Ignore, BikeFXState.Ignore, BikeFXState.On);
+                    this.gage.FlashGage(this.overheatRecoveryDuration);
+                    this.SuspensionCrunch(false);
+                    this.FinishWheelie();
+                    return;
+                }
+                this.gage.SetPercent(this.overheatPercent, false);
+            }
+            if (this.jumpingCharacterType == JumpingCharacterType.Megan)
+            {
+                if (Time.time >= this.suspensionDownTime)
+                {
+                    this.shockIcon.SetPercent(1f, false);
+                }
+                else
+                {
+                    this.shockIcon.SetPercent((Time.time - this.wheelieStartTime) / (this.suspensionDownTime - this.wheelieStartTime), false);
+                }
+            }
+            if (this.hasThrottleAnimation && !this.riderAnimations.IsPlaying("ThrottleIntro") && !this.riderAnimations.IsPlaying("Throttle"))
+            {
+                this.riderAnimations.Play("Throttle");
+            }
+            this.wheelieEaseInOut += Time.deltaTime * 0.5f;
+            if (this.wheelieEaseInOut > 1f)
+            {
+                this.wheelieEaseInOut = 1f;
+            }
+        }
+        else
+        {
+            if (this.usesBurst && this.gage.percent > 0f)
+            {
+                this.gage.SetPercent((1f - (Time.time - this.wheelieEndTime) / this.wheelieCooldownDuration) * this.burstCompletionPercent, false);
+            }
+            else if (this.canOverheat)
+            {
+                if (this.overheated && this.overheatPercent > 0f)
+                {
+                    this.overheatPercent -= Time.deltaTime / this.overheatRecoveryDuration;
+                    if (this.overheatPercent <= 0f)
+                    {
+                        this.overheatPercent = 0f;
+                        this.SetBikeFX(BikeFXState.Ignore, BikeFXState.Ignore, BikeFXState.Off);
+                    }
+                    this.gage.SetPercent(this.overheatPercent, false);
+                }
+                else if (Time.time >= this.overheatStartCooldownTime)
+                {
+                    this.overheatPercent -= Time.deltaTime * this.overheatCooldownSpeed;
+                    if (this.overheatPercent < 0f)
+                    {
+                        this.overheatPercent = 0f;
+                    }
+                    this.gage.SetPercent(this.overheatPercent, false);
+                }
+            }
+            if (this.jumpingCharacterType == JumpingCharacterType.Megan)
+            {
+                this.shockIcon.SetPercent(this.shockIcon.percent - Time.deltaTime * 2f, false);
+            }
+            this.wheelieEaseInOut -= Time.deltaTime * 1f;
+            if (this.wheelieEaseInOut < 0f)
+            {
+                this.wheelieEaseInOut = 0f;
+            }
+        }
+        if (this.wheelieButtonDown && !this.wheelie && !this.inJump && Time.time >= this.nextWheelieTime)
+        {
+            this.StartWheelie();
+        }
+        else if (!this.wheelieButtonDown && this.wheelie)
+        {
+            if (this.usesBurst)
+            {
+                if (!this.burstCanEndEarly || Time.time - this.wheelieStartTime < 0.25f)
+                {
+                    return;
+                }
+            }
+            if (this.hasTrickAnimations)
+            {
+                if (Input.touchCount > 1 && Time.time - this.wheelieStartTime < 0.1f)
+                {
+                    this.FinishWheelie();
+                }
+            }
+            else
+            {
+                this.FinishWheelie();
+            }
+        }
+        if (this.inJump && this.jumpingCharacterType == JumpingCharacterType.Krypton && !this.riderAnimations.IsPlaying("Jumping"))
+        {
+            this.riderAnimations.CrossFade("Driving");
+            UnityEngine.Object.Instantiate(this.kryptonLandEffect, new Vector3(this.transform.position.x, 0.1f, this.transform.position.z), Quaternion.Euler(-90f, 0f, 0f));
+            this.inJump = false;
+            if (this.curJumpCombo > 0)
+            {
+                float landScore = (this.distanceTraveled - this.jumpStartDistance) * 0.5f;
+                this.curJumpScore += landScore;
+                this.AddScoreEx(checked((int)landScore), this.jumpBonusPosition, new Vector3(0f, 1f, 0f), BonusType.LandedJump, "Distance ");
+            }
+            this.curJumpScore = 0f;
+            this.curJumpCombo = 0;
+        }
+    }
+
+    public virtual void FinishWheelie()
+    {
+        if (!this.wheelie)
+        {
+            return;
+        }
+        if (this.hasThrottleAnimation && !this.inJump)
+        {
+            float num = 0.2f;
+            this.riderAnimations.CrossFade("Driving", num);
+        }
+        if (this.hasBrakes)
+        {
+            GameObject gameObject = this.brakeLight;
+            if ((UnityEngine.Object) gameObject != (UnityEngine.Object) null)
+            {
+                GameObject gameObject2 = this.brakeLight;
+                gameObject2.SetActiveRecursively(false);
+            }
+        }
+        if (this.jumpingCharacterType == JumpingCharacterType.Krypton)
+        {
+            TireAudioManager tireAudioManager = this.nailWarningLeft.fltTireAudio;
+            tireAudioManager.StopAudio();
+            this.riderAnimations.CrossFade("Jumping", 0f);
+            this.jumpStartDistance = this.distanceTraveled;
+            this.inJump = true;
+        }
+        if (this.cameraZoomOnWheelie && !this.inJump)
+        {
+            float num = this.cameraZoomOnWheelieDuration;
+            this.CameraZoom(0f, num);
+        }
+        if (this.constantShakeOnWheelie)
+        {
+            this.StopConstantShake();
+        }
+        this.bikeState.WheelieOff();
+        this.tal.WheelieOff();
+        this.wheelie = false;
+        this.finishingWheelie = true;
+        this.curWheelieCombo = 0;
+        this.tal.SetTargetPitch(0f);
+        this.wheelieEndTime = Time.time;
+        this.wheelieEndDist = this.distanceTraveled;
+        this.wheelieDur = Time.time - this.wheelieStartTime;
+        if (this.overheated)
+        {
+            float num2 = this.overheatRecoveryDuration;
+            this.nextWheelieTime = Time.time + num2;
+        }
+        else
+        {
+            this.nextWheelieTime = Time.time + this.wheelieCooldownDuration;
+            this.overheatStartCooldownTime = Time.time + this.overheatCooldownWaitDuration;
+        }
+        if (this.usesBurst)
+        {
+            this.burstCompletionPercent = this.gage.percent;
+            float num3 = this.wheelieCooldownDuration;
+            this.gage.FlashGage(num3);
+        }
+        this.SetBikeFX(BikeFXState.On, BikeFXState.Off, BikeFXState.Ignore);
+        if (!this.doWheelieAchievements)
+        {
+            return;
+        }
+        this.totalWheelieDur += this.wheelieDur;
+        if (!(this.wheelieDur <= this.longestWheelieDur))
+        {
+            this.longestWheelieDur = this.wheelieDur;
+            if (!(this.wheelieDur < 2f))
+            {
+                this.Kudos(1f, string.Empty + UnityBuiltins.parseInt(this.wheelieDur) + " second wheelie!");
+            }
+        }
+        if (this.wheelieDur >= 5f && this.wheelieDur < 10f)
+        {
+            this.achievementUI.ShowAchievement("Wheelie5");
+        }
+        else if (this.wheelieDur >= 10f && this.wheelieDur < 30f)
+        {
+            this.achievementUI.ShowAchievement("Wheelie10");
+        }
+        else if (this.wheelieDur >= 30f && this.wheelieDur < 60f)
+        {
+            this.achievementUI.ShowAchievement("Wheelie30");
+        }
+        else if (this.wheelieDur >= 60f)
+        {
+            this.achievementUI.ShowAchievement("Wheelie60");
+        }
+        if (this.riderIsJohnny && !(this.wheelieDur <= 30f))
+        {
+            this.achievementUI.ShowAchievement("JohnnyWheelie30");
+        }
+    }
+
+    public virtual IEnumerator DoHorn()
+    {
+        this.nextHornTime = Time.time + 0.75f;
+        this.hornActiveTime = Time.time + 0.55f;
+        AudioSource audioSource = this.audioSource;
+        AudioClip audioClip = this.hornHonkSound;
+        audioSource.PlayOneShot(audioClip);
+        yield return new WaitForSeconds(0.2f);
+        this.audioSource.PlayOneShot(this.hornHonkSound);
+    }
+
+    public virtual bool IsHornActive()
+    {
+        if (!(Time.time >= this.hornActiveTime))
+        {
+            return true;
+        }
+        return false;
+    }
+
+    public virtual void HornLogic()
+    {
+        if (Time.time < this.nextHornTime)
+        {
+            return;
+        }
+        if ((Input.touchCount >= 1 && this.lastTouchCount == 0) || Input.GetButtonDown("Horn"))
+        {
+            bool inHornRegion = true;
+            if (Input.touchCount >= 1)
+            {
+                inHornRegion = Input.GetTouch(0).position.y < checked(Screen.height - Screen.height / 8);
+            }
+            if (inHornRegion)
+            {
+                this.StartCoroutine_Auto(this.DoHorn());
+            }
+        }
+    }
+
+    public virtual IEnumerator DoNailDeath()
+    {
+        if (this.jumpingCharacterType == JumpingCharacterType.Krypton)
+        {
+            this.bikeState.StartCoroutine_Auto(this.bikeState.PlayVoiceDialog(VocalSampleType.NailDeathVocals));
+        }
+        else
+        {
+            AudioSource audioSource = this.audioSource;
+            AudioClip audioClip = this.poppedTire;
+            audioSource.PlayOneShot(audioClip);
+        }
+        this.nailDeath = true;
+        yield return new WaitForSeconds(0.1f);
+        this.StartCoroutine_Auto(this.PlayerDeath((GameObject) null, false));
+        this.achievementUI.ShowAchievement("FlatTire");
+    }
+
+    public virtual void DisableNailWarnings()
+    {
+        NailWarning nailWarning = this.nailWarningLeft;
+        nailWarning._gameObject.active = false;
+        NailWarning nailWarning2 = this.nailWarningRight;
+        nailWarning2._gameObject.active = false;
+    }
+
+    public virtual void NailWarningLogic()
+    {
+        if (this.nailDeath || this.busted)
+        {
+            return;
+        }
+        if (this._transform.position.x > this.leftShoulderPos && !this.inJump)
+        {
+            this.nailDeathCounter += Time.deltaTime;
+            this.cameraFollowStrength = 0.1f;
+            if (this.nailDeathCounter >= this.nailDeathTime)
+            {
+                this.nailWarningLeft._gameObject.active = false;
+                this.StartCoroutine_Auto(this.DoNailDeath());
+            }
+            else
+            {
+                this.nailWarningLeft._gameObject.active = true;
+            }
+        }
+        else if (this._transform.position.x < this.rightShoulderPos && !this.inJump)
+        {
+            this.nailDeathCounter += Time.deltaTime;
+            this.cameraFollowStrength = 0.1f;
+            if (this.nailDeathCounter >= this.nailDeathTime)
+            {
+                this.nailWarningRight._gameObject.active = false;
+                this.StartCoroutine_Auto(this.DoNailDeath());
+            }
+            else
+            {
+                this.nailWarningRight._gameObject.active = true;
+            }
+        }
+        else
+        {
+            if (this.nailWarningLeft._gameObject.active)
+            {
+                this.nailWarningLeft._gameObject.active = false;
+            }
+            if (this.nailWarningRight._gameObject.active)
+            {
+                this.nailWarningRight._gameObject.active = false;
+            }
+            this.nailDeathCounter -= Time.deltaTime;
+            if (this.nailDeathCounter < 0f)
+            {
+                this.nailDeathCounter = 0f;
+            }
+            if (!this.inJump)
+            {
+                this.cameraFollowStrength = 0f;
+            }
+        }
+    }
+
+    public virtual void CameraLogic()
+    {
+        Vector3 zero = Vector3.zero;
+        Vector3 zero2 = Vector3.zero;
+        if (this.cameraFollowStrength > 0f || this.cameraFollowX > 0.001f || this.cameraFollowX < -0.001f)
+        {
+            float target = -this._transform.position.x * this.cameraFollowStrength;
+            this.cameraFollowX = Mathf.SmoothDamp(this.cameraFollowX, target, ref this.cameraFollowVel, 0.5f);
+            zero += new Vector3(this.cameraFollowX, 0f, 0f);
+        }
+        else
+        {
+            this.cameraFollowX = 0f;
+        }
+        if (Time.time < this.shake.endTime)
+        {
+            float progress = (Time.time - this.shake.startTime) / this.shake.@params.duration;
+            float falloff = 1f - progress;
+            if (this.shake.@params.posMagnitude > 0.0001f)
+            {
+                Vector3 positionRange = this.shake.@params.positionRange;
+                this.shake.posOffset = new Vector3(
+                    UnityEngine.Random.Range(-positionRange.x, positionRange.x),
+                    UnityEngine.Random.Range(-positionRange.y, positionRange.y),
+                    UnityEngine.Random.Range(-positionRange.z, positionRange.z)) * falloff;
+                zero += this.shake.posOffset;
+            }
+            if (this.shake.@params.angleMagnitude > 0.0001f)
+            {
+                Vector3 angleRange = this.shake.@params.angleRange;
+                this.shake.angleOffset = new Vector3(
+                    UnityEngine.Random.Range(-angleRange.x, angleRange.x),
+                    UnityEngine.Random.Range(-angleRange.y, angleRange.y),
+                    UnityEngine.Random.Range(-angleRange.z, angleRange.z)) * falloff;
+                zero2 += this.shake.angleOffset;
+            }
+        }
+        if (!(this.constantShake.posMagnitude <= 0.0001f))
+        {
+            Vector3 positionRange4 = this.constantShake.positionRange;
+            float x4 = UnityEngine.Random.Range(-positionRange4.x, positionRange4.x);
+            Vector3 positionRange5 = this.constantShake.positionRange;
+            float y3 = UnityEngine.Random.Range(-positionRange5.y, positionRange5.y);
+            Vector3 positionRange6 = this.constantShake.positionRange;
+            float z3 = UnityEngine.Random.Range(-positionRange6.z, positionRange6.z);
+            Vector3 vector5 = new Vector3(x4, y3, z3);
+            zero += vector5;
+        }
+        if (!(this.constantShake.angleMagnitude <= 0.0001f))
+        {
+            Vector3 angleRange4 = this.constantShake.angleRange;
+            float x5 = UnityEngine.Random.Range(-angleRange4.x, angleRange4.x);
+            Vector3 angleRange5 = this.constantShake.angleRange;
+            float y4 = UnityEngine.Random.Range(-angleRange5.y, angleRange5.y);
+            Vector3 angleRange6 = this.constantShake.angleRange;
+            float z4 = UnityEngine.Random.Range(-angleRange6.z, angleRange6.z);
+            Vector3 vector6 = new Vector3(x5, y4, z4);
+            zero2 += vector6;
+        }
+        if (this.allowZoomFX)
+        {
+            if (this.curZoomValue != this.zoom.endValue)
+            {
+                if (this.zoom.duration > 0f)
+                {
+                    this.curZoomValue = MathS.SmoothStep(this.zoom.startValue, this.zoom.endValue, (Time.time - this.zoom.startTime) / this.zoom.duration);
+                }
+                else
+                {
+                    this.curZoomValue = this.zoom.endValue;
+                }
+            }
+            if (this.curZoomValue < -0.001f || this.curZoomValue > 0.001f)
+            {
+                Vector3 vector7 = new Vector3(0f, -this.curZoomValue * 0.5f, this.curZoomValue);
+                zero += vector7;
+                Vector3 vector8 = new Vector3(-this.curZoomValue * 1.6f, 0f, 0f);
+                zero2 += vector8;
+            }
+        }
+        Transform transform = this.cameraTransform;
+        transform.localPosition = zero;
+        Transform transform2 = this.cameraTransform;
+        transform2.localEulerAngles = zero2;
+    }
+
+    public virtual IEnumerator PlayBustedAnimation()
+    {
+        yield return new WaitForSeconds((float)2);
+        if (!this.busted)
+        {
+            yield break;
+        }
+        this.riderAnimations.CrossFade("Busted");
+        this.SetBikeFX(BikeFXState.Off, BikeFXState.Off, BikeFXState.Off);
+        if (this.gotGoodJump || !this.canJump)
+        {
+            yield return new WaitForSeconds((float)1);
+            this.bikeState.StartCoroutine_Auto(this.bikeState.PlayVoiceDialog(VocalSampleType.PulledOver));
+        }
+    }
+
+    public virtual void PlayerSteeringLogic()
+    {
+        if (this.busted && this.pullOver)
+        {
+            float t = (Time.time - this.pullOverStartTime) / (float)2;
+            float value = MathS.SmoothStep(this.pullOverStartPos, -4.35f, t);
+            Vector3 position = this._transform.position;
+            position.x = value;
+            this._transform.position = position;
+            if (!(this._transform.position.x > -4.35f))
+            {
+                this.StartCoroutine_Auto(this.PlayBustedAnimation());
+                this.pullOver = false;
+            }
+        }
+        else if (!this.ff)
+        {
+            float deltaTime = playerScript.smoothDeltaTime;
+            float curSensitivity = 0f;
+            float t = 0f;
+            if (this.wheelieChangeOverTime && this.wheelie)
+            {
+                t = MathS.Clamp01((Time.time - this.wheelieStartTime) / this.wheelieChangeDuration);
+                this.curWheelieSensitivity = MathS.LerpUnclamped(this.wheelieSensitivity, this.wheelieMaxSensitivity, t);
+                this.SetConstantShake(this.constantShakeOnWheelieParams.positionRange * t, this.constantShakeOnWheelieParams.angleRange * t);
+            }
+            if (this.doWheelieEaseInOut)
+            {
+                curSensitivity = MathS.LerpUnclamped(this.sensitivity, this.curWheelieSensitivity, this.wheelieEaseInOut);
+            }
+            else if (this.wheelie)
+            {
+                curSensitivity = this.curWheelieSensitivity;
+            }
+            else
+            {
+                curSensitivity = this.sensitivity;
+            }
+            float inputAccel = this.GetInputAcceleration(true);
+            bool flag = false;
+            if (this.busted)
+            {
+                this.iphoneAccelTarget.x = 0f;
+            }
+            else if (this.nailDeath)
+            {
+                this.iphoneAccelTarget.x = this.iphoneAccelTarget.x + inputAccel * deltaTime * 8f;
+            }
+            else if (this.inPose)
+            {
+                this.iphoneAccelTarget.x = this.iphoneAccelTarget.x + inputAccel * deltaTime * this.poseSensitivity;
+            }
+            else if (this.inJump)
+            {
+                this.iphoneAccelTarget.x = this.iphoneAccelTarget.x + inputAccel * deltaTime * this.jumpSensitivity;
+            }
+            else if (this.wheelie && this.wheelieIsUnstable)
+            {
+                if (this.wheelieChangeOverTime)
+                {
+                    float stability = MathS.LerpUnclamped(this.wheelieStability, this.wheelieMaxStability, t);
+                    this.iphoneAccelTarget.x = this.iphoneAccelTarget.x + inputAccel * deltaTime * stability;
+                }
+                else
+                {
+                    this.iphoneAccelTarget.x = this.iphoneAccelTarget.x + inputAccel * deltaTime * this.wheelieStability;
+                }
+            }
+            else
+            {
+                this.iphoneAccelTarget.x = inputAccel;
+                flag = true;
+            }
+            this.iphoneAccel.x = MathS.LerpUnclamped(this.iphoneAccel.x, this.iphoneAccelTarget.x, deltaTime * 4.5f);
+            float steer = curSensitivity * (1f + (this.playerSpeed / 28f - 1f) * 0.5f);
+            if (this.playerSpeed < 28f)
+            {
+                steer *= MathS.SmoothStep(0f, 1f, this.playerSpeed / 28f);
+            }
+            float value7 = this._transform.position.x - this.iphoneAccel.x * steer * deltaTime;
+            Vector3 position2 = this._transform.position;
+            position2.x = value7;
+            this._transform.position = position2;
+            if (flag)
+            {
+                this.iphoneAccelTarget.x = 0f;
+            }
+        }
+    }
+
+    public virtual void CheckCollisions()
+    {
+        if (this.busted)
+        {
+            return;
+        }
+        if (this._transform.position.x > this.sidewallCollisionLeftX)
+        {
+            this.StartCoroutine_Auto(this.PlayerDeath(this.sidewallCollisionLeft.gameObject, false));
+        }
+        else if (this._transform.position.x < this.sidewallCollisionRightX)
+        {
+            this.StartCoroutine_Auto(this.PlayerDeath(this.sidewallCollisionRight.gameObject, false));
+        }
+    }
+
+    public virtual void CheckAchievements()
+    {
+        if (!this.achv_p10000 && !(this.score < 10000f))
+        {
+            this.achievementUI.ShowAchievement("p10000");
+            this.achv_p10000 = true;
+            this.chain10k = checked(this.chain10k + 1);
+            if (this.chain10k >= 3)
+            {
+                this.achievementUI.ShowAchievement("Chain10K");
+            }
+        }
+        if (!this.achv_p15000 && !(this.score < 15000f))
+        {
+            this.achv_p15000 = true;
+            this.chain15k = checked(this.chain15k + 1);
+            if (this.chain15k >= 3)
+            {
+                this.achievementUI.ShowAchievement("Chain15K");
+            }
+        }
+        if (!this.achv_p20000 && !(this.score < 20000f))
+        {
+            this.achievementUI.ShowAchievement("p20000");
+            this.achv_p20000 = true;
+            this.chain20k = checked(this.chain20k + 1);
+            if (this.chain20k >= 3)
+            {
+                this.achievementUI.ShowAchievement("Chain20K");
+            }
+        }
+        if (!this.achv_p30000 && !(this.score < 30000f))
+        {
+            this.achievementUI.ShowAchievement("p30000");
+            this.achv_p30000 = true;
+        }
+    }
+
+    public virtual void CalcSmoothDeltaTime()
+    {
+        playerScript.smoothDeltaTime = Time.deltaTime;
+        if (!(playerScript.smoothDeltaTime <= 0.05f))
+        {
+            playerScript.smoothDeltaTime = 0.05f;
+        }
+    }
+
+    public virtual void Update()
+    {
+        if (this.globalState.isPaused)
+            return;
+
+        CalcSmoothDeltaTime();
+        if (this.passedFinishline)
+        {
+            if (!(this.transform.position.z <= (float)-30))
+            {
+                float z = this.transform.position.z - this.passedFinishlineSpeed * Time.deltaTime;
+                Vector3 position = this.transform.position;
+                position.z = z;
+                this.transform.position = position;
+            }
+        }
+        if (!this.isAlive)
+        {
+            if (this.curGameMode == 0)
+            {
+                if (this.playerSpeed <= 0f || Time.time - this.gameEndTime > 10f)
+                {
+                    if (!this.didUpdateStats)
+                    {
+                        CommitLocalStatsToPlayerPrefs();
+                    }
+                }
+            }
+            CameraLogic();
+        }
+        else if (this.endingLevel)
+        {
+            if (this.setSpeed)
+            {
+                SetPlayerSpeed();
+            }
+        }
+        else
+        {
+            if (this.hasWheelieCapability)
+            {
+                WheelieLogic();
+            }
+            if (this.hasHornCapability)
+            {
+                HornLogic();
+            }
+            if (this.hasTrickAnimations)
+            {
+                PoseLogic();
+            }
+            if (this.hasLeanAnimations)
+            {
+                LeanLogic();
+            }
+            if (!this.busted)
+            {
+                JumpLogic();
+            }
+            PlayerSteeringLogic();
+            CheckCollisions();
+            if (!this.isAlive)
+            {
+                return;
+            }
+            NailWarningLogic();
+            SetPlayerSpeed();
+            CameraLogic();
+            if (this.distanceBasedScore && !this.busted)
+            {
+                this.score += this.playerSpeed * Time.deltaTime * this.distancePointMultiplier;
+            }
+            if (this.score + 1f > this.charHighScore && !this.setNewHighScore && !this.firstTimePlayingCurChar)
+            {
+                this.setNewHighScore = true;
+                this.achievementUI.StartCoroutine_Auto(this.achievementUI.ShowLocalAchievement(this.newHighScore));
+            }
+            if (this.possibleToMeet5kScoreAchievement && !(this.score < 5000f))
+            {
+                this.possibleToMeet5kScoreAchievement = false;
+                this.set5kPref = true;
+                this.achievementUI.ShowAchievement("Score5kWith4Characters");
+            }
+            if (this.possibleToMeet10kScoreAchievement && !(this.score < 10000f))
+            {
+                this.possibleToMeet10kScoreAchievement = false;
+                this.set10kPref = true;
+                this.achievementUI.ShowAchievement("Score10kWith6Characters");
+            }
+            this.distanceTraveled += this.playerSpeed * Time.deltaTime;
+            this.scenarioDistanceTraveled += this.playerSpeed * Time.deltaTime;
+            this.playTime += Time.deltaTime;
+            if (!this.inJump)
+            {
+                LaneSplitLogic();
+            }
+            CheckAchievements();
+            this.ff = false;
+            this.lastTouchCount = Input.touchCount;
+        }
+    }
+
+    public virtual void JumpLogic()
+    {
+        if (this.jumpUpdate)
+        {
+            if ((this.landing && !this.animatedBikeAnimation.IsPlaying(this.curLandAnim)) || !this.isAlive)
+            {
+                this.cameraFollowStrength = 0f;
+                this.jumpUpdate = false;
+                this.landing = false;
+                this.animatedBikeModel.SetActiveRecursively(false);
+                this.riderAnimations.Play("Driving");
+                if (this.isAlive)
+                {
+                    this.ActivateBikeAndPlayerModel(true);
+                }
+                this.bikeState.StartCoroutine_Auto(this.bikeState.PlayVoiceDialog(VocalSampleType.Land));
+                if (this.inBackflip)
+                {
+                    this.inBackflip = false;
+                    this.achievementUI.ShowAchievement("MeganBackflip");
+                }
+            }
+            else if (!this.animatedBikeAnimation.IsPlaying(this.curJumpAnim) && !this.landing)
+            {
+                this.StartCoroutine_Auto(this.BounceZoom(1f, 0.25f));
+                this.CameraShake(new Vector3(0.1f, 0.1f, 0f), Vector3.zero, 0.5f);
+                this.cameraFollowStrength = 0f;
+                this.inJump = false;
+                this.bikeState.OnLand();
+                this.animatedBikeAnimation.Play(this.curLandAnim);
+                this.landing = true;
+                float num = (this.distanceTraveled - this.jumpStartDistance) * 1.5f;
+                this.curJumpScore += num;
+                this.AddScoreEx(checked((int) num), this.jumpBonusPosition, new Vector3(0f, 1f, 0f), BonusType.LandedJump, "Distance ");
+                if (!(this.curJumpScore <= (float)this.bestJump))
+                {
+                    this.bestJump = Mathf.FloorToInt(this.curJumpScore);
+                }
+                string text = null;
+                string text2 = string.Format("{0} Points", Mathf.FloorToInt(this.curJumpScore));
+                if (this.curJumpScore >= 500f)
+                {
+                    this.bonusText.StartBonus("Epic Jump!", this.lanesplitSound, false, 0f);
+                    this.gotGoodJump = true;
+                }
+                else if (this.curJumpScore >= 400f)
+                {
+                    this.bonusText.StartBonus("Great Jump!", this.lanesplitSound, false, 0f);
+                    this.gotGoodJump = true;
+                }
+                else if (this.curJumpScore >= 300f)
+                {
+                    text = "Impressive Jump!";
+                }
+                else if (this.curJumpScore >= 200f)
+                {
+                    text = "Nice Jump!";
+                }
+                else if (this.curJumpScore >= 150f)
+                {
+                    text = "Good Jump!";
+                }
+                else
+                {
+                    text = "OK Jump";
+                }
+                if (text != null)
+                {
+                    this.StartCoroutine_Auto(this.KudosEx(0f, string.Format("{0}", text), 1.25f));
+                    this.Kudos(2.5f, text2);
+                }
+                else
+                {
+                    this.Kudos(1f, text2);
+                }
+                this.curJumpScore = 0f;
+                this.curJumpCombo = 0;
+            }
+            else if (this.jumpingCharacterType == JumpingCharacterType.Megan && this.suspensionCrunching)
+            {
+                float distFromRamp = this.distanceTraveled - this.jumpStartDistance;
+                if (!this.wheelieButtonDown || distFromRamp > 10f)
+                {
+                    this.SuspensionCrunch(false);
+                    this.cameraFollowStrength = 0.3f;
+                    if (this.inJump)
+                    {
+                        this.PlayJumpAnimation(true, distFromRamp);
+                    }
+                }
+            }
+            else
+            {
+                this.cameraFollowStrength = 0.3f;
+            }
+        }
+        else if (this.jumpingCharacterType == JumpingCharacterType.Megan)
+        {
+            if (this.wheelieButtonDown && this.wheelie && Time.time >= this.suspensionDownTime && !this.suspensionCrunching)
+            {
+                this.SuspensionCrunch(true);
+            }
+            else if (!this.wheelieButtonDown && this.suspensionCrunching)
+            {
+                this.SuspensionCrunch(false);
+            }
+        }
+    }
+
+    public virtual void SuspensionCrunch(bool on)
+    {
+        this.suspensionCrunching = on;
+        if (!on)
+        {
+            this.cameraFollowStrength = 0f;
+        }
+        else
+        {
+            this.cameraFollowStrength = 0.1f;
+        }
+    }
+
+    public virtual FloatingText3D GetFloatingText(Vector3 position)
+    {
+        FloatingText3D[] array = this.floatingTextPool;
+        int num = checked((int)((long)unchecked((int)this.floatingTextIndex) % (long)array.Length));
+        FloatingText3D floatingText3D = array[num];
+        floatingText3D._transform.position = position;
+        floatingText3D._transform.localRotation = Quaternion.identity;
+        this.floatingTextIndex = checked((uint)(unchecked((int)this.floatingTextIndex) + 1L));
+        return floatingText3D;
+    }
+
+    public virtual void AddScoreEx(int baseScore, Vector3 pos, Vector3 vel, BonusType curBonusType, string bonusText)
+    {
+        if (!this.isAlive)
+        {
+            return;
+        }
+        if (!this.giveBonuses)
+        {
+            return;
+        }
+        int num = 0;
+        FloatingText3D floatingText = this.GetFloatingText(pos + new Vector3(0f, -1f, 0f));
+        Transform transform = floatingText._transform;
+        FloatingText3D floatingText2 = this.GetFloatingText(pos);
+        Transform transform2 = floatingText2._transform;
+        transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+        transform2.localEulerAngles = new Vector3(0f, 0f, 0f);
+        if (curBonusType == BonusType.Wheelie)
+        {
+            if (this.wheelie && this.giveWheelieBonus)
+            {
+                this.curWheelieCombo = checked(this.curWheelieCombo + 1);
+                int comboLevel = MathS.Min(this.curWheelieCombo, this.wheelieBonusMaxCombo);
+                num = checked(comboLevel * this.wheelieBonusIncrement);
+                this.score += checked(baseScore + num);
+                this.pitch = 1f + checked(comboLevel - 1) * 0.05f;
+                floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
+                this.scoreAddText.StartBonus(string.Format("+{0}", num), (AudioClip) null, false, 0f);
+                floatingText2.SetText(baseScore.ToString(), new Vector3(0f, 2f, 0f), 1f, Color.white, true, 0.3f, this.smallPointSound, 1f, 0f);
+            }
+        }
+        else if (curBonusType == BonusType.Jump)
+        {
+            this.curJumpCombo = checked(this.curJumpCombo + 1);
+            num = checked(this.curJumpCombo * baseScore);
+            this.curJumpScore += num;
+            this.score += num;
+            Vector3 localPosition = transform.localPosition;
+            localPosition.z = transform.localPosition.z - checked(this.curJumpCombo - 1) * 0.25f;
+            transform.localPosition = localPosition;
+            this.pitch = 1f + checked(MathS.Min(this.curJumpCombo, 10) - 1) * 0.05f;
+            floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", num), (AudioClip) null, false, 0f);
+            if (this.jumpingCharacterType == JumpingCharacterType.Megan)
+            {
+                this.meganJumpTotal = checked(this.meganJumpTotal + 1);
+            }
+            if (this.meganJumpTotal == 100)
+            {
+                this.achievementUI.ShowAchievement("MeganJump100");
+            }
+        }
+        else if (curBonusType == BonusType.JumpTrick)
+        {
+            this.curJumpCombo = checked(this.curJumpCombo + 1);
+            num = checked(this.curJumpCombo * baseScore);
+            this.curJumpScore += num;
+            this.score += num;
+            Vector3 localPosition2 = transform.localPosition;
+            localPosition2.z = transform.localPosition.z - checked(this.curJumpCombo - 1) * 0.25f;
+            transform.localPosition = localPosition2;
+            this.pitch = 1f + checked(MathS.Min(this.curJumpCombo, 10) - 1) * 0.05f;
+            floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", num), (AudioClip) null, false, 0f);
+        }
+        else if (curBonusType == BonusType.LandedJump)
+        {
+            this.score += baseScore;
+            floatingText.SetText(string.Format("{0}+{1}", bonusText, baseScore), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, (AudioClip) null, 1f, 0.1f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", baseScore), (AudioClip) null, false, 0f);
+        }
+        else if (curBonusType == BonusType.Slalom)
+        {
+            this.curSlalomCombo = checked(this.curSlalomCombo + 1);
+            if (this.wheelie && Time.time - this.wheelieStartTime > 1f)
+            {
+                num = checked(this.curSlalomCombo * (baseScore * 2));
+            }
+            else
+            {
+                num = checked(this.curSlalomCombo * baseScore);
+            }
+            this.score += num;
+            this.pitch = 1f + checked(MathS.Min(this.curSlalomCombo, 10) - 1) * 0.05f;
+            floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 0.5f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", num), (AudioClip) null, false, 0f);
+        }
+        else if (curBonusType == BonusType.BonusCone)
+        {
+            this.curConeCombo = checked(this.curConeCombo + 1);
+            num = checked(MathS.Min(this.curConeCombo, 10) * baseScore);
+            this.score += num;
+            this.pitch = 1f + checked(MathS.Min(this.curConeCombo, 10) - 1) * 0.05f;
+            floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 0.5f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", num), (AudioClip) null, false, 0f);
+        }
+        else if (curBonusType == BonusType.HazardCone)
+        {
+            this.score += baseScore;
+            floatingText.SetText(baseScore.ToString(), new Vector3(0f, 1.2f, 0f), 0.5f, Color.white, true, 0.2f, this.hazardConeSound, 1f, 0.1f);
+        }
+        else if (curBonusType == BonusType.Car)
+        {
+            this.score += baseScore;
+            floatingText2.SetText(baseScore.ToString(), new Vector3(0f, 2f, 0f), 1f, Color.white, true, 0.3f, this.smallPointSound, 1f, 0f);
+        }
+        else if (curBonusType == BonusType.Gift)
+        {
+            this.curGiftCombo = checked(this.curGiftCombo + 1);
+            if (this.curGiftCombo == 8)
+            {
+                this.achievementUI.ShowAchievement("MaxGiftBonus");
+            }
+            num = checked(MathS.Min(this.curGiftCombo, 8) * baseScore);
+            this.score += num;
+            this.pitch = 1f + checked(MathS.Min(this.curGiftCombo, 8) - 1) * 0.05f;
+            floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 0.5f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", num), (AudioClip) null, false, 0f);
+            this.bikeState.StartCoroutine_Auto(this.bikeState.PlayVoiceDialog(VocalSampleType.GiftPickup));
+            this.totalGiftsThisCycle = checked(this.totalGiftsThisCycle + 1);
+        }
+        if (!(this.score >= 0f))
+        {
+            this.score = 0f;
+        }
+        curBonusType = BonusType.None;
+    }
+
+    public virtual void AddScore(int baseScore, Vector3 pos, Vector3 vel, BonusType curBonusType)
+    {
+        this.AddScoreEx(baseScore, pos, vel, curBonusType, string.Empty);
+    }
+
+    public virtual void ResetGiftBonus()
+    {
+        this.curGiftCombo = 0;
+    }
+
+    public virtual void ResetConeBonus()
+    {
+        this.curConeCombo = 0;
+    }
+
+    public virtual void ResetSlalomBonus()
+    {
+        this.curSlalomCombo = 0;
+        this.lastCarPassSide = CarPassSide.None;
+    }
+
+    public virtual void AddHornHonkScore(int honkScore, Vector3 pos, Vector3 vel)
+    {
+        if (!this.isAlive)
+        {
+            return;
+        }
+        if (!this.giveBonuses)
+        {
+            return;
+        }
+        this.score += honkScore;
+        this.scoreAddText.StartBonus(string.Format("+{0}", honkScore), (AudioClip) null, false, 0f);
+        AudioSource audioSource = this.audioSource;
+        AudioClip audioClip = this.bigPointSound;
+        audioSource.PlayOneShot(audioClip);
+        FloatingText3D floatingText3 = this.GetFloatingText(pos + new Vector3(0f, -1f, 0f));
+        Transform transform = floatingText3._transform;
+        transform.parent = this.cameraTransform;
+        transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+        floatingText3.SetText(string.Format("+{0}", honkScore), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, (AudioClip) null, 1f, 0.1f);
+    }
+
+    public virtual void CheckSlalomObject(CarPassSide side, Vector3 pos, float points)
+    {
+        if (side == this.lastCarPassSide)
+        {
+            this.ResetSlalomBonus();
+        }
+        else
+        {
+            AddScore(checked((int) points), new Vector3(pos.x + 2f, pos.y, pos.z), new Vector3(0f, 0.5f, 0f), BonusType.Slalom);
+        }
+        this.lastCarPassSide = side;
+    }
+
+    public virtual void PassedCar(carBehavior car, CarPassSide side, bool passedOnShoulder)
+    {
+        checked
+        {
+            int carsPassed = this.carsPassed;
+            this.carsPassed = carsPassed + 1;
+            int totalCarsPassed = this.totalCarsPassed;
+            this.totalCarsPassed = checked(totalCarsPassed + 1);
+        }
+    }
+
+    public virtual void SetPlayerSpeed()
+    {
+        float a = this.accel;
+        if (this.busted)
+        {
+            if (this._transform.position.x > -3f)
+            {
+                this.targetSpeed = 15f;
+            }
+            else
+            {
+                this.targetSpeed = 0f;
+            }
+        }
+        else
+        {
+            this.targetSpeed = this.speed;
+        }
+        if (this.syncAnimationToPlayerSpeed)
+        {
+            float animSpeed = this.playerSpeed / 60f * 2f;
+            this.kryptonRun.speed = MathS.Max(0.4f, animSpeed);
+            a = this.startOfGameAccel * 2f;
+        }
+        else if (this.playerSpeed < 28f)
+        {
+            a = this.startOfGameAccel;
+            if (this.targetSpeed > 50f)
+            {
+                a = this.startOfGameAccel * 3f;
+            }
+            else if (this.targetSpeed > 45f)
+            {
+                a = this.startOfGameAccel * 2.5f;
+            }
+            else if (this.targetSpeed > 40f)
+            {
+                a = this.startOfGameAccel * 2f;
+            }
+            else if (this.targetSpeed > 35f)
+            {
+                a = this.startOfGameAccel * 1.5f;
+            }
+        }
+        if (this.inJump)
+        {
+            a = 0f;
+        }
+        else if (this.wheelie)
+        {
+            if (this.wheelieSpeed > this.targetSpeed)
+            {
+                this.targetSpeed = this.wheelieSpeed;
+                if (this.usesBurst)
+                {
+                    a = (this.wheelieSpeed - this.speed) / this.burstDuration;
+                }
+                else
+                {
+                    a = this.wheelieAccel;
+                }
+            }
+            else if (this.hasBrakes && this.wheelieSpeed < this.targetSpeed)
+            {
+                float brakeSpeed = this.playerSpeed * 0.75f;
+                if (brakeSpeed <= 26f)
+                {
+                    this.targetSpeed = 26f;
+                }
+                else
+                {
+                    this.targetSpeed = brakeSpeed;
+                }
+                a = this.wheelieAccel;
+            }
+        }
+        else if (this.playerSpeed > this.targetSpeed)
+        {
+            if (this.usesBurst && Time.time < this.nextWheelieTime)
+            {
+                a = (this.wheelieSpeed - this.targetSpeed) / this.wheelieCooldownDuration;
+            }
+            else
+            {
+                a = this.decel;
+            }
+        }
+        if (this.playerSpeed < this.targetSpeed)
+        {
+            this.playerSpeed = MathS.Min(this.playerSpeed + a * Time.deltaTime, this.targetSpeed);
+        }
+        else if (this.playerSpeed > this.targetSpeed)
+        {
+            this.playerSpeed = MathS.Max(this.playerSpeed - a * Time.deltaTime, this.targetSpeed);
+        }
+        if (this.useWheelieSpeedGage && (this.wheelie || this.playerSpeed > this.targetSpeed))
+        {
+            this.gage.SetPercent((this.playerSpeed - 28f) / (this.wheelieSpeed - 28f), false);
+        }
+        if (this.busted)
+        {
+            return;
+        }
+        if (this.playerSpeed != this.targetSpeed && !this.wheelie && !this.finishingWheelie)
+        {
+            this.setTimeStamp = false;
+        }
+        else if (this.playerSpeed == this.targetSpeed)
+        {
+            if (this.finishingWheelie)
+            {
+                this.finishingWheelie = false;
+            }
+            if (!this.setTimeStamp)
+            {
+                this.setTimeStamp = true;
+            }
+        }
+    }
+
+    public virtual void OnCollisionEnter(Collision other)
+    {
+        checked
+        {
+            if (!this.isAlive)
+            {
+                this.applyFriction = this.applyFriction + 1;
+            }
+        }
+    }
+
+    public virtual void OnCollisionExit(Collision other)
+    {
+        checked
+        {
+            if (!this.isAlive)
+            {
+                this.applyFriction = this.applyFriction - 1;
+            }
+        }
+    }
+
+    public virtual void TurnAllTriggersSolid()
+    {
+        GameObject[] array = (GameObject[]) UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
+        for (int num = 0; num < array.Length; num = checked(num + 1))
+        {
+            if ((bool) array[num].collider)
+            {
+                array[num].collider.isTrigger = false;
+            }
+        }
+    }
+
+    public virtual void AddCash(float points, float conversionFactor)
+    {
+        if (!this.enableCash)
+        {
+            return;
+        }
+        int num = UnityBuiltins.parseInt(UnityBuiltins.parseInt(points) * conversionFactor);
+        checked
+        {
+            this.cash = this.cash + num;
+            int num2 = PlayerPrefs.GetInt("PlayerCash", 0);
+            int value = num2 + num;
+            PlayerPrefs.SetInt("PlayerCash", value);
+        }
+    }
+
+    public virtual IEnumerator CountCash(string reason, float points, float conversionFactor, float countdownSpeed)
+    {
+        if (!this.enableCash)
+        {
+            yield break;
+        }
+        int ipoints = UnityBuiltins.parseInt(points);
+        int cashAdd = UnityBuiltins.parseInt(ipoints * conversionFactor);
+        if (cashAdd == 0)
+        {
+            yield break;
+        }
+        float fval = ipoints;
+        int baseCashCount = this.cashCountUp;
+        this.cashBonusReason = reason;
+        this.cashBonusReasonValue = ipoints;
+        float yieldTime = Time.time + 0.5f;
+        while (!this.skipCashCount && Time.time < yieldTime)
+        {
+            yield return null;
+        }
+        while (this.cashBonusReasonValue > 0 && !this.skipCashCount)
+        {
+            fval -= Time.deltaTime * countdownSpeed;
+            this.cashBonusReasonValue = UnityBuiltins.parseInt(fval);
+            this.cashCountUp = checked((int)((ipoints - this.cashBonusReasonValue) * conversionFactor + baseCashCount));
+            yield return null;
+        }
+        this.cashCountUp = checked(baseCashCount + cashAdd);
+        this.cashBonusReason = string.Empty;
+        this.cashBonusReasonValue = 0;
+    }
+
+    public virtual IEnumerator DoNewHighScoreAnimation()
+    {
+        if (!this.enableCash)
+        {
+            yield break;
+        }
+        yield return new WaitForSeconds(this.yourScoreUI.yieldOnStartTime);
+        this.highScoreNumb.gameObject.active = false;
+        this.highScoreText.gameObject.active = false;
+        this.yourScoreText.text = "New High Score!";
+        this.StartCoroutine(GarletecUtils.LongWiggle(this.yourScoreText.transform));
+        Vector3 localPosition = this.scoreNumText.transform.localPosition;
+        localPosition.x = 0f;
+        this.scoreNumText.transform.localPosition = localPosition;
+    }
+
+    public virtual void SkipCashCount()
+    {
+        this.skipCashCount = true;
+    }
+
+    public virtual IEnumerator DoCashCountUp()
+    {
+        if (!this.enableCash)
+        {
+            yield break;
+        }
+        float distancePoints = MathS.Max(this.distanceTraveled - 1000f, 0f);
+        float wheeliePoints = this.totalWheelieDur;
+        this.cashTotalUI.gameObject.SetActiveRecursively(false);
+        this.AddCash(distancePoints, 0.01f);
+        this.AddCash(wheeliePoints, 1f);
+        while (!this.cashBonusUI.finishedScrolling)
+        {
+            yield return null;
+        }
+        yield return this.StartCoroutine_Auto(this.CountCash("Distance", distancePoints, 0.01f, 1000f));
+        yield return this.StartCoroutine_Auto(this.CountCash("Wheelie Time", wheeliePoints, 1f, 20f));
+        if (this.cash != 0)
+        {
+            yield return new WaitForSeconds(0.2f);
+        }
+        this.cashBonusReason = string.Empty;
+        this.cashCountUp = this.cash;
+        this.cashTotalUI.gameObject.SetActiveRecursively(true);
+        this.cashTotalUI.StartCoroutine_Auto(this.cashTotalUI.DoScroll());
+    }
+
+    public virtual IEnumerator SubmitScoreAndAchievements()
+    {
+        this.iscore = UnityBuiltins.parseInt(this.score);
+        if (this.curGameMode == 1)
+        {
+            string key = "StoryHighScore" + this.curGameLevel + this.bikeSettings.bikeModel.name;
+            int curStoryHighScore = PlayerPrefs.GetInt(key, 0);
+            if (!(this.score <= curStoryHighScore))
+            {
+                this.storyHighScore = checked((int) this.score);
+                PlayerPrefs.SetInt(key, checked((int) this.score));
+            }
+            else
+            {
+                this.storyHighScore = curStoryHighScore;
+            }
+            yield break;
+        }
+        if (this.iscore > this.hiScore)
+        {
+            this.hiScore = this.iscore;
+            this.StartCoroutine_Auto(this.DoNewHighScoreAnimation());
+        }
+        if (!this.busted)
+        {
+            this.globalScoreHandler.StartCoroutine_Auto(this.globalScoreHandler.SubmitScore(this.iscore, checked((int) this.playTime), UnityBuiltins.parseInt(this.longestWheelieDur), this.hiScore, false));
+        }
+        yield return new WaitForSeconds(1f);
+        if (this.canJump && this.jumpingCharacterType == JumpingCharacterType.Megan)
+        {
+            PlayerPrefs.SetInt("MeganSemisJumped", this.meganSemisJumped);
+            PlayerPrefs.SetInt("MeganJumpTotal", this.meganJumpTotal);
+        }
+        GameCenter.ReportScore(this.iscore, "TopScores");
+        GameCenter.ReportScore(UnityBuiltins.parseInt(this.longestWheelieDur), "LongestWheelies");
+        this.achievementUI.ReportCompletedAchievements();
+    }
+
+    public virtual void EndStoryLevel()
+    {
+        this.DisableNailWarnings();
+        this.endingLevel = true;
+        GameObject gameObject = this.levelPassedUI;
+        gameObject.SetActiveRecursively(true);
+        this.FinishWheelie();
+        this.bikeState.StopAllSound();
+        this.lastSpeed = this.playerSpeed;
+        IEnumerator routine = FinalizeGame();
+        this.StartCoroutine_Auto(routine);
+        this.CalculateBonusAmount();
+        this.passedFinishlineSpeed = this.playerSpeed;
+        this.passedFinishline = true;
+        this.playerSpeed = 0f;
+        this.isAlive = false;
+        this.setSpeed = false;
+        this.guiInteraction.enableTouchRegionHack = false;
+        int nextLevel = checked(this.curGameLevel + 1);
+        if (nextLevel == this.curMaxLevel && nextLevel < this.bikeSettings.storyModeSettings.storyLevelSettings.Length)
+        {
+            this.bonusText.StartBonus("New Level Unlocked!", this.levelUnlockedSound, true, 5.2f);
+            this.curMaxLevel = checked(this.curMaxLevel + 1);
+            PlayerPrefs.SetInt("CurrentMaxLevel" + this.bikeSettings.bikeModel.name, this.curMaxLevel);
+        }
+    }
+
+    public virtual void CalculateBonusAmount()
+    {
+        if (!this.calculateBonusAmount)
+        {
+            Debug.LogError("Could not calculate bonus amount due to variable 'qualify amounts' on " + this.bikeSettings.bikeModel.name + " not properly set or formatted");
+            return;
+        }
+        string key = "AwardsEarned" + this.bikeSettings.bikeModel + this.curGameLevel;
+        if (!(this.score < this.curAwardQualifyAmount2))
+        {
+            if (this.curAwardAmount < 3)
+            {
+                PlayerPrefs.SetInt(key, 3);
+            }
+            this.curAwardAmount = 3;
+        }
+        else if (!(this.score < this.curAwardQualifyAmount1))
+        {
+            if (this.curAwardAmount < 2)
+            {
+                PlayerPrefs.SetInt(key, 2);
+            }
+            this.curAwardAmount = 2;
+        }
+        else
+        {
+            if (this.curAwardAmount < 1)
+            {
+                PlayerPrefs.SetInt(key, 1);
+            }
+            this.curAwardAmount = 1;
+        }
+        int curAwardAmount = this.curAwardAmount;
+        this.levelEndAward.SetCurrentAward(curAwardAmount);
+    }
+
+    public virtual void PlayNextLevel()
+    {
+        int num = checked(this.curGameLevel + 1);
+        if (num < this.bikeSettings.storyModeSettings.storyLevelSettings.Length)
+        {
+            PlayerPrefs.SetInt("CurrentLevel", num);
+        }
+        IEnumerator routine = RestartGame();
+        this.StartCoroutine_Auto(routine);
+    }
+
+    public virtual IEnumerator GotBusted()
+    {
+        if (globalState.trafficDir.evadingCop)
+        {
+            yield break;
+        }
+        this.FinishWheelie();
+        this.globalState.trafficDir.GotBusted();
+        this.busted = true;
+        IEnumerator routine = PlayerDeath((GameObject) null, true);
+        this.StartCoroutine_Auto(routine);
+        IEnumerator routine2 = PullOverDelay();
+        this.StartCoroutine_Auto(routine2);
+        this.cameraFollowStrength = 0.3f;
+        float num = 0.2f;
+        yield return new WaitForSeconds(num);
+        if ((UnityEngine.Object) this.bustedSound != (UnityEngine.Object) null)
+        {
+            AudioSource audioSource = this.audioSource;
+            AudioClip audioClip = this.bustedSound;
+            audioSource.PlayOneShot(audioClip);
+        }
+    }
+
+    public virtual IEnumerator PullOverDelay()
+    {
+        yield return new WaitForSeconds((float)4);
+        this.globalScoreHandler.StartCoroutine_Auto(this.globalScoreHandler.SubmitScore(this.iscore, checked((int) this.playTime), UnityBuiltins.parseInt(this.longestWheelieDur), this.hiScore, false));
+        this.pullOver = true;
+        this.pullOverStartTime = Time.time;
+        this.pullOverStartPos = this._transform.position.x;
+        yield return new WaitForSeconds((float)6);
+        CommitLocalStatsToPlayerPrefs();
+    }
+
+    public virtual IEnumerator PlayerDeath(GameObject other, bool bustedDeath)
+    {
+        if (!this.isAlive)
+        {
+            yield break;
+        }
+        this.globalState.guiInteraction.enableTouchRegionHack = false;
+        if ((UnityEngine.Object)this.warningIcon != (UnityEngine.Object)null)
+            this.warningIcon.DisableLaneWarnings(true);
+        this.StartCoroutine_Auto(this.FinalizeGame());
+        this.crashTime = Time.time;
+        this.wheelie = false;
+        this.curWheelieCombo = 0;
+        this.curJumpCombo = 0;
+        this.curSlalomCombo = 0;
+        this.curConeCombo = 0;
+        this.curGiftCombo = 0;
+        this.inGameScoreObj.active = false;
+        this.pauseButton.SetActiveRecursively(false);
+        this.bonusText.gameObject.active = false;
+        this.kudosText.gameObject.active = false;
+        this.DisableNailWarnings();
+        this.SuspensionCrunch(false);
+        this.StopConstantShake();
+        GameObject gameObject8 = this.gageObject;
+        gameObject8.SetActiveRecursively(false);
+        GameObject gameObject9 = this.shockIcon.gameObject;
+        gameObject9.SetActiveRecursively(false);
+        if (!bustedDeath)
+        {
+            this.isAlive = false;
+            float volume = AudioListener.volume;
+            if (!(volume <= 0f))
+            {
+                iPhoneUtils.Vibrate();
+            }
+            this.countDownObject.StopCountdown();
+            if (!(this.jumpingCharacterType == JumpingCharacterType.Krypton && this.nailDeath))
+            {
+                AudioSource audioSource = this.audioSource;
+                AudioClip audioClip = this.crashsnd;
+                audioSource.PlayOneShot(audioClip);
+            }
+            Time.fixedDeltaTime = 0.033f;
+            Time.maximumDeltaTime = 0.067f;
+            this.sidewallCollisionLeft.gameObject.active = true;
+            this.sidewallCollisionRight.gameObject.active = true;
+            this.roadCollision.active = true;
+            this.SetBikeFX(BikeFXState.Off, BikeFXState.Off, BikeFXState.Off);
+            Transform oldRider = this.animatedRider.transform;
+            this.animatedRider.SetActiveRecursively(false);
+            this.ragdollInstance = UnityEngine.Object.Instantiate(this.ragdollRider, this.riderReference.position, this.riderReference.rotation) as GameObject;
+            Transform bip001 = this.ragdollInstance.transform.Find("Bip001");
+            if ((UnityEngine.Object)bip001 != (UnityEngine.Object)null)
+                GarletecUtils.CopyTransformHeirarchy(oldRider, bip001);
+
+            if (!this.inJump)
+            {
+                this.highResBike.SetActiveRecursively(true);
+            }
+
+            if ((bool)this.shadowPlane)
+            {
+                UnityEngine.Object.Destroy(this.shadowPlane.gameObject);
+            }
+            if ((bool)this.animatedBikeModel && this.jumpUpdate)
+            {
+                this.highResBike.transform.localPosition = this.animatedBikeModel.transform.localPosition;
+            }
+            riderCollision riderCollision2 = (riderCollision) this.ragdollInstance.GetComponentInChildren(typeof(riderCollision));
+            float xDir = -this._transform.position.x * UnityEngine.Random.Range(2.5f, 5f);
+            float upForce = MathS.Clamp(this.playerSpeed * 2f, 0f, 150f);
+            riderCollision2.rigidbody.AddForce(new Vector3(xDir, upForce, -9f), ForceMode.Impulse);
+            float[] torqueParams = new float[3];
+            int i = 0;
+            while (i < 3)
+            {
+                torqueParams[i] = UnityEngine.Random.Range(-this.playerSpeed * 0.15f, this.playerSpeed * 0.15f);
+                if (torqueParams[i] < 0f)
+                {
+                    torqueParams[i] = torqueParams[i] - 10f;
+                }
+                else if (torqueParams[i] > 0f)
+                {
+                    torqueParams[i] = torqueParams[i] + 10f;
+                }
+                i = checked(i + 1);
+            }
+            riderCollision2.rigidbody.AddTorque(new Vector3(torqueParams[0], torqueParams[1], 0f), ForceMode.Impulse);
+            Transform transform3 = this.ragdollInstance.transform;
+            Vector3 riderPos = transform3.position;
+            Quaternion riderQuat = transform3.rotation;
+            transform3.parent = null;
+            transform3.position = riderPos;
+            transform3.rotation = riderQuat;
+            Physics.gravity = new Vector3(0f, -14f, 0f);
+            this.CameraShake(new Vector3(this.playerSpeed * 0.005f, this.playerSpeed * 0.005f, this.playerSpeed * 0.005f), new Vector3(0f, 0f, this.playerSpeed * 0.07f), 1f);
+            if ((bool)this.ragdollInstance.animation)
+            {
+                this.ragdollInstance.animation.Stop();
+            }
+            this.bikeState.OnCrashed();
+            this._rigidbody.isKinematic = false;
+            this.TurnAllTriggersSolid();
+            this.StartCoroutine_Auto(this.OneFramePause());
+            yield return new WaitForSeconds(0.1f);
+            this.crashForce = true;
+            yield return new WaitForSeconds(0.1f);
+            this.crashForce = false;
+            yield return new WaitForSeconds(0.4f);
+            this.bikeFriction = true;
+        }
+        else
+        {
+            this.bikeState.OnBusted();
+        }
+    }
+
+    public virtual IEnumerator RestartGame()
+    {
+        this.achievementUI.ReportCompletedAchievements();
+        this.CommitLocalStatsToPlayerPrefs();
+        Time.timeScale = 1e-05f;
+        yield return null;
+        this.countDownObject.StartCountdown(true);
+        this.SpawnPlayer();
+        this.Restart();
+        this.globalState.roadDir.Restart();
+        this.diffProg.Restart();
+        if ((UnityEngine.Object)this.coneHandler != (UnityEngine.Object)null)
+        {
+            this.coneHandler.Restart();
+        }
+        this.globalState.Restart();
+        if ((UnityEngine.Object)this.copLights != (UnityEngine.Object)null)
+        {
+            this.copLights.Restart();
+        }
+        if ((UnityEngine.Object)this.warningIcon != (UnityEngine.Object)null)
+        {
+            this.warningIcon.Restart();
+        }
+        this.nailWarningLeft.fltTireAudio.Restart();
+        if ((bool)this.shockIcon)
+        {
+            GameObject gameObject = this.shockIcon.gameObject;
+            if (gameObject.active)
+            {
+                this.shockIcon.Restart();
+            }
+        }
+        Resources.UnloadUnusedAssets();
+        GC.Collect();
+        yield return null;
+        Time.timeScale = 1f;
+    }
+
+    public virtual IEnumerator ContinueScreen()
+    {
+        globalState.trafficDir.ClearAllCarsFromHighway();
+        yield return new WaitForSeconds((float)2);
+        continueUI.SetActiveRecursively(true);
+        yield return new WaitForSeconds((float)1);
+        StartCoroutine(GarletecUtils.Wiggle(continueText));
+        yield return new WaitForSeconds((float)3);
+        continueUI.SetActiveRecursively(false);
+        SpawnPlayer();
+    }
+
+    public virtual void CommitLocalScore(int score)
+    {
+        LocalScore[] localScores = new LocalScore[10];
+        LocalScore[] tempScores = new LocalScore[10];
+        int num;
+        for (num = 0; num < 10; num = checked(num + 1))
+        {
+            int rank = checked(num + 1);
+            localScores[num] = new LocalScore();
+            localScores[num].playerName = PlayerPrefs.GetString("PlayerName" + rank, NameField.GetDefaultNameChange());
+            localScores[num].score = PlayerPrefs.GetInt("Score" + rank, -1);
+            tempScores[num] = new LocalScore();
+        }
+        for (num = 0; num < 10; num = checked(num + 1))
+        {
+            if (score > localScores[num].score)
+            {
+                tempScores[num].score = score;
+                tempScores[num].playerName = PlayerPrefs.GetString("Player Name", NameField.GetDefaultNameChange());
+                this.lastLocalIndex = num;
+                break;
+            }
+            tempScores[num] = localScores[num];
+        }
+        for (int num11 = checked(num + 1); num11 < 10; num11 = checked(num11 + 1))
+        {
+            tempScores[num11] = localScores[checked(num11 - 1)];
+        }
+        for (num = 0; num < 10; num = checked(num + 1))
+        {
+            int rank = checked(num + 1);
+            PlayerPrefs.SetString("PlayerName" + rank, tempScores[num].playerName);
+            PlayerPrefs.SetInt("Score" + rank, tempScores[num].score);
+        }
+    }
+
+    public virtual void NameChanged()
+    {
+        if (this.isAlive)
+        {
+            return;
+        }
+        if ((bool)this.globalScoreHandler)
+        {
+            IEnumerator routine = this.globalScoreHandler.ResubmitScore();
+            this.globalScoreHandler.StartCoroutine_Auto(routine);
+        }
+        if (this.lastLocalIndex != -1 && this.didUpdateStats)
+        {
+            PlayerPrefs.SetString("PlayerName" + checked(this.lastLocalIndex + 1), PlayerPrefs.GetString("Player Name", NameField.GetDefaultNameChange()));
+        }
+    }
+
+    public virtual void CommitLocalStatsToPlayerPrefs()
+    {
+        if (this.didUpdateStats)
+        {
+            return;
+        }
+        if (this.isAlive && !this.busted)
+        {
+            return;
+        }
+        int gameTime = this.gameTime;
+        float score = this.score;
+        if (this.set5kPref)
+        {
+            PlayerPrefs.SetInt("ReceivedScoreAchievement5k", 1);
+        }
+        if (this.set10kPref)
+        {
+            PlayerPrefs.SetInt("ReceivedScoreAchievement10k", 1);
+        }
+        checked
+        {
+            this.totalGamesPlayed = this.totalGamesPlayed + 1;
+            PlayerPrefs.SetInt("TotalGamesPlayed", this.totalGamesPlayed);
+            PlayerPrefs.SetInt("LastPlaytime", gameTime);
+            this.totalPlaytime += gameTime;
+            PlayerPrefs.SetInt("TotalPlaytime", (int)this.totalPlaytime);
+            this.averagePlaytime = this.totalPlaytime / this.totalGamesPlayed;
+            PlayerPrefs.SetInt("AveragePlaytime", (int)this.averagePlaytime);
+            if (!(gameTime <= this.longestPlaytime))
+            {
+                this.longestPlaytime = gameTime;
+                PlayerPrefs.SetInt("LongestPlaytime", gameTime);
+            }
+            this.totalScore = (int)(this.totalScore + score);
+            PlayerPrefs.SetInt("TotalScore", this.totalScore);
+            this.averageScore = this.totalScore / this.totalGamesPlayed;
+            PlayerPrefs.SetInt("AverageScore", this.averageScore);
+            PlayerPrefs.SetInt("LastScore", (int)score);
+            PlayerPrefs.SetInt("High Score", this.hiScore);
+            PlayerPrefs.SetFloat("LongestWheelie", this.longestWheelie);
+            PlayerPrefs.SetInt("PlayerHasWheelied", this.playerHasWheelied);
+            PlayerPrefs.SetInt("BestJump", this.bestJump);
+            if (this.setNewHighScore || this.firstTimePlayingCurChar)
+            {
+                PlayerPrefs.SetInt("CharHighScore_" + this.bikeSettings.name, (int)this.score);
+            }
+            if (this.busted)
+            {
+                PlayerPrefs.SetInt("BustedByCops", this.bustedTotal + 1);
+            }
+            if (this.copLights.evadedCount > 0)
+            {
+                PlayerPrefs.SetInt("EvadedCops", this.evadedCopsTotal + this.copLights.evadedCount);
+            }
+            if (!(this.copLights.fastestEvadeTime >= this.fastestEvadeTime))
+            {
+                PlayerPrefs.SetFloat("FastestEvadeTime", this.copLights.fastestEvadeTime);
+            }
+            if (this.totalGiftsThisCycle > 0)
+            {
+                PlayerPrefs.SetInt("TotalGifts", this.totalGifts + this.totalGiftsThisCycle);
+            }
+            this.copLights.ResetCopStats();
+            PlayerPrefs.SetInt("CarsPassed", this.totalCarsPassed);
+            if (score < 10000f)
+            {
+                this.chain10k = 0;
+            }
+            PlayerPrefs.SetInt("Chain10K", this.chain10k);
+            if (score < 15000f)
+            {
+                this.chain15k = 0;
+            }
+            PlayerPrefs.SetInt("Chain15K", this.chain15k);
+            if (score < 20000f)
+            {
+                this.chain20k = 0;
+            }
+            PlayerPrefs.SetInt("Chain20K", this.chain20k);
+            this.globalState.trafficDir.WritePlayerPrefs();
+            CommitLocalScore((int)score);
+            this.didUpdateStats = true;
+        }
+    }
+
+    public virtual IEnumerator FinalizeGame()
+    {
+        this.gameEndTime = checked((int)Time.time);
+        this.gameTime = checked(this.gameEndTime - this.gameStartTime);
+        if (!(this.longestWheelieDur <= this.longestWheelie))
+        {
+            this.longestWheelie = this.longestWheelieDur;
+        }
+        IEnumerator routine = SubmitScoreAndAchievements();
+        this.StartCoroutine_Auto(routine);
+        if (this.curGameMode == 1 && this.endingLevel)
+        {
+            AudioSource audioSource = this.audioSource;
+            AudioClip audioClip = this.levelPassedSound;
+            audioSource.clip = audioClip;
+            this.audioSource.loop = true;
+            this.audioSource.volume = 1f;
+            this.audioSource.Play();
+            yield break;
+        }
+        if (this.busted)
+        {
+            this.bustedText.active = true;
+            float num = 3f;
+            yield return new WaitForSeconds(num);
+            this.bustedText.active = false;
+        }
+        else
+        {
+            float num2 = 0.6f;
+            yield return new WaitForSeconds(num2);
+        }
+        GameObject gameObject = this.endGameUI;
+        gameObject.SetActiveRecursively(true);
+        AudioSource audioSource2 = this.audioSource;
+        AudioClip audioClip2 = this.gameOverSound;
+        audioSource2.PlayOneShot(audioClip2);
+        IEnumerator routine2 = DoCashCountUp();
+        this.StartCoroutine_Auto(routine2);
+    }
+
+    public virtual void OnTriggerEnter(Collider other)
+    {
+        if (this.busted)
+        {
+            return;
+        }
+        if (!this.isAlive)
+        {
+            return;
+        }
+        if (other.gameObject.tag == "JumpTrigger")
+        {
+            return;
+        }
+        if (other.gameObject.tag == "GiftTrigger")
+        {
+            return;
+        }
+        if (other.gameObject.tag == "IgnoreCollision")
+        {
+            return;
+        }
+        this.StartCoroutine_Auto(this.PlayerDeath(other.gameObject, false));
+    }
+
+    public virtual void JumpedSemi()
+    {
+        if (this.jumpingCharacterType == JumpingCharacterType.Megan)
+        {
+            checked
+            {
+                int meganSemisJumped = this.meganSemisJumped;
+                this.meganSemisJumped = meganSemisJumped + 1;
+                if (this.meganSemisJumped == 20)
+                {
+                    this.achievementUI.ShowAchievement("MeganJump20Semis");
+                }
+            }
+        }
+    }
+
+    public virtual void PlayJumpAnimation(bool transition, float distFromRamp)
+    {
+        if (this.jumpingCharacterType == JumpingCharacterType.Megan)
+        {
+            if (this.suspensionCrunching || this.shockIcon.percent < 0.6f)
+            {
+                this.curJumpAnim = "Jumping";
+                this.curLandAnim = "Landing";
+            }
+            else if (distFromRamp < 3f)
+            {
+                this.shockIcon.StartCoroutine_Auto(this.shockIcon.SpringUp());
+                this.shockIcon.SetPercent(0f, false);
+                this.AddScoreEx(100, this.jumpBonusPosition, new Vector3(0f, 1f, 0f), BonusType.JumpTrick, "Backflip ");
+                this.curJumpAnim = "JumpingBackflip";
+                this.curLandAnim = "LandingBackflip";
+                this.StartCoroutine_Auto(this.BounceZoom(-3f, 0.8f));
+                this.bikeState.StartCoroutine_Auto(this.bikeState.PlayVoiceDialog(VocalSampleType.Jump));
+                this.inBackflip = true;
+            }
+            else if (distFromRamp <= 10f && transition)
+            {
+                this.shockIcon.StartCoroutine_Auto(this.shockIcon.SpringUp());
+                this.shockIcon.SetPercent(0f, false);
+                this.AddScoreEx(75, this.jumpBonusPosition, new Vector3(0f, 1f, 0f), BonusType.JumpTrick, "Superman ");
+                this.curJumpAnim = "JumpingSuperman";
+                this.curLandAnim = "LandingSuperman";
+                this.StartCoroutine_Auto(this.BounceZoom(-2.5f, 0.8f));
+                this.bikeState.StartCoroutine_Auto(this.bikeState.PlayVoiceDialog(VocalSampleType.Jump));
+            }
+            else if (distFromRamp < 14f && !transition)
+            {
+                this.shockIcon.StartCoroutine_Auto(this.shockIcon.SpringUp());
+                this.shockIcon.SetPercent(0f, false);
+                this.AddScoreEx(50, this.jumpBonusPosition, new Vector3(0f, 1f, 0f), BonusType.JumpTrick, "Whip ");
+                if (this._transform.position.x < 0f)
+                {
+                    this.curJumpAnim = "JumpingWhipRight";
+                    this.curLandAnim = "LandingWhipRight";
+                }
+                else
+                {
+                    this.curJumpAnim = "JumpingWhipLeft";
+                    this.curLandAnim = "LandingWhipLeft";
+                }
+                this.StartCoroutine_Auto(this.BounceZoom(-2f, 0.8f));
+            }
+            else
+            {
+                this.StartCoroutine_Auto(this.BounceZoom(-1.5f, 0.8f));
+                if (transition)
+                {
+                    return;
+                }
+                this.curJumpAnim = "Jumping";
+                this.curLandAnim = "Landing";
+            }
+        }
+        else
+        {
+            this.curJumpAnim = "Jumping";
+            this.curLandAnim = "Landing";
+        }
+        float time = 0f;
+        if (transition)
+        {
+            time = this.animatedBikeAnimation["Jumping"].time;
+        }
+        this.animatedBikeAnimation.Play(this.curJumpAnim);
+        this.riderAnimations.Play(this.curJumpAnim);
+        if (transition)
+        {
+            AnimationState animationState = this.animatedBikeAnimation[this.curJumpAnim];
+            animationState.time = time;
+            Animation animation = this.riderAnimations;
+            AnimationState animationState2 = animation[this.curJumpAnim];
+            animationState2.time = time;
+        }
+    }
+
+    public virtual void StartJump()
+    {
+        if (!this.canJump)
+        {
+            return;
+        }
+        this.inJump = true;
+        this.curJumpScore = 0f;
+        this.riderAnimations.Stop();
+        this.animatedBikeAnimation.Stop();
+        this.FinishWheelie();
+        this.bikeState.OnJump();
+        this.highResBike.SetActiveRecursively(false);
+        this.animatedBikeModel.SetActiveRecursively(true);
+        this.jumpUpdate = true;
+        this.landing = false;
+        this.jumpStartDistance = this.distanceTraveled;
+        this.PlayJumpAnimation(false, this.distanceTraveled - this.wheelieEndDist);
+    }
+
+    public virtual void SetConstantShake(Vector3 positionRange, Vector3 angleRange)
+    {
+        this.constantShake.posMagnitude = positionRange.magnitude;
+        this.constantShake.angleMagnitude = angleRange.magnitude;
+        this.constantShake.positionRange = positionRange;
+        this.constantShake.angleRange = angleRange;
+    }
+
+    public virtual void StopConstantShake()
+    {
+        this.constantShake.posMagnitude = (this.constantShake.angleMagnitude = 0f);
+        this.constantShake.positionRange = (this.constantShake.angleRange = Vector3.zero);
+    }
+
+    public virtual void CameraShake(Vector3 positionRange, Vector3 angleRange, float duration)
+    {
+        CameraShakeParams @params = new CameraShakeParams();
+        @params.posMagnitude = positionRange.magnitude;
+        @params.angleMagnitude = angleRange.magnitude;
+        @params.positionRange = positionRange;
+        @params.angleRange = angleRange;
+        @params.duration = duration;
+        this.CameraShake(@params);
+    }
+
+    public virtual void CameraShake(CameraShakeParams @params)
+    {
+        if (!(Time.time >= this.shake.endTime))
+        {
+            float num2 = MathS.Max(this.shake.posOffset.sqrMagnitude, this.shake.angleOffset.sqrMagnitude);
+            if (num2 > @params.positionRange.sqrMagnitude && num2 > @params.angleRange.sqrMagnitude)
+            {
+                return;
+            }
+        }
+        @params.posMagnitude = @params.positionRange.magnitude;
+        @params.angleMagnitude = @params.angleRange.magnitude;
+        this.shake.@params = @params;
+        this.shake.startTime = Time.time;
+        this.shake.endTime = Time.time + @params.duration;
+    }
+
+    public virtual void CameraZoom(float val, float duration)
+    {
+        if (!this.allowZoomFX)
+        {
+            return;
+        }
+        this.zoom.startTime = Time.time;
+        this.zoom.endTime = Time.time + duration;
+        this.zoom.duration = duration;
+        this.zoom.startValue = this.curZoomValue;
+        this.zoom.endValue = val;
+    }
+
+    public virtual void EnableAnimatedRider(bool activateRecursively)
+    {
+        this.animatedRider.SetActiveRecursively(true);
+        if ((bool)activateRecursively)
+        {
+            this.highResBike.SetActiveRecursively(true);
+        }
+        else
+        {
+            this.highResBike.active = true;
+        }
+        if ((bool)this.hasLeanAnimations)
+        {
+            this.leanLeft.enabled = true;
+            this.leanRight.enabled = true;
+        }
+        this.riderAnimations.Play("Driving");
+    }
+
+    public virtual void ApplyBikeSettings()
+    {
+        this.bikeSettings = BikeSettings.GetBikeSettings();
+        if ((UnityEngine.Object)this.bikeSettings == (UnityEngine.Object)null)
+            return;
+        this.newHighScore = new AchievementDesc();
+        Material material = this.charSelectScreenPrefab.iconSelector.GetCurrentIconMaterial();
+        this.newHighScore.achievementTitle = "New Hero High Score";
+        this.newHighScore.achievementText = this.bikeSettings.charName;
+        this.newHighScore.achievementIcon = (Texture2D)material.mainTexture;
+        this.usesAnimatedBike = (UnityEngine.Object)this.bikeSettings.animatedBikeModel != (UnityEngine.Object)null;
+        this.hasHornCapability = this.bikeSettings.storyModeSettings.hasHornCapability;
+        this.hornHonkSound = this.bikeSettings.storyModeSettings.hornHonkSound;
+        this.hasTrickAnimations = this.bikeSettings.storyModeSettings.riderUsesWheelieAnimations;
+        if (this.curGameMode == 1)
+        {
+            int num = PlayerPrefs.GetInt("CurrentMaxLevel" + (object)((UnityEngine.Object)this.bikeSettings.bikeModel).name, 1);
+            this.curMaxLevel = num;
+        }
+        this.canJump = this.bikeSettings.storyModeSettings.canJump;
+        if (this.canJump)
+        {
+            this.jumpingCharacterType = this.bikeSettings.storyModeSettings.jumpingCharacterType;
+            this.jumpSensitivity = this.bikeSettings.storyModeSettings.jumpSensitivity;
+        }
+        else
+            this.jumpingCharacterType = JumpingCharacterType.None;
+        this.sensitivity = !this.lowSensitivity ? 40f : 25f;
+        float num2 = !this.lowSensitivity ? 1f : 0.8f;
+        this.hasWheelieCapability = this.bikeSettings.hasWheelieCapability;
+        float a = this.bikeSettings.wheelieSensitivity * num2;
+        this.wheelieSensitivity = a;
+        this.curWheelieSensitivity = a;
+        float num3 = this.bikeSettings.wheelieMaxSensitivity * num2;
+        this.wheelieMaxSensitivity = num3;
+        float wheelieStability = this.bikeSettings.wheelieStability;
+        this.wheelieStability = wheelieStability;
+        float wheelieMaxStability = this.bikeSettings.wheelieMaxStability;
+        this.wheelieMaxStability = wheelieMaxStability;
+        bool flag1 = this.bikeSettings.wheelieChangeOverTime;
+        this.wheelieChangeOverTime = flag1;
+        float wheelieChangeDuration = this.bikeSettings.wheelieChangeDuration;
+        this.wheelieChangeDuration = wheelieChangeDuration;
+        float trafficDeterminerSpeed = this.bikeSettings.maxAccelTarget;
+        this.maxAccelTarget = trafficDeterminerSpeed;
+        bool flag2 = this.bikeSettings.doWheelieEaseInOut;
+        this.doWheelieEaseInOut = flag2;
+        float wheeliePitch = this.bikeSettings.wheeliePitch;
+        this.wheeliePitch = wheeliePitch;
+        float soundLength = this.bikeSettings.wheelieLoopSound.length;
+        this.cachedWheeliePitchTime = soundLength;
+        this.GetCurrentWheelieBalanceCycleTime();
+        float wheelieBlipDelay = this.bikeSettings.wheelieBlipDelay;
+        this.wheelieBlipTime = wheelieBlipDelay;
+        bool flag4 = this.bikeSettings.useWheelieBalanceCycle;
+        this.useBalanceCycle = flag4;
+        bool flag5 = this.bikeSettings.giveWheelieBonus;
+        this.giveWheelieBonus = flag5;
+        int wheelieBonusIncrement = this.bikeSettings.wheelieBonusIncrement;
+        this.wheelieBonusIncrement = wheelieBonusIncrement;
+        int wheelieBonusMaxCombo = this.bikeSettings.wheelieBonusMaxCombo;
+        this.wheelieBonusMaxCombo = wheelieBonusMaxCombo;
+        bool flag6 = this.bikeSettings.doWheelieAchievements;
+        this.doWheelieAchievements = flag6;
+        bool allowZoomFx = this.bikeSettings.allowZoomFX;
+        this.allowZoomFX = allowZoomFx;
+        bool shakeOnWheelie = this.bikeSettings.cameraShakeOnWheelie;
+        this.cameraShakeOnWheelie = shakeOnWheelie;
+        CameraShakeParams cameraShakeOnWheelieParams = this.bikeSettings.cameraShakeOnWheelieParams;
+        this.cameraShakeOnWheelieParams = cameraShakeOnWheelieParams;
+        bool constantShakeOnWheelie = this.bikeSettings.constantShakeOnWheelie;
+        this.constantShakeOnWheelie = constantShakeOnWheelie;
+        CameraShakeParams shakeOnWheelieParams = this.bikeSettings.constantShakeOnWheelieParams;
+        this.constantShakeOnWheelieParams = shakeOnWheelieParams;
+        bool zoomOnWheelie = this.bikeSettings.cameraZoomOnWheelie;
+        this.cameraZoomOnWheelie = zoomOnWheelie;
+        float onWheelieValue = this.bikeSettings.cameraZoomOnWheelieValue;
+        this.cameraZoomOnWheelieValue = onWheelieValue;
+        float zoomOnWheelieDuration = this.bikeSettings.cameraZoomOnWheelieDuration;
+        this.cameraZoomOnWheelieDuration = zoomOnWheelieDuration;
+        float startOfGameAcceleration = this.bikeSettings.startOfGameAcceleration;
+        this.startOfGameAccel = startOfGameAcceleration;
+        float wheelieAcceleration = this.bikeSettings.wheelieAcceleration;
+        this.wheelieAccel = wheelieAcceleration;
+        float wheelieDeceleration = this.bikeSettings.wheelieDeceleration;
+        this.decel = wheelieDeceleration;
+        float tunnelAcceleration = this.bikeSettings.tunnelAcceleration;
+        this.accel = tunnelAcceleration;
+        float wheelieSpeed = this.bikeSettings.wheelieSpeed;
+        this.wheelieSpeed = wheelieSpeed;
+        bool wheelieIsUnstable = this.bikeSettings.wheelieIsUnstable;
+        this.wheelieIsUnstable = wheelieIsUnstable;
+        bool useWheelieSpeedGage = this.bikeSettings.useWheelieSpeedGage;
+        this.useWheelieSpeedGage = useWheelieSpeedGage;
+        bool usesBurst = this.bikeSettings.usesBurst;
+        this.usesBurst = usesBurst;
+        float burstDuration = this.bikeSettings.burstDuration;
+        this.burstDuration = burstDuration;
+        bool burstCanEndEarly = this.bikeSettings.burstCanEndEarly;
+        this.burstCanEndEarly = burstCanEndEarly;
+        float wheelieCooldownDuration = this.bikeSettings.wheelieCooldownDuration;
+        this.wheelieCooldownDuration = wheelieCooldownDuration;
+        bool hasBrakes = this.bikeSettings.hasBrakes;
+        this.hasBrakes = hasBrakes;
+        bool canOverheat = this.bikeSettings.canOverheat;
+        this.canOverheat = canOverheat;
+        float overheatRecoveryDuration = this.bikeSettings.overheatRecoveryDuration;
+        this.overheatRecoveryDuration = overheatRecoveryDuration;
+        float overheatSpeed = this.bikeSettings.overheatSpeed;
+        this.overheatSpeed = overheatSpeed;
+        float overheatCooldownSpeed = this.bikeSettings.overheatCooldownSpeed;
+        this.overheatCooldownSpeed = overheatCooldownSpeed;
+        float overheatCooldownWaitDuration = this.bikeSettings.overheatCooldownWaitDuration;
+        this.overheatCooldownWaitDuration = overheatCooldownWaitDuration;
+        bool throttleAnimation = this.bikeSettings.hasThrottleAnimation;
+        this.hasThrottleAnimation = throttleAnimation;
+        if (this.hasBrakes || this.usesBurst || this.useWheelieSpeedGage)
+        {
+            if ((UnityEngine.Object) this.gageObject != (UnityEngine.Object) null)
+            {
+                this.gageObject.SetActiveRecursively(true);
+                this.gage.burstStyle = this.usesBurst;
+                this.gage.downColor = this.bikeSettings.guageDownColor;
+                this.gage.upColor = this.bikeSettings.guageUpColor;
+                if ((UnityEngine.Object) this.bikeSettings.guageMaterial != (UnityEngine.Object) null)
+                    ((Component) this.gage).renderer.material = this.bikeSettings.guageMaterial;
+                this.gage.Restart();
+            }
+            this.giveWheelieBonus = false;
+        }
+        else if ((UnityEngine.Object) this.gageObject != (UnityEngine.Object) null)
+            this.gageObject.SetActiveRecursively(false);
+        if (this.jumpingCharacterType == JumpingCharacterType.Megan)
+            ((Component) this.shockIcon).gameObject.SetActiveRecursively(true);
+        else
+            ((Component) this.shockIcon).gameObject.SetActiveRecursively(false);
+        if ((bool) (UnityEngine.Object) this.highResBike)
+            UnityEngine.Object.Destroy((UnityEngine.Object) this.highResBike);
+        if ((bool) (UnityEngine.Object) this.animatedBikeModel)
+            UnityEngine.Object.Destroy((UnityEngine.Object) this.animatedBikeModel);
+        this.highResBike = UnityEngine.Object.Instantiate((UnityEngine.Object) this.bikeSettings.bikeModel, this.bikeReference.position, this.bikeReference.rotation) as GameObject;
+        if (this.usesAnimatedBike)
+        {
+            this.animatedBikeModel = UnityEngine.Object.Instantiate((UnityEngine.Object) this.bikeSettings.animatedBikeModel, this.bikeReference.position, this.bikeReference.rotation) as GameObject;
+            Component component = this.animatedBikeModel.GetComponent(typeof (Animation));
+            this.animatedBikeAnimation = component as Animation;
+            this.animatedBikeModel.transform.parent = this._transform;
+            this.animatedBikeModel.SetActiveRecursively(false);
+        }
+        else
+        {
+            this.animatedBikeModel = null;
+            this.animatedBikeAnimation = null;
+        }
+        if ((UnityEngine.Object) this.highResBike == (UnityEngine.Object) null)
+            UnityEngine.Debug.LogError((object) "A high res bike must be specified on the bike settings");
+        this.highResBike.transform.parent = this._transform;
+        Collider childOfType = this.highResBike.GetComponentInChildren(typeof (Collider)) as Collider;
+        if ((UnityEngine.Object) childOfType != (UnityEngine.Object) null)
+        {
+            this.playerFrontPos = childOfType.bounds.min.z;
+            this.playerRearPos = childOfType.bounds.max.z;
+        }
+        if ((UnityEngine.Object) this.bikeSettings.altBikeMaterial != (UnityEngine.Object) null)
+            this.highResBike.renderer.material = this.bikeSettings.altBikeMaterial;
+        if (this.hasBrakes)
+        {
+            Transform transform = this.highResBike.transform.Find("BrakeLight");
+            if ((bool) (UnityEngine.Object) transform)
+            {
+                GameObject gameObject2 = ((Component) transform).gameObject;
+                this.brakeLight = gameObject2;
+                this.brakeLight.SetActiveRecursively(false);
+            }
+            else
+                this.brakeLight = (GameObject) null;
+            this.distancePointMultiplier = 0.75f;
+        }
+        else
+        {
+            this.brakeLight = (GameObject) null;
+            this.distancePointMultiplier = 1f;
+        }
+        if ((bool) (UnityEngine.Object) this.ragdollRider)
+            UnityEngine.Object.Destroy((UnityEngine.Object) this.ragdollRider);
+        if ((bool) (UnityEngine.Object) this.animatedRider)
+            UnityEngine.Object.Destroy((UnityEngine.Object) this.animatedRider);
+        this.ragdollRider = UnityEngine.Object.Instantiate((UnityEngine.Object) this.bikeSettings.ragdollCharacter, this.riderReference.position, this.riderReference.rotation) as GameObject;
+        this.animatedRider = UnityEngine.Object.Instantiate((UnityEngine.Object) this.bikeSettings.animatedCharacter, this.riderReference.position, this.riderReference.rotation) as GameObject;
+        this.animatedRider.transform.parent = this._transform;
+        this.animatedRider.transform.localScale = this.riderReference.localScale;
+        (this.animatedRider.GetComponentInChildren(typeof (Renderer)) as Renderer).material = this.bikeSettings.characterMaterial;
+        (this.ragdollRider.GetComponentInChildren(typeof (Renderer)) as Renderer).material = this.bikeSettings.characterMaterial;
+        this.shadowPlane = (ShadowPlane) this.highResBike.GetComponentInChildren(typeof (ShadowPlane));
+        this.ragdollRider.SetActiveRecursively(false);
+        Component component1 = this.highResBike.GetComponent(typeof (BikeFX));
+        BikeFX bikeFx = component1 as BikeFX;
+        if ((bool) (UnityEngine.Object) bikeFx)
+        {
+            this.normalExhaustEffect = bikeFx.exhaustNormal;
+            this.wheelieExhaustEffect = bikeFx.exhaustWheelie;
+            this.overheatEffect = bikeFx.overheatEffect;
+        }
+        else
+        {
+            this.overheatEffect = null;
+            this.normalExhaustEffect = this.wheelieExhaustEffect = null;
+        }
+        if (!(bool) (UnityEngine.Object) this.normalExhaustEffect)
+            this.normalExhaustEffect = this.highResBike.GetComponentInChildren(typeof (ParticleEmitter)) as ParticleEmitter;
+        this.crashForceMultiplierMin = this.bikeSettings.characterCrashForceMultiplierMin;
+        this.crashForceMultiplierMax = this.bikeSettings.characterCrashForceMultiplierMax;
+        if ((UnityEngine.Object) this.ragdollRider == (UnityEngine.Object) null || (UnityEngine.Object) this.animatedRider == (UnityEngine.Object) null)
+            UnityEngine.Debug.LogError((object) "A ragdoll character and animated character must be specified on the bike settings");
+        this.riderAnimations = this.animatedRider.GetComponent(typeof (Animation)) as Animation;
+        this.hasLeanAnimations = this.bikeSettings.usesLeanAnimations;
+        this.leanAnimMaxAngle = this.bikeSettings.leanAnimMaxAngle;
+        if (this.jumpingCharacterType == JumpingCharacterType.Krypton)
+        {
+            this.kryptonRun = this.riderAnimations["Driving"];
+            this.syncAnimationToPlayerSpeed = true;
+            this.tal.noScreechSound = true;
+        }
+        else
+        {
+            this.kryptonRun = null;
+            this.syncAnimationToPlayerSpeed = false;
+            this.tal.noScreechSound = false;
+        }
+        if (this.hasLeanAnimations)
+        {
+            this.leanLeft = this.riderAnimations["LeanLeft"];
+            this.leanRight = this.riderAnimations["LeanRight"];
+            this.leanLeft.blendMode = AnimationBlendMode.Additive;
+            this.leanRight.blendMode = AnimationBlendMode.Additive;
+            this.leanLeft.wrapMode = WrapMode.ClampForever;
+            this.leanRight.wrapMode = WrapMode.ClampForever;
+            this.leanLeft.weight = 1f;
+            this.leanRight.weight = 1f;
+            this.leanLeft.normalizedSpeed = 0.0f;
+            this.leanRight.normalizedSpeed = 0.0f;
+            this.leanLeft.layer = 10;
+            this.leanRight.layer = 10;
+        }
+        else
+        {
+            this.leanLeft = this.leanRight = null;
+        }
+    }
+
+    public virtual float GetInputAcceleration(bool useCalibration)
+    {
+        float calibration = 0.0f;
+        if (useCalibration)
+            calibration = this.calibration;
+        float result = 0f;
+        if (this.touchControls)
+        {
+            if (Input.touchCount >= 1 && Input.touches[0].fingerId != this.wheelieFingerId)
+            {
+                float x = Input.touches[0].position.x;
+                if (!this.wasTouching)
+                {
+                    this.wasTouching = true;
+                    this.wasTouchingPos = x;
+                    x = 0.0f;
+                }
+                else
+                {
+                    x -= this.wasTouchingPos;
+                }
+                x /= Screen.width;
+                result = x;
+                this.oldAccel = result;
+            }
+            else
+            {
+                if (this.wasTouching)
+                {
+                    this.wasTouching = false;
+                    this.touchReleaseTime = Time.time;
+                }
+                float drift = (Time.time - this.touchReleaseTime) * 0.001f;
+                float low = MathS.Clamp(-drift, -0.05f, 0.0f);
+                float high = MathS.Clamp(drift, 0.0f, 0.05f);
+                result = MathS.Clamp(this.oldAccel + UnityEngine.Random.Range(low, high), -1f, 1f);
+                this.oldAccel = result;
+            }
+        }
+        else
+        {
+            result = -Input.acceleration.y - calibration;
+        }
+        return result;
+    }
+
+    public virtual void SetCalibration()
+    {
+        this.calibration = this.GetInputAcceleration(false);
+    }
+
+    public virtual IEnumerator DoCalibrationCountdown()
+    {
+        this.pauseButton.SetActiveRecursively(false);
+        float nextCountdownTime = Time.realtimeSinceStartup + 1f;
+        while (Time.realtimeSinceStartup < nextCountdownTime)
+        {
+            SetCalibration();
+            yield return null;
+        }
+        this.calibrationText.gameObject.active = true;
+        int countdown = 3;
+        while (countdown > 0)
+        {
+            this.calibrationText.text = string.Format("Resetting Tilt In {0}...", countdown);
+            nextCountdownTime = Time.realtimeSinceStartup + 1f;
+            while (Time.realtimeSinceStartup < nextCountdownTime)
+            {
+                this.SetCalibration();
+                yield return null;
+            }
+            countdown = checked(countdown - 1);
+        }
+        this.doCalibration = false;
+        this.calibrationText.gameObject.active = false;
+        this.pauseButton.SetActiveRecursively(true);
+    }
+
+    public virtual void ActivateBikeAndPlayerModel(bool activateRecursively)
+    {
+        this.EnableAnimatedRider(activateRecursively);
+    }
+
+    public virtual void SpawnPlayer()
+    {
+        this._transform.position = this.initialPos;
+        this._transform.rotation = this.initialRot;
+        this.inJump = false;
+        this.jumpUpdate = false;
+        this.landing = false;
+        this.wheelie = false;
+        this.overheatStartCooldownTime = 0.0f;
+        this.shoulderPassCount = 0;
+        this.wheelieStart = Time.time;
+        this.wheelieEndTime = Time.time;
+        this.overheatPercent = 0;
+        this.applyFriction = 0;
+        this.lastCarPassSide = CarPassSide.None;
+        this.lowSensitivity = PlayerPrefs.GetInt("LowSensitivity", 0) != 0;
+        this.audioSource.Stop();
+        ((Component) this.sidewallCollisionLeft).gameObject.active = false;
+        ((Component) this.sidewallCollisionRight).gameObject.active = false;
+        this.tal = (turnAndLean) this.GetComponent(typeof (turnAndLean));
+        this.ApplyBikeSettings();
+        if ((UnityEngine.Object) this._rigidbody == (UnityEngine.Object) null)
+            this._rigidbody = (Rigidbody) this.gameObject.AddComponent(typeof (Rigidbody));
+        this._rigidbody.isKinematic = true;
+        if ((bool) (UnityEngine.Object) this.ragdollInstance)
+            UnityEngine.Object.Destroy((UnityEngine.Object) this.ragdollInstance);
+        this.ActivateBikeAndPlayerModel(false);
+        this.SetBikeFX(BikeFXState.On, BikeFXState.Off, BikeFXState.Off);
+        Time.fixedDeltaTime = 0.05f;
+        Time.maximumDeltaTime = 0.1f;
+        Physics.gravity = new Vector3(0.0f, -14f, 0.0f);
+        this.playerSpeed = 0.0f;
+        this.tal.Restart();
+        this.bikeState.Restart();
+        this.bonusText.Restart();
+        this.kudosText.Restart();
+        this.pauseButton.SetActiveRecursively(true);
+        PauseButton pauseButton = this.pauseButton.GetComponent(typeof (PauseButton)) as PauseButton;
+        pauseButton.Restart();
+        if (PlayerPrefs.GetInt("AutoCalibrate", 0) == 1 && this.doCalibration)
+        {
+            this.countDownObject.StartCountdown(false);
+            this.StartCoroutine_Auto(this.DoCalibrationCountdown());
+        }
+        else
+            ((Component) this.calibrationText).gameObject.active = false;
+        this.inGameScoreObj.active = true;
+        this.isAlive = true;
+        this.nailDeath = false;
+        this.continueState = ContinueState.Countdown;
+    }
+
+    public virtual IEnumerator OneFramePause()
+    {
+        float oldTimeScale = Time.timeScale;
+        Time.timeScale = 0.0001f;
+        yield return null;
+        Time.timeScale = oldTimeScale;
+    }
+
+    public virtual void Awake()
+    {
+        Screen.sleepTimeout = (float) 0;
+        this.mainCamera = Camera.main;
+        this._transform = this.transform;
+        this.cameraTransform = this.globalState.cameraObject.transform;
+        this.leftShoulderPos = this.leftShoulder.transform.position.x;
+        this.rightShoulderPos = this.rightShoulder.transform.position.x;
+        this.sidewallCollisionLeftX = ((Collider) this.sidewallCollisionLeft).bounds.min.x;
+        this.sidewallCollisionRightX = ((Collider) this.sidewallCollisionRight).bounds.max.x;
+        this.doCalibration = true;
+        this.initialPos = this._transform.position;
+        this.initialRot = this._transform.rotation;
+        if ((bool) (UnityEngine.Object) this.endGameUIWithCash)
+        {
+            this.endGameUIWithCash.SetActiveRecursively(false);
+            if (this.enableCash)
+                this.endGameUI = this.endGameUIWithCash;
+        }
+        if ((bool) (UnityEngine.Object) this.endGameUINoCash)
+        {
+            this.endGameUINoCash.SetActiveRecursively(false);
+            if (!this.enableCash)
+                this.endGameUI = this.endGameUINoCash;
+        }
+        if ((UnityEngine.Object) this.levelPassedUI != (UnityEngine.Object) null)
+            this.levelPassedUI.SetActiveRecursively(false);
+        if ((UnityEngine.Object) this.bustedText != (UnityEngine.Object) null)
+            this.bustedText.SetActiveRecursively(false);
+        if (!(bool) (UnityEngine.Object) this.instantDeathButton)
+            return;
+        if (PlayerPrefs.GetString("Player Name", string.Empty) == "TestRiderQa")
+            this.instantDeathButton.active = true;
+        else
+            UnityEngine.Object.Destroy((UnityEngine.Object) this.instantDeathButton);
+    }
+
+    public virtual IEnumerator TouchFloatingTextPool()
+    {
+        int num = 0;
+        FloatingText3D[] array = this.floatingTextPool;
+        int length = array.Length;
+        while (num < length)
+        {
+            FloatingText3D floatingText3D = array[num];
+            floatingText3D.transform.position = Vector3.zero;
+            floatingText3D.SetText("Cache", Vector3.zero, 0.1f, Color.clear, false, 1f, (AudioClip) null, 1f, 0.0f);
+            yield return new WaitForSeconds(0.1f);
+            num = checked(num + 1);
+        }
+    }
+
+    public virtual IEnumerator DelayedDestroyGlobalScoreHandler()
+    {
+        GlobalScoreHandler oldGlobalScoreHandler = globalScoreHandler;
+        yield return new WaitForSeconds(5f);
+        if (!(bool) oldGlobalScoreHandler)
+        {
+            yield break;
+        }
+        GameObject gameObject = ((Component) oldGlobalScoreHandler).gameObject;
+        UnityEngine.Object.Destroy((UnityEngine.Object)gameObject);
+    }
+
+    public virtual void Restart()
+    {
+        this.didUpdateStats = false;
+        this.setTimeStamp = false;
+        this.finishingWheelie = false;
+        this.suspensionCrunching = false;
+        this.cameraFollowStrength = 0.0f;
+        this.cameraFollowVel = 0.0f;
+        this.cameraFollowX = 0.0f;
+        if ((bool) (UnityEngine.Object) this.globalScoreHandler)
+        {
+            this.StartCoroutine_Auto(this.DelayedDestroyGlobalScoreHandler());
+        }
+        if (this.curGameMode == 1)
+        {
+            this.passedFinishline = false;
+            this.curGameLevel = PlayerPrefs.GetInt("CurrentLevel", 0);
+            StoryLevelSettings storyLevelSettings = this.bikeSettings.storyModeSettings.GetStoryLevel(this.curGameLevel);
+            this.curStoryLevel = storyLevelSettings;
+            this.coneSoundSupression = 0.0f;
+            this.audioSource.loop = false;
+            this.audioSource.volume = 1f;
+            this.setSpeed = true;
+            this.endingLevel = false;
+            if (BikeSettings.CheckCurrentStoryModeReferences(this.curGameLevel))
+            {
+                this.curAwardAmount = PlayerPrefs.GetInt("AwardsEarned" + (object)this.bikeSettings.bikeModel + (object)this.curGameLevel, 0);
+                this.curAwardQualifyAmount1 = (float) this.curStoryLevel.award1Value;
+                this.curAwardQualifyAmount2 = (float) this.curStoryLevel.award2Value;
+                this.calculateBonusAmount = true;
+            }
+            else
+                this.calculateBonusAmount = false;
+        }
+        this.helmetEquipped = false;
+        this.helmetAmount = PlayerPrefs.GetInt("HCovNam", 0);
+        this.helmetButton.transform.position = new Vector3(1000f, 1000f, 1000f);
+        this.helmetButton.SetActiveRecursively(false);
+        this.charHighScore = PlayerPrefs.GetInt("CharHighScore_" + this.bikeSettings.name, 0);
+        if (this.canJump)
+        {
+            if (this.jumpingCharacterType == JumpingCharacterType.Megan)
+            {
+                this.meganSemisJumped = PlayerPrefs.GetInt("MeganSemisJumped", 0);
+                this.meganJumpTotal = PlayerPrefs.GetInt("MeganJumpTotal", 0);
+            }
+        }
+        else
+        {
+            this.meganJumpTotal = 0;
+            this.meganSemisJumped = 0;
+        }
+        this.roseAmount = 0;
+        this.burgerAmount = 0;
+        this.inBackflip = false;
+        if (PlayerPrefs.GetInt("ReceivedScoreAchievement5k", 0) == 0 && PlayerPrefs.GetInt("PossibleScore5kAchievement", 0) == 1)
+            this.possibleToMeet5kScoreAchievement = true;
+        else
+            this.possibleToMeet5kScoreAchievement = false;
+        if (CharIconSelector.give5kAchievement)
+        {
+            AchievementUI achievementUI = this.achievementUI;
+            achievementUI.ShowAchievement("Score5kWith4Characters");
+        }
+        if (CharIconSelector.give10kAchievement)
+        {
+            AchievementUI achievementUI2 = this.achievementUI;
+            achievementUI2.ShowAchievement("Score10kWith6Characters");
+        }
+        this.set5kPref = false;
+        this.set10kPref = false;
+        if (PlayerPrefs.GetInt("ReceivedScoreAchievement10k", 0) == 0 && PlayerPrefs.GetInt("PossibleScore10kAchievement", 0) == 1)
+            this.possibleToMeet10kScoreAchievement = true;
+        else
+            this.possibleToMeet10kScoreAchievement = false;
+        if (this.bikeSettings.bikeModel.name == "CafeRacer")
+            this.riderIsJohnny = true;
+        else
+            this.riderIsJohnny = false;
+        this.totalGiftsThisCycle = 0;
+        if (this.charHighScore == 0)
+            this.firstTimePlayingCurChar = true;
+        else
+            this.firstTimePlayingCurChar = false;
+        this.setNewHighScore = false;
+        this.gotGoodJump = false;
+        this.pullOver = false;
+        this.busted = false;
+        GameObject gameObject = new GameObject("Score Handler");
+        this.globalScoreHandler = (GlobalScoreHandler) gameObject.AddComponent(typeof(GlobalScoreHandler));
+        this.gameStartTime = checked((int) Time.time);
+        this.longestWheelie = PlayerPrefs.GetFloat("LongestWheelie", 0f);
+        this.bestJump = PlayerPrefs.GetInt("BestJump", 0);
+        this.totalCarsPassed = PlayerPrefs.GetInt("CarsPassed", 0);
+        this.chain10k = PlayerPrefs.GetInt("Chain10K", 0);
+        this.chain15k = PlayerPrefs.GetInt("Chain15K", 0);
+        this.chain20k = PlayerPrefs.GetInt("Chain20K", 0);
+        if (this.totalCarsPassed >= 500)
+            this.achievementUI.ShowAchievement("Pass500");
+        if (this.totalCarsPassed >= 1500)
+            this.achievementUI.ShowAchievement("Pass1500");
+        if (this.totalCarsPassed >= 5000)
+            this.achievementUI.ShowAchievement("Pass5000");
+        if (this.totalCarsPassed >= 10000)
+            this.achievementUI.ShowAchievement("Pass10000");
+        if (this.totalCarsPassed >= 15000)
+            this.achievementUI.ShowAchievement("Pass15000");
+        if (this.totalCarsPassed >= 20000)
+            this.achievementUI.ShowAchievement("Pass20000");
+        if (this.totalCarsPassed >= 30000)
+            this.achievementUI.ShowAchievement("Pass30000");
+        if (this.totalCarsPassed >= 40000)
+            this.achievementUI.ShowAchievement("Pass40000");
+        if (this.totalCarsPassed >= 50000)
+            this.achievementUI.ShowAchievement("Pass50000");
+        if (Facebook.HasPostedToWall())
+            this.achievementUI.ShowAchievement("Facebook");
+        this.longestPlaytime = (float) PlayerPrefs.GetInt("LongestPlaytime", 0);
+        this.totalPlaytime = (float) PlayerPrefs.GetInt("TotalPlaytime", 0);
+        this.lastPlaytime = (float) PlayerPrefs.GetInt("LastPlaytime", 0);
+        this.averagePlaytime = (float) PlayerPrefs.GetInt("AveragePlaytime", 0);
+        this.totalGamesPlayed = PlayerPrefs.GetInt("TotalGamesPlayed", 0);
+        this.averageScore = PlayerPrefs.GetInt("AverageScore", 0);
+        this.totalScore = PlayerPrefs.GetInt("TotalScore", 0);
+        this.hiScore = PlayerPrefs.GetInt("High Score", 0);
+        this.evadedCopsTotal = PlayerPrefs.GetInt("EvadedCops", 0);
+        this.bustedTotal = PlayerPrefs.GetInt("BustedByCops", 0);
+        this.fastestEvadeTime = PlayerPrefs.GetFloat("FastestEvadeTime", 10000f);
+        this.totalGifts = PlayerPrefs.GetInt("TotalGifts", 0);
+        this.score = 0;
+        this.longestWheelieDur = 0;
+        this.distanceTraveled = 0.0f;
+        this.scenarioDistanceTraveled = 0.0f;
+        this.curJumpScore = 0.0f;
+        this.jumpStartDistance = 0.0f;
+        this.playTime = 0.0f;
+        this.cash = 0;
+        this.laneSplits = 0;
+        this.achv_test = false;
+        this.achv_p10000 = false;
+        this.achv_p15000 = false;
+        this.achv_p20000 = false;
+        this.achv_p30000 = false;
+        this.achv_flattire = false;
+        this.carsPassed = 0;
+        this.brokeSlalom = false;
+        this.playerHasWheelied = PlayerPrefs.GetInt("PlayerHasWheelied", 0);
+        this.continueUI.SetActiveRecursively(false);
+        if (PlayerPrefs.GetInt("NumPlays") < 3)
+            this.Kudos(0.5f, "Tilt to steer!");
+        this.cameraTransform.localPosition = Vector3.zero;
+        this.mainCamera.fov = this.camFov;
+        this.shake = new CameraShakeState();
+        this.zoom = new CameraZoomState();
+        this.constantShake = new CameraShakeParams();
+        this.curZoomValue = 0.0f;
+        this.endGameUI.SetActiveRecursively(false);
+        if ((bool) (UnityEngine.Object) this.levelPassedUI)
+            this.levelPassedUI.SetActiveRecursively(false);
+    }
+
+    public virtual void Start()
+    {
+        this.floatingTextPool = new FloatingText3D[20];
+        for (int num = 0; num < this.floatingTextPool.Length; num = checked(num + 1))
+        {
+            FloatingText3D floatingText = UnityEngine.Object.Instantiate((UnityEngine.Object) this.floatingText) as FloatingText3D;
+            this.floatingTextPool[num] = floatingText;
+            floatingText.transform.parent = this.cameraTransform;
+        }
+        curGameMode = PlayerPrefs.GetInt("GameMode", 0);
+        if (curGameMode == 0)
+        {
+            distanceBasedScore = true;
+        }
+        else
+        {
+            distanceBasedScore = false;
+        }
+        IEnumerator routine = this.TouchFloatingTextPool();
+        this.StartCoroutine_Auto(routine);
+        this.camFov = this.mainCamera.fov;
+        this.canJump = false;
+        this.SpawnPlayer();
+        this.Restart();
+        if (this.curGameMode == 0)
+            this.countDownObject.StartCountdown(false);
+        else
+            this.countDownObject.StartCountdown(true);
+    }
+
+    public virtual void Main()
+    {
+    }
+}

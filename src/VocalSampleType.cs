@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum VocalSampleType {
+	None,
+	GiftPickup,
+	Jump,
+	Land,
+	PulledOver,
+	NailWarningVocals,
+	NailDeathVocals
+}

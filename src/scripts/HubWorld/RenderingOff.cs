@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+
+[Serializable]
+public class RenderingOff : MonoBehaviour
+{
+    void  Start (){
+        renderer.enabled = false;
+    }
+}
