@@ -2,5 +2,7 @@ using UnityEngine;
 
 public enum GameMode {
 	Story,
-	Survival
+	Survival,
+	StoryMode = 1,
+	Casual = 0
 }

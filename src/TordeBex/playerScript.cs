@@ -959,7 +959,7 @@ public class playerScript : MonoBehaviour
         }
         if (this.jumpingCharacterType == JumpingCharacterType.Krypton)
         {
-            TireAudioManager tireAudioManager = this.nailWarningLeft.fltTireAudio;
+            FlatTireAudio tireAudioManager = this.nailWarningLeft.fltTireAudio;
             tireAudioManager.StopAudio();
             this.riderAnimations.CrossFade("Jumping", 0f);
             this.jumpStartDistance = this.distanceTraveled;

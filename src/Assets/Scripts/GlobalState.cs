@@ -1,18 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public enum RandomCategory 
-{
-	
-	Gifts,
-	Billboards,		// The 8 regular billboards
-	CoinsVsFuel,	// Do we spawn a bunch of coins, or a bunch of fuel?
-	SwitchLanes,
-	TankPickup,
-	AxePickup,
-	Powerups
-}
-
 [System.Serializable]
 public class RandomHistory
 {

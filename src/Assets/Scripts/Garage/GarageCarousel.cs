@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum BikeClass
-{
-    Balanced,
-    Wheelie,
-    Neutral
-};
-
 [System.Serializable]
 public class BikePrefab
 {
