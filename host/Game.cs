@@ -16,6 +16,7 @@ public class Game
 		this.output = output;
 		iPhone = iPhoneLevel;
 		Engine.Reset();
+		Admob.Reset(); AppStore.Reset(); Facebook.Reset(); GameCenter.Reset(); IOSUtils.Reset(); Tapjoy.Reset();
 		if (prefsPath != null) Engine.prefsPath = prefsPath;
 		Engine.log = line => output.WriteLine(line);
 		Engine.SetPlatform(iPhone ? RuntimePlatform.IPhonePlayer : RuntimePlatform.Android);
@@ -53,6 +54,7 @@ public class Game
 		}
 		catch (ArgumentException e) { output.WriteLine(e.Message); }
 		Engine.Flush();
+		ReportDialog();
 		return !Quit;
 	}
 
@@ -160,6 +162,18 @@ public class Game
 	}
 
 	// ---- what is shown ----
+	string shownDialog;
+
+	// A dialog is printed once when it opens.
+	void ReportDialog()
+	{
+		string dialog = IOSUtils.IsAlertDialogShowing() ? Dialog() : null;
+		if (dialog != null && dialog != shownDialog) output.WriteLine("Dialog: " + dialog);
+		shownDialog = dialog;
+	}
+
+	static string Dialog() => IOSUtils.dialogTitle + " | " + IOSUtils.dialogMessage + (IOSUtils.dialogIsYesNo ? " [yes/no]" : " [ok]");
+
 	static bool OnScreen(GameObject go)
 	{
 		if (!go.active || go.renderer == null || !go.renderer.enabled) return false;
@@ -186,7 +200,7 @@ public class Game
 		}
 		foreach (var label in Engine.GuiLabels.Where(l => !string.IsNullOrWhiteSpace(l))) output.WriteLine("  label: " + label);
 		if (IOSUtils.IsAlertDialogShowing())
-			output.WriteLine("  dialog: " + IOSUtils.dialogTitle + " | " + IOSUtils.dialogMessage + (IOSUtils.dialogIsYesNo ? " [yes/no]" : " [ok]"));
+			output.WriteLine("  dialog: " + Dialog());
 		if (IOSUtils.activityIndicatorShowing) output.WriteLine("  activity indicator");
 		if (Engine.KeyboardOpen) output.WriteLine("  keyboard open");
 		output.WriteLine("  ad: " + (Admob.adShowing ? "showing" : "hidden"));

@@ -8,6 +8,9 @@ static partial class Levels
 	{
 		Engine.RegisterLevel("0", Loader);
 		Engine.RegisterLevel("1", MainMenu.Build);
+		Engine.RegisterLevel("2", Ride.Build);
+		Engine.RegisterLevel("Garage", GarageLevel.Build);
+		Bikes.Register();
 	}
 
 	// Level 0: the loader (store, Game Center, then level 1).

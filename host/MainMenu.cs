@@ -19,12 +19,23 @@ static partial class MainMenu
 		state.fakeBG_iPhone4 = Background("fakeBG_iPhone4", new Vector3(17.3f, 11.5f, 1));
 		state.fakeBG_iPhone = Background("fakeBG_iPhone", new Vector3(17.3f, 11.5f, 1));
 
+		MenuParts();
+		CharacterSelect();
+		GarageButton();
+
+		global::Build.Touchable("WatchTheVideo", root.transform, new Vector3(-6, -4, 0), new Vector3(2.5f, 1, 1), typeof(WatchTheVideo));
+
 		var music = global::Build.Obj("MenuMusic", root.transform, Vector3.zero, typeof(MenuMusic));
 		global::Build.Audio(music);
 		var menuMusic = global::Build.Get<MenuMusic>(music);
 		menuMusic.musicIntro = global::Build.Clip("MenuMusicIntro", 8);
 		menuMusic.musicLoop = global::Build.Clip("MenuMusicLoop", 30);
 	}
+
+	// The menu's parts, each built in its own file.
+	static partial void MenuParts();
+	static partial void CharacterSelect();
+	static partial void GarageButton();
 
 	static GameObject Background(string name, Vector3 size)
 	{

@@ -42,4 +42,10 @@ public static class Admob
 		isShutDown = true;
 		adShowing = false;
 	}
+
+	// For the host, not part of the plug-in: a new run of the program starts from nothing.
+	public static void Reset()
+	{
+		lastCycleUpdateFrame = 0; adShowing = false; initialized = false; isShutDown = false; adCycles = 0; publisherId = null;
+	}
 }

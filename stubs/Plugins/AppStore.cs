@@ -181,4 +181,10 @@ public static class AppStore
 		if (handler != null)
 			handler.EarnedTapPoints(n.ToString());
 	}
+
+	// For the host, not part of the plug-in: a new run of the program starts from nothing.
+	public static void Reset()
+	{
+		tapPoints = 0; storeObject = null; handler = null; requestedPurchase = false; ownedItems.Clear(); tapjoyItems.Clear();
+	}
 }

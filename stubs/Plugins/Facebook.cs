@@ -87,4 +87,10 @@ public static class Facebook
 			dict[friend.fbId] = friend.name;
 		return dict;
 	}
+
+	// For the host, not part of the plug-in: a new run of the program starts from nothing.
+	public static void Reset()
+	{
+		connected = false; postedToWall = false; localUser = null; friends.Clear(); wallPosts.Clear();
+	}
 }

@@ -122,4 +122,10 @@ public static class GameCenter
 
 	// ---- For the host, not part of the plug-in: set when the game asks to show the achievements screen. ----
 	public static bool achievementsShown;
+
+	// For the host, not part of the plug-in: a new run of the program starts from nothing.
+	public static void Reset()
+	{
+		authenticated = false; boards.Clear(); achievements.Clear(); friendsScores.Clear(); friendsScoresLoaded = false; friendsScoresError = false; achievementsShown = false;
+	}
 }

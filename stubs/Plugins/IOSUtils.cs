@@ -64,4 +64,10 @@ public static class IOSUtils
 		dialogResult = yes;
 		dialogShowing = false;
 	}
+
+	// For the host, not part of the plug-in: a new run of the program starts from nothing.
+	public static void Reset()
+	{
+		dialogShowing = false; dialogResult = false; dialogTitle = dialogMessage = null; dialogIsYesNo = false; activityIndicatorShowing = false;
+	}
 }

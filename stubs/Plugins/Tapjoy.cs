@@ -52,4 +52,10 @@ public static class Tapjoy
 			h = unchecked(h * 31 + c);
 		return h;
 	}
+
+	// For the host, not part of the plug-in: a new run of the program starts from nothing.
+	public static void Reset()
+	{
+		initialized = false; offersShown = 0; virtualGoodsShown = 0;
+	}
 }
