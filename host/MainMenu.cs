@@ -22,6 +22,7 @@ static partial class MainMenu
 		MenuParts();
 		CharacterSelect();
 		GarageButton();
+		OnlineParts();
 
 		global::Build.Touchable("WatchTheVideo", root.transform, new Vector3(-6, -4, 0), new Vector3(2.5f, 1, 1), typeof(WatchTheVideo));
 
@@ -36,6 +37,7 @@ static partial class MainMenu
 	static partial void MenuParts();
 	static partial void CharacterSelect();
 	static partial void GarageButton();
+	static partial void OnlineParts();
 
 	static GameObject Background(string name, Vector3 size)
 	{
