@@ -5,11 +5,8 @@ public class GlobalStateTests
 {
 	static GlobalState MakeGlobalState()
 	{
-		GlobalState g = (GlobalState)new GameObject("g").AddComponent(typeof(GlobalState));
-		// GlobalState.Awake makes the histories; until the stand-in runs Awake on AddComponent, make them here.
-		if (g.randomHistory == null)
-			g.randomHistory = new RandomHistory[(int)RandomCategory.NumCategories];
-		return g;
+		// Awake makes the histories.
+		return (GlobalState)new GameObject("g").AddComponent(typeof(GlobalState));
 	}
 
 	[Fact]
