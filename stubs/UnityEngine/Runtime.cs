@@ -37,7 +37,6 @@ namespace UnityEngine
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static List<MonoBehaviour> batch;
-        internal static bool inFrame;
 
         internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed && !g.prefab && g.activeSelf);
         internal static IEnumerable<GameObject> All() => objects.Where(g => !g.destroyed && !g.prefab);
@@ -296,7 +295,6 @@ namespace UnityEngine
             if (obj is null || obj.destroyed) return;
             if (obj is Transform) { Debug.LogError("Can't destroy Transform component."); return; }
             if (!destroyQueue.Contains(obj)) destroyQueue.Add(obj);
-            if (!inFrame) FlushDestroyed();
         }
 
         internal static void FlushDestroyed()
@@ -349,6 +347,7 @@ namespace UnityEngine
             BeginBatch();
             try { builder(); }
             finally { EndBatch(); }
+            FlushDestroyed();
         }
 
         // ---- the frame ----
@@ -373,7 +372,6 @@ namespace UnityEngine
 
         internal static void Frame(float step)
         {
-            inFrame = true;
             Time.Advance(step);
             RunStarts();
             fixedAccumulator += Time.deltaTime;
@@ -392,7 +390,6 @@ namespace UnityEngine
             foreach (var r in LiveComponents<Renderer>()) r.Rendered();
             GUI.labels.Clear();
             Each("OnGUI");
-            inFrame = false;
             FlushDestroyed();
             Input.EndFrame();
         }
