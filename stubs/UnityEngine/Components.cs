@@ -29,7 +29,7 @@ namespace UnityEngine
     public class Material : Object
     {
         public Material() { }
-        public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
+        internal Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         internal readonly Dictionary<string, object> properties = new Dictionary<string, object>();
@@ -149,7 +149,6 @@ namespace UnityEngine
     {
         internal Collider other;
         public Collider collider => other;
-        public GameObject gameObject => other.gameObject;
     }
 
     public sealed class Rigidbody : Component
@@ -197,8 +196,6 @@ namespace UnityEngine
         internal Collider hitCollider;
         internal float hitDistance;
         public Transform transform => hitCollider?.transform;
-        public Collider collider => hitCollider;
-        public float distance => hitDistance;
     }
 
     public class Physics

@@ -109,7 +109,6 @@ namespace UnityEngine
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!Runtime.Deliver(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
@@ -146,7 +145,6 @@ namespace UnityEngine
 
         public GameObject gameObject => _gameObject;
         public Transform transform => _gameObject.transform;
-        public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
         public bool CompareTag(string tag) => _gameObject.CompareTag(tag);
         public Component GetComponent(Type type) => _gameObject.GetComponent(type);
         public T GetComponent<T>() where T : Component => _gameObject.GetComponent<T>();
