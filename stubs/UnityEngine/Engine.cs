@@ -106,6 +106,9 @@ namespace UnityEngine
         public static void SetScreen(int width, int height) { Screen._width = width; Screen._height = height; }
         public static void SetPlatform(RuntimePlatform platform) => Application.platform = platform;
         public static void SetDevice(string model, string uniqueId) { SystemInfo.deviceModel = model; SystemInfo.deviceUniqueIdentifier = uniqueId; }
+        // WWW's web traffic through this proxy (null: the http_proxy setting, read once per process).
+        public static void SetProxy(string url) => WWW.client = new System.Net.Http.HttpClient(url == null ? new System.Net.Http.HttpClientHandler()
+            : new System.Net.Http.HttpClientHandler { Proxy = new System.Net.WebProxy(url) }) { Timeout = TimeSpan.FromSeconds(10) };
 
         // ---- input for the next frame ----
         public static void Touch(int fingerId, TouchPhase phase, Vector2 position)

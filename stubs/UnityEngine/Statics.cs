@@ -240,7 +240,7 @@ namespace UnityEngine
     // Real HTTP through HttpClient, which honours the http_proxy setting.
     public sealed class WWW : IDisposable
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        internal static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task<(string text, string error)> request;
         string _text = "", _error;
         bool finished;
