@@ -16,6 +16,7 @@ public static class Tapjoy
 	public static void ShowOffers()
 	{
 		offersShown++;
+		UnityEngine.Debug.Log("Tapjoy: offers shown");
 	}
 
 	public static void ShowVirtualGoods()
@@ -44,7 +45,7 @@ public static class Tapjoy
 	}
 
 	// The product's hash as the game computes it on the device: Mono's string hash of the lower-cased id
-	// (h = 31*h + c over the UTF-16 chars, 32-bit wrap).
+	// (h = 31*h + c over the UTF-16 chars, 32-bit wrap), as src/StringHash.cs gives it; the plug-ins can't see src/.
 	static int ProductHash(string productId)
 	{
 		int h = 0;

@@ -79,7 +79,7 @@ public class GlobalScoreHandler : MonoBehaviour
 			form.AddField("state0", gamestate0);
 			form.AddField("state1", gamestate1);
 			form.AddField("state2", gamestate2);
-			form.AddField("state3", PlayerPrefs.GetString("CurActiveBikePrefab", "default").ToLower().GetHashCode());
+			form.AddField("state3", PlayerPrefs.GetString("CurActiveBikePrefab", "default").ToLower().MonoHashCode());
 			form.AddField("ver", 2);
 			if(Facebook.IsConnected() && Facebook.GetNumFriends() > 0)  form.AddField("fbId", Facebook.GetFriendData(0).fbId);
 			form.AddField("userId", SystemInfo.deviceUniqueIdentifier);

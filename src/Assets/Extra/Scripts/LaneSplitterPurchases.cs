@@ -19,7 +19,7 @@ public class LaneSplitterPurchases : ProductHandler
  
 	public static bool DoesBikeRequirePurchase(string bikeName)
 	{
-                return DoesBikeRequirePurchase(bikeName.ToLower().GetHashCode());
+                return DoesBikeRequirePurchase(bikeName.ToLower().MonoHashCode());
 	}
 
 	public static bool DoesBikeRequirePurchase(int hashCode)
@@ -56,9 +56,9 @@ public class LaneSplitterPurchases : ProductHandler
 	{
 
         return !(DoesBikeRequirePurchase(bikeName) &&
-					!purchasedItems.Contains(bikeName.ToLower().GetHashCode()) &&
-				  !(purchasedItems.Contains(335551442) && BikeIsInFourPack1(bikeName.ToLower().GetHashCode())) &&
-				  !(tapjoyItems.Contains(bikeName.ToLower().GetHashCode())));
+					!purchasedItems.Contains(bikeName.ToLower().MonoHashCode()) &&
+				  !(purchasedItems.Contains(335551442) && BikeIsInFourPack1(bikeName.ToLower().MonoHashCode())) &&
+				  !(tapjoyItems.Contains(bikeName.ToLower().MonoHashCode())));
 	}
 
 	public static void PrintHashes()
@@ -67,7 +67,7 @@ public class LaneSplitterPurchases : ProductHandler
 
 
     public override int GetProductTapPointCost(string productId) {
-        switch(productId.ToLower().GetHashCode())
+        switch(productId.ToLower().MonoHashCode())
 		{
 		case 259855848:
         case 1923926513:
@@ -80,7 +80,7 @@ public class LaneSplitterPurchases : ProductHandler
 	}
 	
     public override string GetProductName(string productId) {
-		switch(productId.ToLower().GetHashCode())
+		switch(productId.ToLower().MonoHashCode())
 		{
 		case 259855848:
             return "Megan";
@@ -97,10 +97,10 @@ public class LaneSplitterPurchases : ProductHandler
 
     public override void PurchaseSucceeded(string productId)
     {
-        if (!purchasedItems.Contains(productId.ToLower().GetHashCode()) && DoesBikeRequirePurchase(productId))
+        if (!purchasedItems.Contains(productId.ToLower().MonoHashCode()) && DoesBikeRequirePurchase(productId))
         {
             AdRemovalUpgrade(false);
-			purchasedItems.Add(productId.ToLower().GetHashCode());
+			purchasedItems.Add(productId.ToLower().MonoHashCode());
             
             if(AppStore.HasRequestedPurchase())
                 IOSUtils.ShowOKAlertDialog("Purchase Succeded", "Congratulations, you have successfully upgraded Lane Splitter.");
@@ -168,7 +168,7 @@ public class LaneSplitterPurchases : ProductHandler
 	virtual public void RegisterOwnedItem(string productId)
 	{
 		Debug.Log("Registered owned item \"" + productId + "\"");
-		purchasedItems.Add(productId.ToLower().GetHashCode());
+		purchasedItems.Add(productId.ToLower().MonoHashCode());
         if(DoesBikeRequirePurchase(productId))
         {
 		    hasPurchasedItemWithRealMoney = true;
