@@ -204,6 +204,7 @@ public class Game
 		if (IOSUtils.activityIndicatorShowing) output.WriteLine("  activity indicator");
 		if (Engine.KeyboardOpen) output.WriteLine("  keyboard open");
 		output.WriteLine("  ad: " + (Admob.adShowing ? "showing" : "hidden"));
+		if (GameCenter.achievementsShown) output.WriteLine("  Game Center achievements shown");
 		foreach (var url in Engine.openedUrls) output.WriteLine("  opened URL: " + url);
 	}
 

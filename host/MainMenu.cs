@@ -24,8 +24,6 @@ static partial class MainMenu
 		GarageButton();
 		OnlineParts();
 
-		global::Build.Touchable("WatchTheVideo", root.transform, new Vector3(-6, -4, 0), new Vector3(2.5f, 1, 1), typeof(WatchTheVideo));
-
 		var music = global::Build.Obj("MenuMusic", root.transform, Vector3.zero, typeof(MenuMusic));
 		global::Build.Audio(music);
 		var menuMusic = global::Build.Get<MenuMusic>(music);

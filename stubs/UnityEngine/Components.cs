@@ -59,12 +59,14 @@ namespace UnityEngine
         }
         public Bounds bounds => Physics.WorldBounds(transform, Vector3.zero, size);
         internal override void AfterClone() { _instanced = false; _visible = false; }
+        // As in Unity, OnBecameVisible/OnBecameInvisible follow whether some camera's view holds the bounds.
         internal void Rendered()
         {
-            bool visible = _enabled;
-            bool became = visible && !_visible;
+            bool live = _enabled && gameObject.activeSelf;
+            bool visible = live && Camera.Sees(bounds);
+            bool became = visible && !_visible, left = _visible && !visible;
             _visible = visible;
-            if (visible) Runtime.SendRendered(this, became);
+            if (live || left) Runtime.SendRendered(this, became, left, live);
         }
     }
 
@@ -103,6 +105,22 @@ namespace UnityEngine
             Runtime.Live().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
         float Focal => pixelRect.height / 2 / (float)Math.Tan(fov * Mathf.Deg2Rad / 2);
+
+        // Whether some enabled camera's view holds part of the bounds (their corners in front of it, projected).
+        internal static bool Sees(Bounds b) => Runtime.LiveComponents<Camera>().Any(c => c.enabled && c.Holds(b));
+        bool Holds(Bounds b)
+        {
+            float x0 = float.MaxValue, y0 = float.MaxValue, x1 = float.MinValue, y1 = float.MinValue;
+            for (int i = 0; i < 8; i++)
+            {
+                var e = b.extents;
+                var p = WorldToScreenPoint(b.center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z));
+                if (p.z <= 0) continue;
+                x0 = Math.Min(x0, p.x); x1 = Math.Max(x1, p.x); y0 = Math.Min(y0, p.y); y1 = Math.Max(y1, p.y);
+            }
+            var r = pixelRect;
+            return x1 >= r.xMin && x0 <= r.xMax && y1 >= r.yMin && y0 <= r.yMax;
+        }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {

@@ -387,7 +387,7 @@ namespace UnityEngine
             Each("LateUpdate");
             foreach (var a in LiveComponents<Animation>()) a.Tick(Time.deltaTime);
             foreach (var a in LiveComponents<AudioSource>()) a.Tick(step);
-            foreach (var r in LiveComponents<Renderer>()) r.Rendered();
+            foreach (var r in All().SelectMany(g => g.components.OfType<Renderer>()).ToList()) r.Rendered();
             GUI.labels.Clear();
             Each("OnGUI");
             FlushDestroyed();
@@ -402,13 +402,14 @@ namespace UnityEngine
             fixedAccumulator = 0;
         }
 
-        internal static void SendRendered(Renderer r, bool becameVisible)
+        internal static void SendRendered(Renderer r, bool becameVisible, bool becameInvisible, bool rendering)
         {
             foreach (var mb in r.gameObject.components.OfType<MonoBehaviour>().ToList())
             {
                 if (!mb.isOn) continue;
                 if (becameVisible) Message(mb, "OnBecameVisible");
-                Message(mb, "OnWillRenderObject");
+                if (becameInvisible) Message(mb, "OnBecameInvisible");
+                if (rendering) Message(mb, "OnWillRenderObject");
             }
         }
     }

@@ -200,7 +200,9 @@ namespace UnityEngine
     {
         internal static readonly List<string> labels = new List<string>();
         public static GUISkin skin { get; set; }
-        public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) => scrollPosition;
+        // As in Unity, the scroll position stays within the content.
+        public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) =>
+            new Vector2(Mathf.Clamp(scrollPosition.x, 0, Mathf.Max(0, viewRect.width - position.width)), Mathf.Clamp(scrollPosition.y, 0, Mathf.Max(0, viewRect.height - position.height)));
         public static void EndScrollView() { }
         public static void Label(Rect position, string text, GUIStyle style) => labels.Add(text);
     }
