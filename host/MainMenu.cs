@@ -12,6 +12,10 @@ static partial class MainMenu
 		guiCamera = global::Build.Camera("GUICamera", null, new Vector3(0, 0, -10), "MainCamera");
 		global::Build.Add<mouseDown>(guiCamera.gameObject);
 		global::Build.Audio(guiCamera.gameObject);
+		// The main camera's sound is the music (audioFade, trafficDirectorMenu and Button treat it so).
+		var menuMusic = global::Build.Add<MenuMusic>(guiCamera.gameObject);
+		menuMusic.musicIntro = global::Build.Clip("MenuMusicIntro", 8);
+		menuMusic.musicLoop = global::Build.Clip("MenuMusicLoop", 30);
 
 		root = global::Build.Obj("MainMenu", null, Vector3.zero);
 		var state = global::Build.Add<MMGlobalState>(root);
@@ -23,12 +27,6 @@ static partial class MainMenu
 		CharacterSelect();
 		GarageButton();
 		OnlineParts();
-
-		var music = global::Build.Obj("MenuMusic", root.transform, Vector3.zero, typeof(MenuMusic));
-		global::Build.Audio(music);
-		var menuMusic = global::Build.Get<MenuMusic>(music);
-		menuMusic.musicIntro = global::Build.Clip("MenuMusicIntro", 8);
-		menuMusic.musicLoop = global::Build.Clip("MenuMusicLoop", 30);
 	}
 
 	// The menu's parts, each built in its own file.

@@ -35,7 +35,7 @@ public class StartTests
 		Assert.NotNull(GameObject.Find("fakeBG_iPhone"));
 		Assert.Null(GameObject.Find("fakeBG_iPhone4"));
 
-		var music = GameObject.Find("MenuMusic").audio;
+		var music = GameObject.Find("GUICamera").audio;
 		play.Do("wait 1");
 		Assert.Equal("MenuMusicIntro", music.clip.name);
 		Assert.True(music.isPlaying);
