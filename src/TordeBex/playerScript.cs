@@ -2292,6 +2292,7 @@ public class playerScript : MonoBehaviour
             Transform oldRider = this.animatedRider.transform;
             this.animatedRider.SetActiveRecursively(false);
             this.ragdollInstance = UnityEngine.Object.Instantiate(this.ragdollRider, this.riderReference.position, this.riderReference.rotation) as GameObject;
+            this.ragdollInstance.SetActiveRecursively(true);
             Transform bip001 = this.ragdollInstance.transform.Find("Bip001");
             if ((UnityEngine.Object)bip001 != (UnityEngine.Object)null)
                 GarletecUtils.CopyTransformHeirarchy(oldRider, bip001);

@@ -385,6 +385,7 @@ namespace UnityEngine
             Each("Update");
             RunCoroutines();
             Each("LateUpdate");
+            RunStarts(); // as in Unity: what was switched on this frame starts before the frame ends
             foreach (var a in LiveComponents<Animation>()) a.Tick(Time.deltaTime);
             foreach (var a in LiveComponents<AudioSource>()) a.Tick(step);
             foreach (var r in All().SelectMany(g => g.components.OfType<Renderer>()).ToList()) r.Rendered();

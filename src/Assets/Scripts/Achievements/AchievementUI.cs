@@ -72,6 +72,11 @@ public class AchievementUI : MonoBehaviour {
     }
 
     public virtual void ShowAchievement (string achievementId) {
+        AchievementDesc achievement;
+        if (!achievementDict.TryGetValue (achievementId, out achievement) || achievement.completed)
+            return;
+        achievement.completed = true;
+        StartCoroutine (ShowLocalAchievement (achievement));
     }
 
     public virtual System.Collections.IEnumerator ShowLocalAchievement(AchievementDesc achievement) {
