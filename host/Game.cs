@@ -17,11 +17,28 @@ public class Game
 		iPhone = iPhoneLevel;
 		Engine.Reset();
 		Admob.Reset(); AppStore.Reset(); Facebook.Reset(); GameCenter.Reset(); IOSUtils.Reset(); Tapjoy.Reset();
+		RestoreStatics();
 		if (prefsPath != null) Engine.prefsPath = prefsPath;
 		Engine.log = line => output.WriteLine(line);
 		Engine.SetPlatform(iPhone ? RuntimePlatform.IPhonePlayer : RuntimePlatform.Android);
 		Levels.Register();
 	}
+
+	// A new run of the program: the game's static fields as they were when it first started (collections copied).
+	static System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, object> statics;
+	static void RestoreStatics()
+	{
+		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+		if (statics == null)
+		{
+			statics = typeof(GlobalState).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+				.SelectMany(t => t.GetFields(flags)).Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => Copy(f.GetValue(null)));
+			return;
+		}
+		foreach (var (field, value) in statics) field.SetValue(null, Copy(value));
+	}
+	static object Copy(object value) =>
+		value is System.Collections.ICollection && !(value is Array) ? Activator.CreateInstance(value.GetType(), value) : value is Array a ? a.Clone() : value;
 
 	public bool Quit => Engine.quitRequested;
 
