@@ -1,7 +1,7 @@
-// Level 1's garage part: the Garage button, the Story and Survival arrows beside it (ArrowButton: SetGameMode on the
-// GarageObject, then the Garage button's DoButton), and the GarageObject that loads the additive level "Garage" and
-// slides it in, with its close arrow. The garage scripts scroll in the original GUI's small units (0.35 = one screen
-// height, 0.7 = the menu gone), so the GarageObject hangs under "GarageUnits", scaled to the GUI camera's view.
+// Level 1's garage part: the Garage button and the Story and Survival arrows on the menu panel (ArrowButton:
+// SetGameMode on the GarageObject, then the Garage button's DoButton), and the GarageObject that loads the additive
+// level "Garage" and slides it in, with its close arrow. The garage scrolls in the original GUI's small units
+// (0.35 = one screen height), so the GarageObject hangs under "GarageUnits", scaled to the GUI camera's view.
 using UnityEngine;
 
 static partial class MainMenu
@@ -12,24 +12,21 @@ static partial class MainMenu
 	{
 		var units = global::Build.Obj("GarageUnits", root.transform, Vector3.zero);
 		units.transform.localScale = Vector3.one * GarageUnits;
-		var menu = root.GetComponentInChildren(typeof(ScrollTextUi)) as ScrollTextUi
-			?? global::Build.Add<ScrollTextUi>(global::Build.Obj("MenuPanel", units.transform, new Vector3(0, 0.05319344f, 0)));
-		if (guiCamera.GetComponent(typeof(audioFade)) == null) global::Build.Add<audioFade>(guiCamera.gameObject).fadeTime = 1;
 		var traffic = Object.FindObjectOfType(typeof(trafficDirectorMenu)) as trafficDirectorMenu;
 
 		var garage = global::Build.Add<GarageObject>(global::Build.Obj("GarageObject", units.transform, new Vector3(0, -0.35f, 0)));
-		garage.mainMenu = menu;
+		garage.mainMenu = mainMenu;
 
-		var button = GarageKeep(GarageLabel(global::Build.Touchable("GarageButton", root.transform, new Vector3(6.2f, -4.7f, 0), new Vector3(3, 0.9f, 1), typeof(global::GarageButton)), "Garage"), menu.transform);
+		var button = GarageKeep(GarageLabel(global::Build.Touchable("GarageButton", root.transform, new Vector3(6.2f, -4.7f, 0), new Vector3(3, 0.9f, 1), typeof(global::GarageButton)), "Garage"), mainMenu.transform);
 		var garageButton = global::Build.Get<global::GarageButton>(button);
 		global::Build.Audio(button, "GarageDoor", 1);
 		garageButton.bikeInGear = global::Build.Clip("BikeInGear", 0.5f);
-		garageButton.mainMenu = menu;
+		garageButton.mainMenu = mainMenu;
 		garageButton.garageObject = garage;
 
 		foreach (var (name, text, x, mode) in new[] { ("StoryArrow", "< Story", 4.6f, 0f), ("SurvivalArrow", "Survival >", 7.4f, 1f) })
 		{
-			var arrow = global::Build.Get<ArrowButton>(GarageKeep(GarageLabel(global::Build.Touchable(name, root.transform, new Vector3(x, -3.5f, 0), new Vector3(2.6f, 0.8f, 1), typeof(ArrowButton)), text), menu.transform));
+			var arrow = global::Build.Get<ArrowButton>(GarageKeep(GarageLabel(global::Build.Touchable(name, root.transform, new Vector3(x, -3.5f, 0), new Vector3(2.6f, 0.8f, 1), typeof(ArrowButton)), text), mainMenu.transform));
 			arrow.gameObjectToCallFunction = new[] { garage.gameObject, button };
 			arrow.functionName = new[] { "SetGameMode", "DoButton" };
 			arrow.functionValue = new[] { mode, 0f };
@@ -38,7 +35,7 @@ static partial class MainMenu
 
 		// Placed where it shows once the garage is in (0.35 up), and moving with it.
 		var close = global::Build.Get<ArrowButton>(GarageKeep(GarageLabel(global::Build.Touchable("GarageArrowClose", root.transform, new Vector3(-7.4f, 5 - 0.35f * GarageUnits, -0.5f), new Vector3(1.6f, 0.8f, 1), typeof(ArrowButton)), "< Back"), garage.transform));
-		close.gameObjectToCallFunction = new[] { garage.gameObject, garage.gameObject, menu.gameObject };
+		close.gameObjectToCallFunction = new[] { garage.gameObject, garage.gameObject, mainMenu.gameObject };
 		close.functionName = new[] { "ScrollDown", "DeactivateGarage", "ScrollDown" };
 		close.functionValue = new[] { 0.35f, 0f, 0f };
 		if (traffic) close.trafficDirector = traffic.gameObject;

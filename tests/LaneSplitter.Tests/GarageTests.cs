@@ -101,6 +101,36 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void Story_RideOpensTheMap_ALevelAndPlayWriteCurrentLevel_AndAskForLevel2()
+	{
+		var play = Open("StoryArrow");
+		var shown = play.Do(TapBuy, "wait 1", "show");
+		Assert.Equal(1, PlayerPrefs.GetInt("GameMode"));
+		Assert.Contains("text StoryPlayButton: Play", shown);
+		Assert.Contains("text LevelObject0: 1", shown);
+		Assert.DoesNotContain("text Name", shown);
+		Assert.DoesNotContain("Loaded level 2", play.Do("tap LevelObject1", "wait 2"));
+		Assert.Contains("Loaded level 2", play.Do("tap StoryPlayButton", "wait 2"));
+		Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
+	}
+
+	[Fact]
+	public void StoryMap_UnlocksTheLevelsBelowCurrentMaxLevel_WithTheirStars()
+	{
+		var play = new Play();
+		var model = BikeSettings.GetBikeSettings(false).bikeModel;
+		PlayerPrefs.SetInt("CurrentMaxLevel" + model.name, 3);
+		PlayerPrefs.SetInt("AwardsEarned" + model + 1, 2);
+		Open("StoryArrow", play).Do(TapBuy, "wait 1");
+		string Look(string path) => GameObject.Find("StoryMap").transform.Find(path).renderer.material.name;
+		Assert.Equal(new[] { "LevelPassed", "LevelPassed", "LevelPassed", "LevelLocked", "LevelLocked" },
+			Enumerable.Range(0, 5).Select(i => Look("StoryMapLevels(Clone)/LevelObject" + i)));
+		Assert.Equal(new[] { "StarEarned", "StarEarned", "StarNotEarned" },
+			Enumerable.Range(0, 3).Select(i => Look("StoryMapLevels(Clone)/LevelObject1/AwardObject" + i)));
+		Assert.Equal("StarNotEarned", Look("StoryMapLevels(Clone)/LevelObject0/AwardObject0"));
+	}
+
+	[Fact]
 	public void GetHelmets_AddsOneATap_UpTo20_ThenReadsFull()
 	{
 		var play = new Play();
