@@ -44,7 +44,7 @@ static partial class GarageLevel
 		var cashText = global::Build.Add<PlayerPrefTextMesh>(cash.gameObject);
 		cashText.playerPrefKey = "PlayerCash";
 		cashText.prefix = "$";
-		var helmets = global::Build.Touchable("GetHelmets", content.transform, new Vector3(6.5f, 5, -0.5f), new Vector3(2.6f, 0.8f, 1));
+		var helmets = global::Build.Touchable("GetHelmets", content.transform, new Vector3(-6.5f, 3.8f, -0.5f), new Vector3(2.6f, 0.8f, 1));
 		var helmetsText = global::Build.Add<TextMesh>(helmets);
 		global::Build.Add<GetHelmets>(helmets).buttonText = helmetsText;
 
