@@ -47,7 +47,7 @@ static class Bikes
 		var fall = Ride.Add<riderCollision>(bip);
 		fall.impactSnd = new[] { Build.Clip("Impact", 0.5f) };
 		Build.Audio(bip);
-		Build.Add<Rigidbody>(bip);
+		Engine.SetRigidbody(Build.Add<Rigidbody>(bip), 10, true);
 		Build.Add<BoxCollider>(bip).size = new Vector3(0.5f, 0.5f, 0.5f);
 		s.ragdollCharacter = ragdoll;
 		s.characterMaterial = new Material { name = name + "Skin" };

@@ -117,11 +117,12 @@ static partial class Ride
 		player.riderReference = Obj("RiderReference", go.transform, new Vector3(0, 0.7f, 0.2f)).transform;
 		player.bikeReference = Obj("BikeReference", go.transform, Vector3.zero).transform;
 
+		// The walls and the road the crash falls on (behind the character select screen's place, which they leave free).
 		player.leftShoulder = Obj("LeftShoulder", root.transform, new Vector3(4.6f, 0, 0));
 		player.rightShoulder = Obj("RightShoulder", root.transform, new Vector3(-4.6f, 0, 0));
 		player.sidewallCollisionLeft = Box("SidewallLeft", root.transform, new Vector3(7, 1, 0), new Vector3(1, 2, 400)).GetComponent<BoxCollider>();
 		player.sidewallCollisionRight = Box("SidewallRight", root.transform, new Vector3(-7, 1, 0), new Vector3(1, 2, 400)).GetComponent<BoxCollider>();
-		player.roadCollision = Box("RoadCollision", root.transform, new Vector3(0, -0.6f, 0), new Vector3(14, 1, 400));
+		player.roadCollision = Box("RoadCollision", root.transform, new Vector3(0, -0.6f, 10), new Vector3(14, 1, 20));
 		player.roadCollision.tag = "RoadCollision";
 		player.roadCollision.active = false;
 
@@ -145,21 +146,18 @@ static partial class Ride
 		player.charSelectScreenPrefab = CharSelectPrefab();
 	}
 
-	// The icons the ride reads its rider's icon from (CharIconSelector.GetCurrentIconMaterial).
+	// The menu's character select screen, reopened from the end screen (CharacterReselect); it hangs in front of its
+	// own camera at the menu's GUI camera place, whose mouseDown takes its touches while the ride's is switched off.
+	// Its icons get the materials the ride shows the rider's icon with.
 	static CharSelectScreen CharSelectPrefab()
 	{
-		var screen = Obj("CharSelectScreen", null, Vector3.zero);
-		var icons = Obj("IconSelector", screen.transform, Vector3.zero);
-		for (int i = 0; i < Bikes.names.Length; i++)
-		{
-			var icon = Obj("Icon" + i, icons.transform, new Vector3(i * 3, 0, 0));
-			global::Build.Shape(icon, new Vector3(2, 2, 0.1f)).sharedMaterial = new Material { name = Bikes.names[i] + "Icon" };
-			Add<CharDescription>(icon).bikeSettingsName = Bikes.names[i];
-		}
-		var selectScreen = Add<CharSelectScreen>(screen);
-		selectScreen.iconSelector = Add<CharIconSelector>(icons);
-		global::Build.Prefab(screen);
-		return selectScreen;
+		var camera = global::Build.Camera("CharSelectCamera", root.transform, new Vector3(0, 0, -10));
+		Add<mouseDown>(camera.gameObject);
+		var screen = MainMenu.RideCharSelectScreen();
+		screen.iconSelector.guiCamera = camera;
+		foreach (Transform icon in screen.iconSelector.transform)
+			if (icon.renderer != null && icon.renderer.sharedMaterial == null) icon.renderer.sharedMaterial = new Material { name = icon.name };
+		return screen;
 	}
 
 	// ---- traffic: trafficDirector, the follower cop lights, difficultyProgression and the car prefab ----
@@ -414,7 +412,7 @@ static partial class Ride
 		var scores = Obj("YourScore", end.transform, new Vector3(0, 3, 0));
 		player.yourScoreUI = Add<UIScrollingElement>(scores);
 		player.yourScoreUI.scrollStartPos = -12;
-		player.yourScoreUI.yieldOnStartTime = 0.3f;
+		player.yourScoreUI.yieldOnStartTime = 1;
 		player.yourScoreText = Text("YourScoreText", scores.transform, -1.5f, 0, "Your Score");
 		player.scoreNumText = Text("ScoreNum", scores.transform, 1.5f, 0, "");
 		Add<PlayerVarTextDisplay>(player.scoreNumText.gameObject).playerVariable = PlayerVariable.Score;
@@ -437,6 +435,7 @@ static partial class Ride
 		field.plyr = player;
 		field.tapToChange = Text("TapToChange", name.transform, 0, -0.6f, "Tap to change your name").transform;
 
+		Add<FacebookSubmit>(Button("FacebookSubmit", end.transform, 4.5f, -1.3f, "Post to Facebook")).achievementUI = state.achievementUI;
 		Add<PlayAgain>(Button("PlayAgain", end.transform, -4.5f, -3.5f, "Play Again"));
 		var menu = Add<Menu>(Button("Menu", end.transform, 4.5f, -3.5f, "Menu"));
 		menu.achievementUI = state.achievementUI;
@@ -444,4 +443,9 @@ static partial class Ride
 		state.menuButton = menu;
 		Add<CharacterReselect>(Button("CharacterReselect", end.transform, 0, -3.5f, "Character")).charSelectScreenPrefab = player.charSelectScreenPrefab;
 	}
+}
+
+static partial class MainMenu
+{
+	internal static CharSelectScreen RideCharSelectScreen() => CharSelectScreen();
 }

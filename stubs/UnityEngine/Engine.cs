@@ -36,7 +36,7 @@ namespace UnityEngine
             Runtime.Clear();
             Resources.registered.Clear();
             Time._time = Time._realtime = 0; Time._frameCount = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
-            Input.current.Clear(); Input.keys.Clear(); Input.keysDown.Clear(); Input.buttons.Clear(); Input.buttonsDown.Clear(); heldButtons.Clear();
+            Input.current.Clear(); Input.keys.Clear(); Input.keysDown.Clear(); Input.buttons.Clear(); Input.buttonsDown.Clear(); heldButtons.Clear(); Input.acceleration = new Vector3(0, 0, -1);
             AudioListener.volume = 1;
             pendingLevels.Clear(); openedUrls.Clear(); logLines.Clear();
             quitRequested = false; loadedLevel = "";
@@ -132,6 +132,7 @@ namespace UnityEngine
             var k = iPhoneKeyboard.current;
             if (k == null || !k.active || k.done) { Report("No keyboard is open"); return; }
             k.text = text;
+            Step(); // the keyboard shows the typed text for a frame, as it does while the player types
             k.done = true;
         }
 

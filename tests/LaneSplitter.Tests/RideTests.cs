@@ -54,4 +54,165 @@ public class RideTests
 		Assert.True(Player.carsPassed > 0);
 		Assert.Contains("FloatingText(Clone): 1", shown);
 	}
+
+	// A car in the player's lane (x 1.5) coming up from 30 m ahead, as the traffic director spawns them.
+	static void CarAhead(float laneOffset = 1.5f, int lane = 1)
+	{
+		var td = GlobalState.GetInstance().trafficDir;
+		td.SpawnCar(td.carTypes[0], null, lane, laneOffset, Player.distanceTraveled, 8, false, new Vector3(0, 180, 0), 0, GameConeType.None, ConeOrientation.None, 0, true, false);
+	}
+
+	[Fact]
+	public void Crash_IntoACar_AfterAWheelie_ShowsTheEndScreen_CountsTheCash_CommitsTheStats_AndReportsThem()
+	{
+		var play = Ride();
+		PlayerPrefs.SetInt("PlayerCash", 100);
+		play.Do("wait 8", "hold");
+		Assert.True(Player.wheelie);
+		play.Do("wait 3", "release");
+		Assert.True(Player.playerSpeed > 40);
+		Assert.Contains("KudosText: 3 second wheelie!", play.Do("wait 1.2", "show"));
+		CarAhead();
+		Assert.Contains("Vibrate", play.Do("wait 2"));
+		Assert.False(Player.isAlive);
+		var shown = play.Do("wait 5", "show");
+		int score = PlayerPrefs.GetInt("LastScore");
+		Assert.Contains("YourScoreText: New High Score!", shown);
+		Assert.Contains("ScoreNum: " + score, shown);
+		Assert.Contains("CashTotal: Cash: $103", shown);
+		Assert.Equal(0, Player.playerSpeed);
+		Assert.Equal(score, PlayerPrefs.GetInt("High Score"));
+		Assert.Equal(score, PlayerPrefs.GetInt("Score1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("TotalGamesPlayed"));
+		Assert.InRange(PlayerPrefs.GetFloat("LongestWheelie"), 3, 3.2f);
+		GameCenter.LoadFriendsScores("TopScores");
+		Assert.Equal(score.ToString(), GameCenter.GetFriendScore(0));
+
+		Engine.LoadLevel("2");
+		play.Do("wait 9");
+		CarAhead();
+		shown = play.Do("wait 8", "show");
+		Assert.Contains("YourScoreText: Your Score", shown);
+		Assert.Contains("HighScoreNum: " + score, shown);
+		Assert.Equal(score, PlayerPrefs.GetInt("High Score"));
+		Assert.Equal(2, PlayerPrefs.GetInt("TotalGamesPlayed"));
+	}
+
+	[Fact]
+	public void Crash_ByTheShouldersFlatTire_OrIntoTheWall_EndsTheRound_AndTheAchievementShowsOnce()
+	{
+		var play = Ride();
+		play.Do("wait 8", "tilt 0 0.3", "wait 0.35", "tilt 0 0");
+		Assert.Contains("NailWarningText: Nails on the shoulder!", play.Do("wait 0.5", "show"));
+		Assert.True(Player.isAlive);
+		var shown = play.Do("wait 3", "show");
+		Assert.True(Player.nailDeath && !Player.isAlive);
+		Assert.Contains("AchievementText: FlatTire", shown);
+		play.Do("wait 2");
+		Assert.True(GameCenter.IsAchievementCompleted("FlatTire"));
+
+		play.Do("tap PlayAgain", "wait 8", "tilt 0 -1", "wait 1");
+		Assert.False(Player.isAlive);
+		Assert.False(Player.nailDeath);
+		Assert.DoesNotContain("AchievementText", play.Do("wait 2", "show"));
+	}
+
+	[Fact]
+	public void SplittingTwoCars_PaysLaneSplit_OnlyBetweenOccupiedLanes()
+	{
+		var play = Ride();
+		GlobalState.GetInstance().trafficDir.SetRandomCars(true);
+		play.Do("wait 9");
+		CarAhead(0, 0);
+		play.Do("wait 2");
+		Assert.Equal(0, Player.laneSplits);
+		CarAhead(0, 1);
+		CarAhead(0, 0);
+		var before = Player.score;
+		Assert.Contains("BonusText: Lane Split!", play.Do("wait 1.4", "show"));
+		Assert.Equal(1, Player.laneSplits);
+		Assert.True(Player.score > before + 25 + 1.4f * 28 - 1);
+	}
+
+	[Fact]
+	public void NameEntry_RenamesTheNewTopTenEntry_AndAnEmptyNameKeepsTheOld()
+	{
+		var play = Ride();
+		PlayerPrefs.SetString("PlayerName1", "Ann");
+		PlayerPrefs.SetInt("Score1", 100000);
+		PlayerPrefs.SetString("PlayerName2", "Al");
+		PlayerPrefs.SetInt("Score2", 5);
+		play.Do("wait 9");
+		CarAhead();
+		play.Do("wait 8");
+		Assert.Equal("Al", PlayerPrefs.GetString("PlayerName3"));
+		Assert.Equal(5, PlayerPrefs.GetInt("Score3"));
+		Assert.Contains("keyboard open", play.Do("tap NameField", "show"));
+		Assert.Contains("NameField: Bob", play.Do("type Bob", "show"));
+		Assert.Equal("Bob", PlayerPrefs.GetString("Player Name"));
+		Assert.Equal("Bob", PlayerPrefs.GetString("PlayerName2"));
+		Assert.Equal("Ann", PlayerPrefs.GetString("PlayerName1"));
+		Assert.Contains("NameField: Bob", play.Do("tap NameField", "type", "show"));
+		Assert.Equal("Bob", PlayerPrefs.GetString("Player Name"));
+	}
+
+	[Fact]
+	public void Pause_StopsTimeAndSound_ResumeGoesOn_AndMenuAsksBeforeQuitting()
+	{
+		var play = Ride();
+		play.Do("wait 9");
+		var shown = play.Do("tap PauseButton", "wait 2", "show");
+		var paused = Time.time;
+		Assert.Contains("Resume: Resume", shown);
+		Assert.DoesNotContain("RecalibrateResume", shown);
+		Assert.Equal(0, AudioListener.volume);
+		play.Do("wait 2");
+		Assert.InRange(Time.time, paused, paused + 0.01f);
+		play.Do("tap Resume", "wait 1");
+		Assert.True(Time.time > paused + 0.9f);
+		Assert.Equal(1, AudioListener.volume);
+
+		Assert.Contains("Dialog: Really Quit?", play.Do("tap PauseButton", "tap Menu"));
+		play.Do("answer no", "wait 1");
+		Assert.Equal("2", Engine.loadedLevel);
+		play.Do("tap Resume", "wait 1");
+		Assert.Contains("Dialog: Really Quit?", play.Do("key Escape"));
+		play.Do("answer yes", "wait 1");
+		Assert.Equal("1", Engine.loadedLevel);
+	}
+
+	[Fact]
+	public void RecalibratingResume_AsksToRestart_AndRestartsWithATiltCalibration()
+	{
+		var play = Ride();
+		PlayerPrefs.SetInt("AutoCalibrate", 1);
+		play.Do("wait 14");
+		Assert.Contains("Dialog: Restart Game?", play.Do("tap PauseButton", "tap RecalibrateResume"));
+		play.Do("answer no");
+		Assert.True(GlobalState.GetInstance().isPaused);
+		play.Do("tap RecalibrateResume", "answer yes", "tilt 0 0.2", "wait 1.5");
+		Assert.Contains("CalibrationText: Resetting Tilt In 3...", play.Do("show"));
+		Assert.True(Player.score < 30);
+		play.Do("tilt 0 0.2", "wait 5");
+		Assert.InRange(Player.transform.position.x, 1.4f, 1.6f);
+	}
+
+	[Fact]
+	public void PlayAgain_RestartsTheRound_AndTheCharacterButtonChangesTheRider()
+	{
+		var play = Ride();
+		play.Do("wait 9");
+		CarAhead();
+		play.Do("wait 8", "tap CharacterReselect", "wait 1", "drag CharIconSelector 50 0", "wait 1");
+		Assert.Equal(1, PlayerPrefs.GetInt("TotalGamesPlayed"));
+		play.Do("tap RideButton", "wait 3");
+		Assert.Equal("FriscoChopper", PlayerPrefs.GetString("CurActiveBikePrefab"));
+		play.Do("tap PlayAgain", "wait 1");
+		Assert.True(Player.isAlive);
+		Assert.True(Player.score < 10);
+		Assert.Null(GameObject.Find("GlobalState/HUD/EndGameUI"));
+		Assert.NotNull(GameObject.Find("GlobalState/PlayerObject/FriscoChopper(Clone)"));
+		Assert.Equal(2, PlayerPrefs.GetInt("NumPlays"));
+		Assert.Contains("Countdown: Ready", play.Do("wait 0.5", "show"));
+	}
 }
