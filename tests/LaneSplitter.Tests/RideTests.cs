@@ -67,9 +67,16 @@ public class RideTests
 	{
 		var play = Ride();
 		PlayerPrefs.SetInt("PlayerCash", 100);
-		play.Do("wait 8", "hold");
+		play.Do("wait 8");
+		CarAhead(0, 0);
+		play.Do("wait 0.8", "hold");
 		Assert.True(Player.wheelie);
-		play.Do("wait 3", "release");
+		Assert.Equal("Horn", Engine.LastOneShot(Player.audioSource).name);
+		var car = GameObject.Find("Sedan(Clone)").GetComponent<carBehavior>();
+		Assert.False(car.CheckLane(1.5f));
+		play.Do("wait 0.6");
+		Assert.True(car.CheckLane(1.5f));
+		play.Do("wait 2.4", "release");
 		Assert.True(Player.playerSpeed > 40);
 		Assert.Contains("KudosText: 3 second wheelie!", play.Do("wait 1.2", "show"));
 		CarAhead();
