@@ -26,6 +26,7 @@ public static class Facebook
 		localUser.fbId = "100000000000001";
 		localUser.name = string.IsNullOrEmpty(Environment.UserName) ? "Player" : Environment.UserName;
 		connected = true;
+		RequestFriendData();
 	}
 
 	public static void Disconnect()
