@@ -202,11 +202,13 @@ public class OnlineTests : IDisposable
 		Assert.DoesNotContain("SubmittingScoreText", play.Do("wait 4", "show"));
 	}
 
-	[Fact]
-	public void ScoreSubmission_Off_SendsNothing_AndShowsNoText()
+	[Theory]
+	[InlineData("AutoSubmit", 0)]
+	[InlineData("GameMode", 1)]
+	public void ScoreSubmission_OffOrStoryMode_SendsNothing_AndShowsNoText(string pref, int value)
 	{
 		var play = new Play().Start();
-		PlayerPrefs.SetInt("AutoSubmit", 0);
+		PlayerPrefs.SetInt(pref, value);
 		Assert.Equal("", Submitting(Crash(play)));
 		Assert.Empty(server.scores);
 	}
