@@ -16,6 +16,7 @@ static class Bikes
 			s.charName = name;
 			RideParts(s, name);
 			GarageLevel.StoryMode(s.storyModeSettings);
+			Ride.StoryParts(s, name);
 			Engine.RegisterResource("Prefabs/Bikes/" + name, go);
 		}
 	}

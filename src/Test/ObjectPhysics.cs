@@ -196,7 +196,7 @@ public class ObjectPhysics : MonoBehaviour
 		if(allowSlalom && !passedCone)
 		{
 			float result = collider.bounds.min.z;
-			if(result <= plyr.playerRearPos && plyr.isAlive)
+			if(result >= plyr.playerRearPos && plyr.isAlive)
 			{
 				if(plyr._transform.position.x > _transform.position.x)
 				{
@@ -211,19 +211,19 @@ public class ObjectPhysics : MonoBehaviour
 			}
 		}
 		
-		if(checkConePosition && (playerPosZ <= coneCheckZ))
+		if(checkConePosition && (playerPosZ >= coneCheckZ))
 		{
 			checkConePosition = false;
 			if(coneHandler != null)
 				coneHandler.CheckAndSortConePositions(_transform.position,curConeOrientation,coneType.curConeType);
 		}
 		
-		if(playerPosZ <= 3 && !didCollide)
+		if(playerPosZ >= 3 && !didCollide)
 		{
 			coneHandler.playerObject.ResetConeBonus();
 		}
 
-		if(playerPosZ <= deactivateOnPosZ)
+		if(playerPosZ >= deactivateOnPosZ)
 		{
 			gameObject.SetActiveRecursively(false);
 		}

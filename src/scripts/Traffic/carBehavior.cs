@@ -491,6 +491,7 @@ public class carBehavior : MonoBehaviour
         diffProgression = globalState.diffProg;
         playerObject = globalState.playerObject;
         trafficDir = globalState.trafficDir;
+        gameMode = PlayerPrefs.GetInt("GameMode", 0);
         baseLaneChangeChance = laneChangeChance;
         baseTurnSignalWarningTime = turnSignalWarningTime;
         Component[] collidersInChildren = this.GetComponentsInChildren(typeof(Collider) , true);
