@@ -12,7 +12,6 @@ namespace UnityEngine
         public static string prefsPath = Environment.GetEnvironmentVariable("LANESPLITTER_PREFS")
             ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".lanesplitter", "prefs.json");
         public static Action<string> log = Console.WriteLine;
-        public static readonly List<string> logLines = new List<string>();
         public static readonly List<string> openedUrls = new List<string>();
         public static bool quitRequested;
         public static string loadedLevel = "";
@@ -22,7 +21,6 @@ namespace UnityEngine
 
         internal static void Report(string line)
         {
-            logLines.Add(line);
             log?.Invoke(line);
         }
 
@@ -38,7 +36,7 @@ namespace UnityEngine
             Time._time = Time._realtime = 0; Time._frameCount = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
             Input.current.Clear(); Input.keys.Clear(); Input.keysDown.Clear(); Input.buttons.Clear(); Input.buttonsDown.Clear(); heldButtons.Clear(); Input.acceleration = new Vector3(0, 0, -1);
             AudioListener.volume = 1;
-            pendingLevels.Clear(); openedUrls.Clear(); logLines.Clear();
+            pendingLevels.Clear(); openedUrls.Clear();
             quitRequested = false; loadedLevel = "";
             iPhoneKeyboard.current = null;
             Physics.gravity = new Vector3(0, -9.81f, 0);
@@ -105,7 +103,6 @@ namespace UnityEngine
         // ---- the device ----
         public static void SetScreen(int width, int height) { Screen._width = width; Screen._height = height; }
         public static void SetPlatform(RuntimePlatform platform) => Application.platform = platform;
-        public static void SetDevice(string model, string uniqueId) { SystemInfo.deviceModel = model; SystemInfo.deviceUniqueIdentifier = uniqueId; }
         // WWW's web traffic through this proxy (null: the http_proxy setting, read once per process).
         public static void SetProxy(string url) => WWW.client = new System.Net.Http.HttpClient(url == null ? new System.Net.Http.HttpClientHandler()
             : new System.Net.Http.HttpClientHandler { Proxy = new System.Net.WebProxy(url) }) { Timeout = TimeSpan.FromSeconds(10) };
@@ -140,7 +137,6 @@ namespace UnityEngine
         public static IEnumerable<GameObject> Objects => Runtime.All().ToList();
         public static IEnumerable<string> GuiLabels => GUI.labels.ToList();
         public static IEnumerable<KeyValuePair<string, object>> Prefs => PlayerPrefs.All().ToList();
-        public static bool Visible(Renderer r) => r != null && r.enabled && r.gameObject.activeSelf;
         public static AudioClip LastOneShot(AudioSource s) => s.lastOneShot;
     }
 }

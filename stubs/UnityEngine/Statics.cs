@@ -94,8 +94,8 @@ namespace UnityEngine
 
     public sealed class SystemInfo
     {
-        public static string deviceModel { get; internal set; } = "iPhone3,1";
-        public static string deviceUniqueIdentifier { get; internal set; } = "0123456789abcdef0123456789abcdef01234567";
+        public static string deviceModel { get; } = "iPhone3,1";
+        public static string deviceUniqueIdentifier { get; } = "0123456789abcdef0123456789abcdef01234567";
     }
 
     public sealed class Application
