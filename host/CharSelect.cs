@@ -129,7 +129,8 @@ static partial class MainMenu
 		scroll.scrollAxis = 1;
 		scroll.scrollStartPos = 1.2f;
 		var screen = global::Build.Get<CharSelectScreen>(go);
-		var back = global::Build.Get<CharSelectBackButton>(global::Build.Touchable(name == "StoreScreen" ? "StoreBackButton" : "CharSelectBackButton", go.transform, new Vector3(-0.7f, 0.48f, -0.01f), new Vector3(0.25f, 0.1f, 0.01f), typeof(CharSelectBackButton)));
+		var back = global::Build.Get<CharSelectBackButton>(global::Build.Touchable(name == "StoreScreen" ? "StoreBackButton" : "CharSelectBackButton", go.transform, new Vector3(-0.7f, 0.48f, -0.01f), new Vector3(0.25f, 0.1f, 0.01f), typeof(Button), typeof(CharSelectBackButton)));
+		global::Build.Get<Button>(back.gameObject).isBackButton = true;
 		back.charSelectScreen = screen;
 		back.selectScreenScroller = scroll;
 		screen.backButton = back;

@@ -223,6 +223,7 @@ public class Game
 		output.WriteLine("  ad: " + (Admob.adShowing ? "showing" : "hidden"));
 		if (GameCenter.achievementsShown) output.WriteLine("  Game Center achievements shown");
 		foreach (var url in Engine.openedUrls) output.WriteLine("  opened URL: " + url);
+		foreach (var post in Facebook.wallPosts) output.WriteLine("  wall post: " + post);
 	}
 
 	void Prefs()

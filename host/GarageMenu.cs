@@ -34,7 +34,8 @@ static partial class MainMenu
 		}
 
 		// Placed where it shows once the garage is in (0.35 up), and moving with it.
-		var close = global::Build.Get<ArrowButton>(GarageKeep(GarageLabel(global::Build.Touchable("GarageArrowClose", root.transform, new Vector3(-7.4f, 5 - 0.35f * GarageUnits, -0.5f), new Vector3(1.6f, 0.8f, 1), typeof(ArrowButton)), "< Back"), garage.transform));
+		var close = global::Build.Get<ArrowButton>(GarageKeep(GarageLabel(global::Build.Touchable("GarageArrowClose", root.transform, new Vector3(-7.4f, 5 - 0.35f * GarageUnits, -0.5f), new Vector3(1.6f, 0.8f, 1), typeof(Button), typeof(ArrowButton)), "< Back"), garage.transform));
+		global::Build.Get<Button>(close.gameObject).isBackButton = true;
 		close.gameObjectToCallFunction = new[] { garage.gameObject, garage.gameObject, mainMenu.gameObject };
 		close.functionName = new[] { "ScrollDown", "DeactivateGarage", "ScrollDown" };
 		close.functionValue = new[] { 0.35f, 0f, 0f };

@@ -209,6 +209,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void AndroidBackKey_ClosesTheCharacterSelectStoreAndGarageScreens()
+	{
+		var play = Menu();
+		foreach (var screen in new[] { "Play", "Store", "GarageButton" })
+		{
+			var shown = play.Do("tap " + screen, "wait 3", "key Escape", "wait 2", "show");
+			Assert.DoesNotContain("Application.Quit", shown);
+			Assert.Contains("text Play: Play", shown);
+		}
+		Assert.Contains("Application.Quit", play.Do("key Escape"));
+	}
+
+	[Fact]
 	public void IPhoneLevel_KeepsAchievementsAndBothFriendsTabs_AndTheBackKeyDoesNothing()
 	{
 		var play = Menu(iPhone: true);
