@@ -124,7 +124,7 @@ public class Game
 	{
 		var parts = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (parts.Length < 3) throw new ArgumentException("drag NAME DX DY, or drag X Y DX DY");
-		Vector2 start = parts.Length >= 4 ? Point(parts, 0) : ScreenPoint(string.Join(" ", parts.Take(parts.Length - 2)));
+		Vector2 start = parts.Length == 4 && float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out _) ? Point(parts, 0) : ScreenPoint(string.Join(" ", parts.Take(parts.Length - 2)));
 		var delta = Point(parts, parts.Length - 2);
 		Engine.Touch(TapFinger, TouchPhase.Began, start);
 		Engine.Step();

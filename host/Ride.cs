@@ -297,8 +297,8 @@ static partial class Ride
 		tire.bikeState = player.bikeState;
 		tire.nailWarningSound = Clip("NailWarning");
 		tire.flatTireSound = Clip("FlatTire", 1);
-		player.nailWarningLeft = Nails("NailWarningLeft", 5, tire);
-		player.nailWarningRight = Nails("NailWarningRight", -5, tire);
+		player.nailWarningLeft = Nails("NailWarningLeft", -5, tire);
+		player.nailWarningRight = Nails("NailWarningRight", 5, tire);
 
 		var warning = Obj("WarningIcon", root.transform, new Vector3(0, 0.05f, -20));
 		var icon = Add<WarningIcon>(warning);

@@ -198,7 +198,7 @@ public class GarletecUtils : MonoBehaviour {
 	// specified by the dictionary.
 	static public void StoreTransformInDictRecursively(Transform transformRoot, Dictionary<string, Transform> dict) {
 
-		dict.Add(transformRoot.name, transformRoot);
+		dict[transformRoot.name] = transformRoot;
 		
 		foreach (Transform child in transformRoot) {
 			StoreTransformInDictRecursively(child,dict);

@@ -73,20 +73,20 @@ public class moveCar : MonoBehaviour {
 		if( Time.time >= hornTime && !playedHorn ){
 			int ranNum = Random.Range(0,10);
 			if( ranNum > 7 ){
-				int honkRandom = Random.Range(0,4);
+				int honkRandom = Random.Range(1,5);
 				if( honkRandom == 1 ){
 					audio.clip = honkhorn1;
 					audio.Play();
 				}
-				if( honkRandom == 2 ){
+				else if( honkRandom == 2 ){
 					audio.clip = honkhorn2;
 					audio.Play();
 				}
-				if( honkRandom == 3 ){
+				else if( honkRandom == 3 ){
 					audio.clip = honkhorn3;
 					audio.Play();
 				}
-				if( honkRandom == 4 ){
+				else if( honkRandom == 4 ){
 					audio.clip = honkhorn4;
 					audio.Play();
 				}  else {

@@ -102,7 +102,7 @@ public class BikeState : MonoBehaviour
 		 	voiceNailWarningSound = bikeSettings.voiceNailWarningSound;
 		 	voiceNailDeathSound = bikeSettings.voiceNailDeathSound;
 		}
-		if(bikeSettings.jumpSound != null && bikeSettings.landSound != null)
+		if(bikeSettings != null && bikeSettings.jumpSound != null && bikeSettings.landSound != null)
 		{
 			jumpSound = bikeSettings.jumpSound;
 			landSound = bikeSettings.landSound;
@@ -136,7 +136,7 @@ public class BikeState : MonoBehaviour
 		inPose = false;
 		poseAnimEndTime = 0; 
 		wheelieStartTime = 0; 
-		if(plyr.animatedRider != null && bikeSettings.storyModeSettings.riderUsesWheelieAnimations)
+		if(plyr.animatedRider != null && bikeSettings != null && bikeSettings.storyModeSettings.riderUsesWheelieAnimations)
 		{
 			usesWheelieAnimations = true;
 			curCharacterAnimation = plyr.animatedRider.animation;

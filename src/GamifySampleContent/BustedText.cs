@@ -13,6 +13,7 @@ public class BustedText : MonoBehaviour
 	{
 		_transform = transform;
 		textMesh = gameObject.GetComponent(typeof(TextMesh)) as TextMesh;
+		initialScale = _transform.localScale.x;
 	}
 	
 	
@@ -30,7 +31,6 @@ public class BustedText : MonoBehaviour
 
 	public void OnEnable ()
 	{
-		initialScale = _transform.localScale.x;
 		StopAllCoroutines();
 		StartCoroutine("DoScaleEffect");
 	}

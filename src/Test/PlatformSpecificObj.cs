@@ -10,7 +10,7 @@ public class PlatformSpecificObj : MonoBehaviour
 	
 	public virtual void PossiblyDisable()
 	{
-		if(platform != RuntimePlatform.Android)
+		if(platform != Application.platform)
 		{
 			if(recursive)
 				gameObject.SetActiveRecursively(false);

@@ -911,7 +911,7 @@ public class playerScript : MonoBehaviour
             }
             if (this.hasTrickAnimations)
             {
-                if (Input.touchCount > 1 && Time.time - this.wheelieStartTime < 0.1f)
+                if (Input.touchCount < 2 || Time.time - this.wheelieStartTime < 0.1f)
                 {
                     this.FinishWheelie();
                 }

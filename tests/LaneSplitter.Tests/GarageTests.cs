@@ -136,7 +136,8 @@ public class GarageTests
 		var play = new Play();
 		PlayerPrefs.SetInt("HCovNam", 19);
 		Open("GarageButton", play);
-		Assert.Contains("text GetHelmets: Get  |  helmets", play.Do("tap GetHelmets", "show"));
+		Assert.Contains("text GetHelmets: Get  |  helmets", play.Do("show"));
+		Assert.Contains("text GetHelmets: Helmets  |  Full", play.Do("tap GetHelmets", "show"));
 		Assert.Equal(20, PlayerPrefs.GetInt("HCovNam"));
 		Assert.Contains("text GetHelmets: Helmets  |  Full", play.Do("tap GetHelmets", "show"));
 		Assert.Equal(20, PlayerPrefs.GetInt("HCovNam"));

@@ -19,7 +19,11 @@ public class MenuTests
 	{
 		var play = new Play();
 		PlayerPrefs.SetInt("AutoCalibrate", 1);
-		play.Start().Do("wait 1", "tap Options", "wait 0.5");
+		play.Start().Do("wait 1", "hold Options");
+		Engine.Touch(1, TouchPhase.Canceled, Engine.TouchPositions(1).Single());
+		play.Do("wait 0.5");
+		Assert.True(X("Menu") > -1);
+		play.Do("tap Options", "wait 0.5");
 		Assert.Equal(0, X("OptionsPanel"), 2);
 		Assert.True(X("Menu") < -17);
 		var shown = play.Do("show");
@@ -226,6 +230,7 @@ public class MenuTests
 	{
 		var play = Menu(iPhone: true);
 		Assert.NotNull(GameObject.Find("ShowAchievementsButton"));
+		Assert.NotNull(GameObject.Find("GameCenterIcon"));
 		Assert.Equal(2, ((RadioButtonController)GameObject.Find("FriendsTab").GetComponent(typeof(RadioButtonController))).buttons.Length);
 		play.Do("key Escape");
 		Assert.False(play.game.Quit);

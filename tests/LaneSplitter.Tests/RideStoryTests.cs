@@ -200,6 +200,10 @@ public class RideStoryTests
 		Assert.False(Player.wheelie);
 		play.Do("release", "wait 1");
 		Assert.Equal(0, Player.bikeState.CurrentPoseTime());
+		play.Do("hold", "wait 1");
+		Assert.True(Player.wheelie);
+		play.Do("release", "wait 0.2");
+		Assert.False(Player.wheelie);
 	}
 
 	[Fact]
@@ -223,12 +227,21 @@ public class RideStoryTests
 		Assert.Equal(stars, PlayerPrefs.GetInt("AwardsEarneddefault (UnityEngine.GameObject)0"));
 		Assert.Equal(stars, Enumerable.Range(0, 3).Count(i => GameObject.Find("GlobalState/HUD/LevelPassedUI/LevelEndAward/BonusObj" + i).renderer.material.name.StartsWith("StarEarned")));
 
+		var next = (ArrowButton)GameObject.Find("NextLevel").GetComponent(typeof(ArrowButton));
+		next.tagNames = new[] { "Respawn", "Player" }; // no object in this level is tagged Respawn
+		next.functionName = new[] { "PlayNextLevel", "PlayNextLevel" };
+		next.functionValue = new[] { 0f, 0f };
 		play.Do("tap NextLevel", "wait 2");
 		Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
 		Assert.True(Player.isAlive);
 		Assert.Null(GameObject.Find("GlobalState/HUD/LevelPassedUI"));
 		play.Do("wait 8");
 		Assert.Equal(28, Player.speed);
+
+		// Setups that roll no scenario count toward the finish.
+		foreach (var setup in BikeSettings.GetBikeSettings().storyModeSettings.GetStoryLevel(1).scenarioSetups) setup.noScenarioProbability = 100;
+		GlobalState.GetInstance().trafficDir.LoopbackScenarios(0);
+		Assert.Contains("FinishBanner(Clone): FINISH", Ride(play, 3));
 	}
 
 	[Fact]

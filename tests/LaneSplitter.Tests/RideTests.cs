@@ -53,6 +53,18 @@ public class RideTests
 		Assert.True(Player.score >= Player.distanceTraveled && Player.distanceTraveled > 600);
 		Assert.True(Player.carsPassed > 0);
 		Assert.Contains("FloatingText(Clone): 1", shown);
+
+		// The road starts on the first stage's sequence; an entry of two strips picks one by the day.
+		var road = GlobalState.GetInstance().roadDir;
+		GlobalState.GetInstance().diffProg.difficultyLevels[0].roadstripSequence = 1;
+		road.Restart();
+		play.Do("wait 0.1");
+		Assert.NotNull(GameObject.Find("TrafficRoad(Clone)"));
+		Assert.Null(GameObject.Find("Road(Clone)"));
+		GlobalState.GetInstance().diffProg.difficultyLevels[0].roadstripSequence = 0;
+		var entry = road.sequences[0].entries[0];
+		entry.stripPrefabs = new[] { entry.stripPrefabs[0], road.sequences[1].entries[0].stripPrefabs[0] };
+		Assert.Equal(2, Enumerable.Range(0, 20).Select(day => { road.dayOffset = day; road.Restart(); play.Do("wait 0.1"); return GameObject.Find("Road(Clone)") == null; }).Distinct().Count());
 	}
 
 	// A car in the player's lane (x 1.5) coming up from 30 m ahead, as the traffic director spawns them.

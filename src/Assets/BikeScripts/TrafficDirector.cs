@@ -648,6 +648,7 @@ public void SetNextScenario()
 	
 	if(globalState.LessRandomRoll(category, curScenarioSetup.noScenarioProbability)) //select if there is a scenario to spawn based on probability
 	{	//we have rolled false so let's get out of here without spawning nadda, rinse and repeat
+		totalScenariosSpawned ++;
 		SetNextScenario();
 		return;
 	}
@@ -748,7 +749,7 @@ public void SpawnCar(CarType carType, GameObject gameObj, int lane, float laneOf
 				{
 					Debug.LogWarning("Could not set cop catchup and getaway variables, make sure levels you are setting cop light variables contains a cop scenario");
 					
-				}else if(curScenarioSetup.scenarioData.Length < 1)
+				}else if(curScenarioSetup.scenarioData.Length < 2)
 				{
 					Debug.LogWarning("Could not set cop catchup and getaway variables due to improper formatting on it's scenario");
 				

@@ -14,7 +14,7 @@ public class EndGameFilter : MonoBehaviour {
         while (renderer.material.color.a<fadeDensity) {
             float aV2, bV2;
             Color color = renderer.material.color; 
-            float temp2 = renderer.material.color.a + Time.deltaTime * 0.15F;
+            float temp2 = renderer.material.color.a + Time.deltaTime * fadeAmount;
             bV2 = aV2 = temp2;
             Color aTemp = color;
             aTemp.a = bV2;

@@ -30,6 +30,7 @@ public class UIScrollingElement : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator DoScroll()
 	{
+		finishedScrolling = false;
 		yield return new WaitForSeconds(yieldOnStartTime);
 		yield return StartCoroutine_Auto(Scroll(scrollAxis, scrollStartPos, scrollEndPos, scrollDuration, scrollSmooth));
 	}
@@ -89,6 +90,7 @@ public class UIScrollingElement : MonoBehaviour
 	{
 		Vector3 vector = transform.localPosition;
 		vector[scrollAxis] = scrollEndPos;
+		transform.localPosition = vector;
 		finishedScrolling = false;
 	}
 

@@ -46,7 +46,7 @@ public class HelmetButton : MonoBehaviour
 			}
 		}
 		
-		if(!player.isAlive) gameObject.SetActiveRecursively(false);
+		if(!player.isAlive) { gameObject.SetActiveRecursively(false); mD.touchRegionFactor = 8; }
 	}
 	
 	

@@ -86,8 +86,8 @@ public class mouseDown : MonoBehaviour {
             }
             if (!focus) { continue; }
             if (touch.fingerId != focusFinger) { continue; }
-            if (touch.phase == TouchPhase.Ended) {
-                if (hasHit) {
+            if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
+                if (hasHit && touch.phase == TouchPhase.Ended) {
                     FocusUp(touch.position);
                 } else {
                     if (focusFingerIn) { FocusOut(touch.position); }

@@ -278,7 +278,7 @@ public class RoadStripGenerator : MonoBehaviour {
 			s.curIndex = 0;
 			foreach (RoadSequenceEntry sequence in s.entries) {
 				sequence.curCount = 0;
-				if (!sequence.useRandomSeed)
+				if (sequence.useRandomSeed)
 					sequence.randomPick = UnityEngine.Random.Range(0, sequence.stripPrefabs.Length);
                 
                 sequence.seed = UnityEngine.Random.Range(System.Int32.MinValue, System.Int32.MaxValue);
@@ -327,7 +327,7 @@ public class RoadStripGenerator : MonoBehaviour {
         // restore old seed
         UnityEngine.Random.seed = oldSeed;
 		
-		curSequence = 0;
+		curSequence = globalState.diffProg.FirstRoadstripSequence();
 		lastPrefab = null;
 		
 		switchPos = stripLength - 20;

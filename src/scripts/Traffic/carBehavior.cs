@@ -102,6 +102,7 @@ public class carBehavior : MonoBehaviour
         gaveScore = false;
         giftPickedUp = false;
         isOfferingGift = false;
+        playerAwarenessDist = 0;
         checkToDisable = false;
         
         foreach (Collider col in myColliders) {
@@ -162,7 +163,7 @@ public class carBehavior : MonoBehaviour
                 {
                     activeGiftL = giftItem.GetFreeGift(GiftSide.Left);
                     if(activeGiftL == null)
-                        return;
+                        { isOfferingGift = false; return; }
                     activeGiftL.SetActiveRecursively(true);
                     GiftPickup gp = (GiftPickup)activeGiftL.GetComponentInChildren(typeof(GiftPickup) ) as GiftPickup;
                     if(gp == null)
@@ -178,7 +179,7 @@ public class carBehavior : MonoBehaviour
                 if(giftObjectR) {
                     activeGiftR = giftItem.GetFreeGift(GiftSide.Right);
                     if(activeGiftR == null)
-                        return;
+                        { isOfferingGift = false; return; }
                     activeGiftR.SetActiveRecursively(true);
                     GiftPickup gp = (GiftPickup)activeGiftR.GetComponentInChildren(typeof(GiftPickup) ) as GiftPickup;
                     if(gp == null)

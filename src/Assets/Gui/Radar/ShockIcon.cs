@@ -144,7 +144,8 @@ public class ShockIcon : MonoBehaviour
 		springingUp = false;
 		if (pendingPercent)
 		{
-			percent = futurePercent;
+			pendingPercent = false;
+			SetPercent(futurePercent, true);
 		}
 	}
 

@@ -38,6 +38,8 @@ public class DrivingCharacter : MonoBehaviour
             {
                 instantiatedChars[i].SetActiveRecursively(false);
             }
+            else
+                instantiatedChars[i].SetActiveRecursively(true);
         }
 
     }

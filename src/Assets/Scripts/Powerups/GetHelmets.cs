@@ -10,7 +10,8 @@ public class GetHelmets : MonoBehaviour {
 		if (helmetAmount < 20) {
 			PlayerPrefs.SetInt("HCovNam", helmetAmount + 1);
 			helmetAmount += 1;
-		} else buttonText.text = "Helmets \n Full";
+		}
+		if (helmetAmount >= 20) buttonText.text = "Helmets \n Full";
 	}
 	public virtual void Awake() {
 		helmetAmount = PlayerPrefs.GetInt("HCovNam", 0);

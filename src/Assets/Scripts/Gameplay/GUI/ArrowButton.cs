@@ -26,7 +26,8 @@ public class ArrowButton : MonoBehaviour {
                 for (int i = 0; i < tagNames.Length; i ++)
                 {
                     GameObject currentTag = GameObject.FindWithTag(tagNames[i]);
-                    currentTag.BroadcastMessage(functionName[i], functionValue[i], SendMessageOptions.DontRequireReceiver);
+                    if (currentTag)
+                        currentTag.BroadcastMessage(functionName[i], functionValue[i], SendMessageOptions.DontRequireReceiver);
                 }
             }
         } else 
