@@ -36,7 +36,8 @@ public class ArrowButton : MonoBehaviour {
             {
                 for (int i = 0; i < gameObjectToCallFunction.Length; i ++)
                 {
-                    gameObjectToCallFunction[i].BroadcastMessage(functionName[i], functionValue[i], SendMessageOptions.DontRequireReceiver);
+                    if (gameObjectToCallFunction[i])
+                        gameObjectToCallFunction[i].BroadcastMessage(functionName[i], functionValue[i], SendMessageOptions.DontRequireReceiver);
                 }
             }
         }
