@@ -73,7 +73,7 @@ public class moveCar : MonoBehaviour {
 		if( Time.time >= hornTime && !playedHorn ){
 			int ranNum = Random.Range(0,10);
 			if( ranNum > 7 ){
-				int honkRandom = Random.Range(1,5);
+				int honkRandom = Random.Range(0,5);
 				if( honkRandom == 1 ){
 					audio.clip = honkhorn1;
 					audio.Play();
