@@ -424,7 +424,7 @@ public class playerScript : MonoBehaviour
 
     public virtual IEnumerator BounceZoom(float val, float duration)
     {
-        this.bounceZoomIdx = checked(this.bounceZoomIdx + 1);
+        this.bounceZoomIdx = this.bounceZoomIdx + 1;
         int prevBounceZoomIdx = this.bounceZoomIdx;
         this.CameraZoom(val, duration);
         yield return new WaitForSeconds(duration);
@@ -481,13 +481,13 @@ public class playerScript : MonoBehaviour
 
     public virtual void GiveLaneSplitBonus()
     {
-        this.laneSplits = checked(this.laneSplits + 1);
+        this.laneSplits = this.laneSplits + 1;
         if (Time.time - this.lastLanesplitTime > 4f)
         {
             this.lanesplitMultiplier = 0;
         }
         this.lastLanesplitTime = Time.time;
-        this.lanesplitMultiplier = checked(this.lanesplitMultiplier + 1);
+        this.lanesplitMultiplier = this.lanesplitMultiplier + 1;
         if (this.lanesplitMultiplier == 1)
         {
             this.bonusText.StartBonus("Lane Split!", this.lanesplitSound, false, 0f);
@@ -501,9 +501,9 @@ public class playerScript : MonoBehaviour
             string text = "Split " + UnityBuiltins.parseInt(this.lanesplitMultiplier) + "X";
             this.bonusText.StartBonus(text, this.lanesplitComboSound, false, 0f);
         }
-        int num2 = checked(25 * this.lanesplitMultiplier);
+        int num2 = 25 * this.lanesplitMultiplier;
         this.score += num2;
-        this.scoreAddText.StartBonus("+" + num2, (AudioClip) null, false, 0f);
+        this.scoreAddText.StartBonus("+" + num2, null, false, 0f);
     }
 
     public virtual void LaneSplitLogic()
@@ -542,14 +542,14 @@ public class playerScript : MonoBehaviour
 
     public virtual void Kudos(float delay, string text)
     {
-        this.StartCoroutine_Auto(this.KudosEx(delay, text, (float)1));
+        this.StartCoroutine_Auto(this.KudosEx(delay, text, 1f));
     }
 
     public virtual IEnumerator KudosEx(float delay, string text, float scale)
     {
         yield return new WaitForSeconds(delay);
         this.kudosText.AdjustTextScale(scale);
-        this.kudosText.StartBonus(text, (AudioClip) null, false, 0f);
+        this.kudosText.StartBonus(text, null, false, 0f);
     }
 
     public virtual float CurrentWheelieTime()
@@ -715,7 +715,7 @@ public class playerScript : MonoBehaviour
         {
             this.riderAnimations.CrossFade("ThrottleIntro", 0.2f);
         }
-        if (this.hasBrakes && (UnityEngine.Object) this.brakeLight != (UnityEngine.Object) null)
+        if (this.hasBrakes && this.brakeLight != null)
         {
             this.brakeLight.SetActiveRecursively(true);
         }
