@@ -450,10 +450,7 @@ public class playerScript : MonoBehaviour
         }
         if (this.crashForce)
         {
-            Rigidbody rigidbody = this._rigidbody;
-            Vector3 vector = new Vector3(0f, 5f, 0f);
-            Vector3 position = this._transform.position;
-            rigidbody.AddForceAtPosition(vector, position);
+            this._rigidbody.AddForceAtPosition(new Vector3(0f, 5f, 0f), this._transform.position);
             this._rigidbody.AddTorque(0f, (float)UnityEngine.Random.Range(-100, -200), (float)UnityEngine.Random.Range(100, 200));
         }
         if (this.applyFriction != 0 && !(this.playerSpeed <= 0f) && this.bikeFriction)
@@ -498,8 +495,7 @@ public class playerScript : MonoBehaviour
             {
                 this.achievementUI.ShowAchievement("LaneSplit1");
             }
-            string text = "Split " + UnityBuiltins.parseInt(this.lanesplitMultiplier) + "X";
-            this.bonusText.StartBonus(text, this.lanesplitComboSound, false, 0f);
+            this.bonusText.StartBonus("Split " + UnityBuiltins.parseInt(this.lanesplitMultiplier) + "X", this.lanesplitComboSound, false, 0f);
         }
         int num2 = 25 * this.lanesplitMultiplier;
         this.score += num2;
@@ -554,8 +550,7 @@ public class playerScript : MonoBehaviour
 
     public virtual float CurrentWheelieTime()
     {
-        float result = (!(this.isAlive && this.wheelie)) ? 0f : Time.time - this.wheelieStartTime;
-        return result;
+        return (!(this.isAlive && this.wheelie)) ? 0f : Time.time - this.wheelieStartTime;
     }
 
     public virtual void GetCurrentWheelieBalanceCycleTime()
@@ -564,9 +559,7 @@ public class playerScript : MonoBehaviour
         {
             return;
         }
-        float num = this.cachedWheeliePitchTime;
-        AudioSource audioSource = this.pitchedAudioSource;
-        float num2 = num / audioSource.pitch;
+        float num2 = this.cachedWheeliePitchTime / this.pitchedAudioSource.pitch;
         this.wheeliePitchTime = (float)((double)(num2 - 0.24f) / 2.0);
     }
 
@@ -580,9 +573,7 @@ public class playerScript : MonoBehaviour
         this.score += this.playerSpeed * Time.deltaTime;
         if (!(Time.time <= this.coneSoundSupression))
         {
-            AudioSource audioSource = this.audioSource;
-            AudioClip audioClip = this.coneScoreSound;
-            audioSource.PlayOneShot(audioClip);
+            this.audioSource.PlayOneShot(this.coneScoreSound);
             this.coneSoundSupression = Time.time + this.coneSoundSupressionTime;
         }
     }
@@ -601,9 +592,7 @@ public class playerScript : MonoBehaviour
             }
             if (!(Time.time <= this.coneSoundSupression))
             {
-                AudioSource audioSource = this.audioSource;
-                AudioClip audioClip = this.coneScoreSound;
-                audioSource.PlayOneShot(audioClip);
+                this.audioSource.PlayOneShot(this.coneScoreSound);
                 this.coneSoundSupression = Time.time + this.coneSoundSupressionTime;
             }
         }
@@ -682,8 +671,7 @@ public class playerScript : MonoBehaviour
 
     public virtual void JumpComingUp()
     {
-        GameObject gameObject = this.shockIcon.gameObject;
-        if (gameObject.active)
+        if (this.shockIcon.gameObject.active)
         {
             this.shockIcon.Alert();
         }
@@ -731,27 +719,21 @@ public class playerScript : MonoBehaviour
         {
             this.burstEndTime = Time.time + this.burstDuration;
         }
-        float num = this.wheeliePitch + this.wheeliePitch * 0.3f;
-        this.tal.SetTargetPitch(num);
+        this.tal.SetTargetPitch(this.wheeliePitch + this.wheeliePitch * 0.3f);
         this.SetBikeFX(BikeFXState.Off, BikeFXState.On, BikeFXState.Ignore);
         if (this.cameraShakeOnWheelie)
         {
-            CameraShakeParams cameraShakeParams = this.cameraShakeOnWheelieParams;
-            this.CameraShake(cameraShakeParams);
+            this.CameraShake(this.cameraShakeOnWheelieParams);
         }
         if (this.constantShakeOnWheelie && !this.wheelieChangeOverTime)
         {
-            Vector3 positionRange = this.constantShakeOnWheelieParams.positionRange;
-            Vector3 angleRange = this.constantShakeOnWheelieParams.angleRange;
-            this.SetConstantShake(positionRange, angleRange);
+            this.SetConstantShake(this.constantShakeOnWheelieParams.positionRange, this.constantShakeOnWheelieParams.angleRange);
         }
         if (!this.cameraZoomOnWheelie)
         {
             return;
         }
-        float num2 = this.cameraZoomOnWheelieValue;
-        float num3 = this.cameraZoomOnWheelieDuration;
-        this.CameraZoom(num2, num3);
+        this.CameraZoom(this.cameraZoomOnWheelieValue, this.cameraZoomOnWheelieDuration);
     }
 
     public virtual void WheelieLogic()
