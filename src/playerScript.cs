@@ -435,11 +435,11 @@ public class playerScript : MonoBehaviour
         this.CameraZoom(0f, duration);
     }
 
-    public virtual IEnumerator BounceZoomEx(float val, float val2, float duration)
+    public virtual IEnumerator BounceZoomEx(float val, float endVal, float duration)
     {
         this.CameraZoom(val, duration);
         yield return new WaitForSeconds(duration);
-        this.CameraZoom(val2, duration);
+        this.CameraZoom(endVal, duration);
     }
 
     public virtual void FixedUpdate()
@@ -497,9 +497,9 @@ public class playerScript : MonoBehaviour
             }
             this.bonusText.StartBonus("Split " + UnityBuiltins.parseInt(this.lanesplitMultiplier) + "X", this.lanesplitComboSound, false, 0f);
         }
-        int num2 = 25 * this.lanesplitMultiplier;
-        this.score += num2;
-        this.scoreAddText.StartBonus("+" + num2, null, false, 0f);
+        int bonus = 25 * this.lanesplitMultiplier;
+        this.score += bonus;
+        this.scoreAddText.StartBonus("+" + bonus, null, false, 0f);
     }
 
     public virtual void LaneSplitLogic()
@@ -559,8 +559,8 @@ public class playerScript : MonoBehaviour
         {
             return;
         }
-        float num2 = this.cachedWheeliePitchTime / this.pitchedAudioSource.pitch;
-        this.wheeliePitchTime = (float)((double)(num2 - 0.24f) / 2.0);
+        float cycleTime = this.cachedWheeliePitchTime / this.pitchedAudioSource.pitch;
+        this.wheeliePitchTime = (float)((double)(cycleTime - 0.24f) / 2.0);
     }
 
     public virtual void SetPoseSensitivity(float sens)
@@ -631,17 +631,17 @@ public class playerScript : MonoBehaviour
 
     public virtual void LeanLogic()
     {
-        float b = this._transform.localEulerAngles.z;
-        if (!(b <= 180f))
+        float leanAngle = this._transform.localEulerAngles.z;
+        if (!(leanAngle <= 180f))
         {
-            b = MathS.Max(b - 360f, -this.leanAnimMaxAngle);
+            leanAngle = MathS.Max(leanAngle - 360f, -this.leanAnimMaxAngle);
             this.leanRight.normalizedTime = 0f;
-            this.leanLeft.normalizedTime = -b / this.leanAnimMaxAngle;
+            this.leanLeft.normalizedTime = -leanAngle / this.leanAnimMaxAngle;
         }
         else
         {
-            b = MathS.Min(b, this.leanAnimMaxAngle);
-            this.leanRight.normalizedTime = b / this.leanAnimMaxAngle;
+            leanAngle = MathS.Min(leanAngle, this.leanAnimMaxAngle);
+            this.leanRight.normalizedTime = leanAngle / this.leanAnimMaxAngle;
             this.leanLeft.normalizedTime = 0f;
         }
     }
@@ -683,13 +683,13 @@ public class playerScript : MonoBehaviour
         {
             return;
         }
-        bool flag = true;
+        bool inPlayArea = true;
         if (Input.touchCount == 1)
         {
             Touch touch = Input.GetTouch(0);
-            flag = touch.position.y < this.mainCamera.pixelRect.yMax - this.mainCamera.pixelHeight / 8;
+            inPlayArea = touch.position.y < this.mainCamera.pixelRect.yMax - this.mainCamera.pixelHeight / 8;
         }
-        if (!flag)
+        if (!inPlayArea)
         {
             return;
         }
