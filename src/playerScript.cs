@@ -912,7 +912,7 @@ public class playerScript : MonoBehaviour
             {
                 float landScore = (this.distanceTraveled - this.jumpStartDistance) * 0.5f;
                 this.curJumpScore += landScore;
-                this.AddScoreEx(checked((int)landScore), this.jumpBonusPosition, new Vector3(0f, 1f, 0f), BonusType.LandedJump, "Distance ");
+                this.AddScoreEx((int)landScore, this.jumpBonusPosition, new Vector3(0f, 1f, 0f), BonusType.LandedJump, "Distance ");
             }
             this.curJumpScore = 0f;
             this.curJumpCombo = 0;
@@ -933,7 +933,7 @@ public class playerScript : MonoBehaviour
         if (this.hasBrakes)
         {
             GameObject gameObject = this.brakeLight;
-            if ((UnityEngine.Object) gameObject != (UnityEngine.Object) null)
+            if (gameObject != null)
             {
                 GameObject gameObject2 = this.brakeLight;
                 gameObject2.SetActiveRecursively(false);
@@ -1048,7 +1048,7 @@ public class playerScript : MonoBehaviour
             bool inHornRegion = true;
             if (Input.touchCount >= 1)
             {
-                inHornRegion = Input.GetTouch(0).position.y < checked(Screen.height - Screen.height / 8);
+                inHornRegion = Input.GetTouch(0).position.y < Screen.height - Screen.height / 8;
             }
             if (inHornRegion)
             {
@@ -1071,7 +1071,7 @@ public class playerScript : MonoBehaviour
         }
         this.nailDeath = true;
         yield return new WaitForSeconds(0.1f);
-        this.StartCoroutine_Auto(this.PlayerDeath((GameObject) null, false));
+        this.StartCoroutine_Auto(this.PlayerDeath(null, false));
         this.achievementUI.ShowAchievement("FlatTire");
     }
 
@@ -1227,7 +1227,7 @@ public class playerScript : MonoBehaviour
 
     public virtual IEnumerator PlayBustedAnimation()
     {
-        yield return new WaitForSeconds((float)2);
+        yield return new WaitForSeconds(2f);
         if (!this.busted)
         {
             yield break;
@@ -1236,7 +1236,7 @@ public class playerScript : MonoBehaviour
         this.SetBikeFX(BikeFXState.Off, BikeFXState.Off, BikeFXState.Off);
         if (this.gotGoodJump || !this.canJump)
         {
-            yield return new WaitForSeconds((float)1);
+            yield return new WaitForSeconds(1f);
             this.bikeState.StartCoroutine_Auto(this.bikeState.PlayVoiceDialog(VocalSampleType.PulledOver));
         }
     }
@@ -1245,7 +1245,7 @@ public class playerScript : MonoBehaviour
     {
         if (this.busted && this.pullOver)
         {
-            float t = (Time.time - this.pullOverStartTime) / (float)2;
+            float t = (Time.time - this.pullOverStartTime) / 2f;
             float value = MathS.SmoothStep(this.pullOverStartPos, -4.35f, t);
             Vector3 position = this._transform.position;
             position.x = value;
