@@ -927,30 +927,25 @@ public class playerScript : MonoBehaviour
         }
         if (this.hasThrottleAnimation && !this.inJump)
         {
-            float num = 0.2f;
-            this.riderAnimations.CrossFade("Driving", num);
+            this.riderAnimations.CrossFade("Driving", 0.2f);
         }
         if (this.hasBrakes)
         {
-            GameObject gameObject = this.brakeLight;
-            if (gameObject != null)
+            if (this.brakeLight != null)
             {
-                GameObject gameObject2 = this.brakeLight;
-                gameObject2.SetActiveRecursively(false);
+                this.brakeLight.SetActiveRecursively(false);
             }
         }
         if (this.jumpingCharacterType == JumpingCharacterType.Krypton)
         {
-            FlatTireAudio tireAudioManager = this.nailWarningLeft.fltTireAudio;
-            tireAudioManager.StopAudio();
+            this.nailWarningLeft.fltTireAudio.StopAudio();
             this.riderAnimations.CrossFade("Jumping", 0f);
             this.jumpStartDistance = this.distanceTraveled;
             this.inJump = true;
         }
         if (this.cameraZoomOnWheelie && !this.inJump)
         {
-            float num = this.cameraZoomOnWheelieDuration;
-            this.CameraZoom(0f, num);
+            this.CameraZoom(0f, this.cameraZoomOnWheelieDuration);
         }
         if (this.constantShakeOnWheelie)
         {
@@ -967,8 +962,7 @@ public class playerScript : MonoBehaviour
         this.wheelieDur = Time.time - this.wheelieStartTime;
         if (this.overheated)
         {
-            float num2 = this.overheatRecoveryDuration;
-            this.nextWheelieTime = Time.time + num2;
+            this.nextWheelieTime = Time.time + this.overheatRecoveryDuration;
         }
         else
         {
@@ -978,8 +972,7 @@ public class playerScript : MonoBehaviour
         if (this.usesBurst)
         {
             this.burstCompletionPercent = this.gage.percent;
-            float num3 = this.wheelieCooldownDuration;
-            this.gage.FlashGage(num3);
+            this.gage.FlashGage(this.wheelieCooldownDuration);
         }
         this.SetBikeFX(BikeFXState.On, BikeFXState.Off, BikeFXState.Ignore);
         if (!this.doWheelieAchievements)
@@ -1021,9 +1014,7 @@ public class playerScript : MonoBehaviour
     {
         this.nextHornTime = Time.time + 0.75f;
         this.hornActiveTime = Time.time + 0.55f;
-        AudioSource audioSource = this.audioSource;
-        AudioClip audioClip = this.hornHonkSound;
-        audioSource.PlayOneShot(audioClip);
+        this.audioSource.PlayOneShot(this.hornHonkSound);
         yield return new WaitForSeconds(0.2f);
         this.audioSource.PlayOneShot(this.hornHonkSound);
     }
@@ -1065,9 +1056,7 @@ public class playerScript : MonoBehaviour
         }
         else
         {
-            AudioSource audioSource = this.audioSource;
-            AudioClip audioClip = this.poppedTire;
-            audioSource.PlayOneShot(audioClip);
+            this.audioSource.PlayOneShot(this.poppedTire);
         }
         this.nailDeath = true;
         yield return new WaitForSeconds(0.1f);
@@ -1077,10 +1066,8 @@ public class playerScript : MonoBehaviour
 
     public virtual void DisableNailWarnings()
     {
-        NailWarning nailWarning = this.nailWarningLeft;
-        nailWarning._gameObject.active = false;
-        NailWarning nailWarning2 = this.nailWarningRight;
-        nailWarning2._gameObject.active = false;
+        this.nailWarningLeft._gameObject.active = false;
+        this.nailWarningRight._gameObject.active = false;
     }
 
     public virtual void NailWarningLogic()
@@ -1178,25 +1165,19 @@ public class playerScript : MonoBehaviour
         }
         if (!(this.constantShake.posMagnitude <= 0.0001f))
         {
-            Vector3 positionRange4 = this.constantShake.positionRange;
-            float x4 = UnityEngine.Random.Range(-positionRange4.x, positionRange4.x);
-            Vector3 positionRange5 = this.constantShake.positionRange;
-            float y3 = UnityEngine.Random.Range(-positionRange5.y, positionRange5.y);
-            Vector3 positionRange6 = this.constantShake.positionRange;
-            float z3 = UnityEngine.Random.Range(-positionRange6.z, positionRange6.z);
-            Vector3 vector5 = new Vector3(x4, y3, z3);
-            zero += vector5;
+            Vector3 positionRange = this.constantShake.positionRange;
+            zero += new Vector3(
+                UnityEngine.Random.Range(-positionRange.x, positionRange.x),
+                UnityEngine.Random.Range(-positionRange.y, positionRange.y),
+                UnityEngine.Random.Range(-positionRange.z, positionRange.z));
         }
         if (!(this.constantShake.angleMagnitude <= 0.0001f))
         {
-            Vector3 angleRange4 = this.constantShake.angleRange;
-            float x5 = UnityEngine.Random.Range(-angleRange4.x, angleRange4.x);
-            Vector3 angleRange5 = this.constantShake.angleRange;
-            float y4 = UnityEngine.Random.Range(-angleRange5.y, angleRange5.y);
-            Vector3 angleRange6 = this.constantShake.angleRange;
-            float z4 = UnityEngine.Random.Range(-angleRange6.z, angleRange6.z);
-            Vector3 vector6 = new Vector3(x5, y4, z4);
-            zero2 += vector6;
+            Vector3 angleRange = this.constantShake.angleRange;
+            zero2 += new Vector3(
+                UnityEngine.Random.Range(-angleRange.x, angleRange.x),
+                UnityEngine.Random.Range(-angleRange.y, angleRange.y),
+                UnityEngine.Random.Range(-angleRange.z, angleRange.z));
         }
         if (this.allowZoomFX)
         {
@@ -1213,16 +1194,12 @@ public class playerScript : MonoBehaviour
             }
             if (this.curZoomValue < -0.001f || this.curZoomValue > 0.001f)
             {
-                Vector3 vector7 = new Vector3(0f, -this.curZoomValue * 0.5f, this.curZoomValue);
-                zero += vector7;
-                Vector3 vector8 = new Vector3(-this.curZoomValue * 1.6f, 0f, 0f);
-                zero2 += vector8;
+                zero += new Vector3(0f, -this.curZoomValue * 0.5f, this.curZoomValue);
+                zero2 += new Vector3(-this.curZoomValue * 1.6f, 0f, 0f);
             }
         }
-        Transform transform = this.cameraTransform;
-        transform.localPosition = zero;
-        Transform transform2 = this.cameraTransform;
-        transform2.localEulerAngles = zero2;
+        this.cameraTransform.localPosition = zero;
+        this.cameraTransform.localEulerAngles = zero2;
     }
 
     public virtual IEnumerator PlayBustedAnimation()
@@ -1246,9 +1223,8 @@ public class playerScript : MonoBehaviour
         if (this.busted && this.pullOver)
         {
             float t = (Time.time - this.pullOverStartTime) / 2f;
-            float value = MathS.SmoothStep(this.pullOverStartPos, -4.35f, t);
             Vector3 position = this._transform.position;
-            position.x = value;
+            position.x = MathS.SmoothStep(this.pullOverStartPos, -4.35f, t);
             this._transform.position = position;
             if (!(this._transform.position.x > -4.35f))
             {
@@ -1320,10 +1296,9 @@ public class playerScript : MonoBehaviour
             {
                 steer *= MathS.SmoothStep(0f, 1f, this.playerSpeed / 28f);
             }
-            float value7 = this._transform.position.x - this.iphoneAccel.x * steer * deltaTime;
-            Vector3 position2 = this._transform.position;
-            position2.x = value7;
-            this._transform.position = position2;
+            Vector3 position = this._transform.position;
+            position.x = this._transform.position.x - this.iphoneAccel.x * steer * deltaTime;
+            this._transform.position = position;
             if (flag)
             {
                 this.iphoneAccelTarget.x = 0f;
