@@ -178,7 +178,7 @@ public class playerScript : MonoBehaviour
     private float wheelieStartTime;
     private float wheelieEndTime;
     private float nextWheelieBonus;
-    private bool ff;
+    private bool firstFrame;
     private Vector2 iphoneAccel;
     private Vector2 iphoneAccelTarget;
     private Vector3 initialPos;
@@ -401,7 +401,7 @@ public class playerScript : MonoBehaviour
         this.motost = 1;
         this.controls = 1;
         this.curz = this.zmin;
-        this.ff = true;
+        this.firstFrame = true;
         this.iphoneAccel = Vector2.zero;
         this.iphoneAccelTarget = Vector2.zero;
         this.wheelieIsUnstable = true;
@@ -1128,13 +1128,13 @@ public class playerScript : MonoBehaviour
 
     public virtual void CameraLogic()
     {
-        Vector3 zero = Vector3.zero;
-        Vector3 zero2 = Vector3.zero;
+        Vector3 cameraPosition = Vector3.zero;
+        Vector3 cameraAngles = Vector3.zero;
         if (this.cameraFollowStrength > 0f || this.cameraFollowX > 0.001f || this.cameraFollowX < -0.001f)
         {
             float target = -this._transform.position.x * this.cameraFollowStrength;
             this.cameraFollowX = Mathf.SmoothDamp(this.cameraFollowX, target, ref this.cameraFollowVel, 0.5f);
-            zero += new Vector3(this.cameraFollowX, 0f, 0f);
+            cameraPosition += new Vector3(this.cameraFollowX, 0f, 0f);
         }
         else
         {
@@ -1151,7 +1151,7 @@ public class playerScript : MonoBehaviour
                     UnityEngine.Random.Range(-positionRange.x, positionRange.x),
                     UnityEngine.Random.Range(-positionRange.y, positionRange.y),
                     UnityEngine.Random.Range(-positionRange.z, positionRange.z)) * falloff;
-                zero += this.shake.posOffset;
+                cameraPosition += this.shake.posOffset;
             }
             if (this.shake.@params.angleMagnitude > 0.0001f)
             {
@@ -1160,13 +1160,13 @@ public class playerScript : MonoBehaviour
                     UnityEngine.Random.Range(-angleRange.x, angleRange.x),
                     UnityEngine.Random.Range(-angleRange.y, angleRange.y),
                     UnityEngine.Random.Range(-angleRange.z, angleRange.z)) * falloff;
-                zero2 += this.shake.angleOffset;
+                cameraAngles += this.shake.angleOffset;
             }
         }
         if (!(this.constantShake.posMagnitude <= 0.0001f))
         {
             Vector3 positionRange = this.constantShake.positionRange;
-            zero += new Vector3(
+            cameraPosition += new Vector3(
                 UnityEngine.Random.Range(-positionRange.x, positionRange.x),
                 UnityEngine.Random.Range(-positionRange.y, positionRange.y),
                 UnityEngine.Random.Range(-positionRange.z, positionRange.z));
@@ -1174,7 +1174,7 @@ public class playerScript : MonoBehaviour
         if (!(this.constantShake.angleMagnitude <= 0.0001f))
         {
             Vector3 angleRange = this.constantShake.angleRange;
-            zero2 += new Vector3(
+            cameraAngles += new Vector3(
                 UnityEngine.Random.Range(-angleRange.x, angleRange.x),
                 UnityEngine.Random.Range(-angleRange.y, angleRange.y),
                 UnityEngine.Random.Range(-angleRange.z, angleRange.z));
@@ -1194,12 +1194,12 @@ public class playerScript : MonoBehaviour
             }
             if (this.curZoomValue < -0.001f || this.curZoomValue > 0.001f)
             {
-                zero += new Vector3(0f, -this.curZoomValue * 0.5f, this.curZoomValue);
-                zero2 += new Vector3(-this.curZoomValue * 1.6f, 0f, 0f);
+                cameraPosition += new Vector3(0f, -this.curZoomValue * 0.5f, this.curZoomValue);
+                cameraAngles += new Vector3(-this.curZoomValue * 1.6f, 0f, 0f);
             }
         }
-        this.cameraTransform.localPosition = zero;
-        this.cameraTransform.localEulerAngles = zero2;
+        this.cameraTransform.localPosition = cameraPosition;
+        this.cameraTransform.localEulerAngles = cameraAngles;
     }
 
     public virtual IEnumerator PlayBustedAnimation()
@@ -1232,7 +1232,7 @@ public class playerScript : MonoBehaviour
                 this.pullOver = false;
             }
         }
-        else if (!this.ff)
+        else if (!this.firstFrame)
         {
             float deltaTime = playerScript.smoothDeltaTime;
             float curSensitivity = 0f;
@@ -1256,7 +1256,7 @@ public class playerScript : MonoBehaviour
                 curSensitivity = this.sensitivity;
             }
             float inputAccel = this.GetInputAcceleration(true);
-            bool flag = false;
+            bool targetFromInput = false;
             if (this.busted)
             {
                 this.iphoneAccelTarget.x = 0f;
@@ -1288,7 +1288,7 @@ public class playerScript : MonoBehaviour
             else
             {
                 this.iphoneAccelTarget.x = inputAccel;
-                flag = true;
+                targetFromInput = true;
             }
             this.iphoneAccel.x = MathS.LerpUnclamped(this.iphoneAccel.x, this.iphoneAccelTarget.x, deltaTime * 4.5f);
             float steer = curSensitivity * (1f + (this.playerSpeed / 28f - 1f) * 0.5f);
@@ -1299,7 +1299,7 @@ public class playerScript : MonoBehaviour
             Vector3 position = this._transform.position;
             position.x = this._transform.position.x - this.iphoneAccel.x * steer * deltaTime;
             this._transform.position = position;
-            if (flag)
+            if (targetFromInput)
             {
                 this.iphoneAccelTarget.x = 0f;
             }
@@ -1466,7 +1466,7 @@ public class playerScript : MonoBehaviour
                 LaneSplitLogic();
             }
             CheckAchievements();
-            this.ff = false;
+            this.firstFrame = false;
             this.lastTouchCount = Input.touchCount;
         }
     }
