@@ -1328,7 +1328,7 @@ public class playerScript : MonoBehaviour
         {
             this.achievementUI.ShowAchievement("p10000");
             this.achv_p10000 = true;
-            this.chain10k = checked(this.chain10k + 1);
+            this.chain10k = this.chain10k + 1;
             if (this.chain10k >= 3)
             {
                 this.achievementUI.ShowAchievement("Chain10K");
@@ -1337,7 +1337,7 @@ public class playerScript : MonoBehaviour
         if (!this.achv_p15000 && !(this.score < 15000f))
         {
             this.achv_p15000 = true;
-            this.chain15k = checked(this.chain15k + 1);
+            this.chain15k = this.chain15k + 1;
             if (this.chain15k >= 3)
             {
                 this.achievementUI.ShowAchievement("Chain15K");
@@ -1347,7 +1347,7 @@ public class playerScript : MonoBehaviour
         {
             this.achievementUI.ShowAchievement("p20000");
             this.achv_p20000 = true;
-            this.chain20k = checked(this.chain20k + 1);
+            this.chain20k = this.chain20k + 1;
             if (this.chain20k >= 3)
             {
                 this.achievementUI.ShowAchievement("Chain20K");
@@ -1377,7 +1377,7 @@ public class playerScript : MonoBehaviour
         CalcSmoothDeltaTime();
         if (this.passedFinishline)
         {
-            if (!(this.transform.position.z <= (float)-30))
+            if (!(this.transform.position.z <= -30f))
             {
                 float z = this.transform.position.z - this.passedFinishlineSpeed * Time.deltaTime;
                 Vector3 position = this.transform.position;
@@ -1504,7 +1504,7 @@ public class playerScript : MonoBehaviour
                 this.landing = true;
                 float num = (this.distanceTraveled - this.jumpStartDistance) * 1.5f;
                 this.curJumpScore += num;
-                this.AddScoreEx(checked((int) num), this.jumpBonusPosition, new Vector3(0f, 1f, 0f), BonusType.LandedJump, "Distance ");
+                this.AddScoreEx((int) num, this.jumpBonusPosition, new Vector3(0f, 1f, 0f), BonusType.LandedJump, "Distance ");
                 if (!(this.curJumpScore <= (float)this.bestJump))
                 {
                     this.bestJump = Mathf.FloorToInt(this.curJumpScore);
@@ -1596,11 +1596,11 @@ public class playerScript : MonoBehaviour
     public virtual FloatingText3D GetFloatingText(Vector3 position)
     {
         FloatingText3D[] array = this.floatingTextPool;
-        int num = checked((int)((long)unchecked((int)this.floatingTextIndex) % (long)array.Length));
+        int num = (int)(this.floatingTextIndex % array.Length);
         FloatingText3D floatingText3D = array[num];
         floatingText3D._transform.position = position;
         floatingText3D._transform.localRotation = Quaternion.identity;
-        this.floatingTextIndex = checked((uint)(unchecked((int)this.floatingTextIndex) + 1L));
+        this.floatingTextIndex = this.floatingTextIndex + 1;
         return floatingText3D;
     }
 
@@ -1625,31 +1625,31 @@ public class playerScript : MonoBehaviour
         {
             if (this.wheelie && this.giveWheelieBonus)
             {
-                this.curWheelieCombo = checked(this.curWheelieCombo + 1);
+                this.curWheelieCombo = this.curWheelieCombo + 1;
                 int comboLevel = MathS.Min(this.curWheelieCombo, this.wheelieBonusMaxCombo);
-                num = checked(comboLevel * this.wheelieBonusIncrement);
-                this.score += checked(baseScore + num);
-                this.pitch = 1f + checked(comboLevel - 1) * 0.05f;
+                num = comboLevel * this.wheelieBonusIncrement;
+                this.score += baseScore + num;
+                this.pitch = 1f + (comboLevel - 1) * 0.05f;
                 floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
-                this.scoreAddText.StartBonus(string.Format("+{0}", num), (AudioClip) null, false, 0f);
+                this.scoreAddText.StartBonus(string.Format("+{0}", num), null, false, 0f);
                 floatingText2.SetText(baseScore.ToString(), new Vector3(0f, 2f, 0f), 1f, Color.white, true, 0.3f, this.smallPointSound, 1f, 0f);
             }
         }
         else if (curBonusType == BonusType.Jump)
         {
-            this.curJumpCombo = checked(this.curJumpCombo + 1);
-            num = checked(this.curJumpCombo * baseScore);
+            this.curJumpCombo = this.curJumpCombo + 1;
+            num = this.curJumpCombo * baseScore;
             this.curJumpScore += num;
             this.score += num;
             Vector3 localPosition = transform.localPosition;
-            localPosition.z = transform.localPosition.z - checked(this.curJumpCombo - 1) * 0.25f;
+            localPosition.z = transform.localPosition.z - (this.curJumpCombo - 1) * 0.25f;
             transform.localPosition = localPosition;
-            this.pitch = 1f + checked(MathS.Min(this.curJumpCombo, 10) - 1) * 0.05f;
+            this.pitch = 1f + (MathS.Min(this.curJumpCombo, 10) - 1) * 0.05f;
             floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
-            this.scoreAddText.StartBonus(string.Format("+{0}", num), (AudioClip) null, false, 0f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", num), null, false, 0f);
             if (this.jumpingCharacterType == JumpingCharacterType.Megan)
             {
-                this.meganJumpTotal = checked(this.meganJumpTotal + 1);
+                this.meganJumpTotal = this.meganJumpTotal + 1;
             }
             if (this.meganJumpTotal == 100)
             {
@@ -1658,47 +1658,47 @@ public class playerScript : MonoBehaviour
         }
         else if (curBonusType == BonusType.JumpTrick)
         {
-            this.curJumpCombo = checked(this.curJumpCombo + 1);
-            num = checked(this.curJumpCombo * baseScore);
+            this.curJumpCombo = this.curJumpCombo + 1;
+            num = this.curJumpCombo * baseScore;
             this.curJumpScore += num;
             this.score += num;
             Vector3 localPosition2 = transform.localPosition;
-            localPosition2.z = transform.localPosition.z - checked(this.curJumpCombo - 1) * 0.25f;
+            localPosition2.z = transform.localPosition.z - (this.curJumpCombo - 1) * 0.25f;
             transform.localPosition = localPosition2;
-            this.pitch = 1f + checked(MathS.Min(this.curJumpCombo, 10) - 1) * 0.05f;
+            this.pitch = 1f + (MathS.Min(this.curJumpCombo, 10) - 1) * 0.05f;
             floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
-            this.scoreAddText.StartBonus(string.Format("+{0}", num), (AudioClip) null, false, 0f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", num), null, false, 0f);
         }
         else if (curBonusType == BonusType.LandedJump)
         {
             this.score += baseScore;
-            floatingText.SetText(string.Format("{0}+{1}", bonusText, baseScore), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, (AudioClip) null, 1f, 0.1f);
-            this.scoreAddText.StartBonus(string.Format("+{0}", baseScore), (AudioClip) null, false, 0f);
+            floatingText.SetText(string.Format("{0}+{1}", bonusText, baseScore), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, null, 1f, 0.1f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", baseScore), null, false, 0f);
         }
         else if (curBonusType == BonusType.Slalom)
         {
-            this.curSlalomCombo = checked(this.curSlalomCombo + 1);
+            this.curSlalomCombo = this.curSlalomCombo + 1;
             if (this.wheelie && Time.time - this.wheelieStartTime > 1f)
             {
-                num = checked(this.curSlalomCombo * (baseScore * 2));
+                num = this.curSlalomCombo * (baseScore * 2);
             }
             else
             {
-                num = checked(this.curSlalomCombo * baseScore);
+                num = this.curSlalomCombo * baseScore;
             }
             this.score += num;
-            this.pitch = 1f + checked(MathS.Min(this.curSlalomCombo, 10) - 1) * 0.05f;
+            this.pitch = 1f + (MathS.Min(this.curSlalomCombo, 10) - 1) * 0.05f;
             floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 0.5f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
-            this.scoreAddText.StartBonus(string.Format("+{0}", num), (AudioClip) null, false, 0f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", num), null, false, 0f);
         }
         else if (curBonusType == BonusType.BonusCone)
         {
-            this.curConeCombo = checked(this.curConeCombo + 1);
-            num = checked(MathS.Min(this.curConeCombo, 10) * baseScore);
+            this.curConeCombo = this.curConeCombo + 1;
+            num = MathS.Min(this.curConeCombo, 10) * baseScore;
             this.score += num;
-            this.pitch = 1f + checked(MathS.Min(this.curConeCombo, 10) - 1) * 0.05f;
+            this.pitch = 1f + (MathS.Min(this.curConeCombo, 10) - 1) * 0.05f;
             floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 0.5f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
-            this.scoreAddText.StartBonus(string.Format("+{0}", num), (AudioClip) null, false, 0f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", num), null, false, 0f);
         }
         else if (curBonusType == BonusType.HazardCone)
         {
@@ -1712,18 +1712,18 @@ public class playerScript : MonoBehaviour
         }
         else if (curBonusType == BonusType.Gift)
         {
-            this.curGiftCombo = checked(this.curGiftCombo + 1);
+            this.curGiftCombo = this.curGiftCombo + 1;
             if (this.curGiftCombo == 8)
             {
                 this.achievementUI.ShowAchievement("MaxGiftBonus");
             }
-            num = checked(MathS.Min(this.curGiftCombo, 8) * baseScore);
+            num = MathS.Min(this.curGiftCombo, 8) * baseScore;
             this.score += num;
-            this.pitch = 1f + checked(MathS.Min(this.curGiftCombo, 8) - 1) * 0.05f;
+            this.pitch = 1f + (MathS.Min(this.curGiftCombo, 8) - 1) * 0.05f;
             floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 0.5f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
-            this.scoreAddText.StartBonus(string.Format("+{0}", num), (AudioClip) null, false, 0f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", num), null, false, 0f);
             this.bikeState.StartCoroutine_Auto(this.bikeState.PlayVoiceDialog(VocalSampleType.GiftPickup));
-            this.totalGiftsThisCycle = checked(this.totalGiftsThisCycle + 1);
+            this.totalGiftsThisCycle = this.totalGiftsThisCycle + 1;
         }
         if (!(this.score >= 0f))
         {
