@@ -1379,9 +1379,8 @@ public class playerScript : MonoBehaviour
         {
             if (!(this.transform.position.z <= -30f))
             {
-                float z = this.transform.position.z - this.passedFinishlineSpeed * Time.deltaTime;
                 Vector3 position = this.transform.position;
-                position.z = z;
+                position.z = this.transform.position.z - this.passedFinishlineSpeed * Time.deltaTime;
                 this.transform.position = position;
             }
         }
@@ -1595,9 +1594,8 @@ public class playerScript : MonoBehaviour
 
     public virtual FloatingText3D GetFloatingText(Vector3 position)
     {
-        FloatingText3D[] array = this.floatingTextPool;
-        int num = (int)(this.floatingTextIndex % array.Length);
-        FloatingText3D floatingText3D = array[num];
+        int num = (int)(this.floatingTextIndex % this.floatingTextPool.Length);
+        FloatingText3D floatingText3D = this.floatingTextPool[num];
         floatingText3D._transform.position = position;
         floatingText3D._transform.localRotation = Quaternion.identity;
         this.floatingTextIndex = this.floatingTextIndex + 1;
