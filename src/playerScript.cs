@@ -1501,15 +1501,15 @@ public class playerScript : MonoBehaviour
                 this.bikeState.OnLand();
                 this.animatedBikeAnimation.Play(this.curLandAnim);
                 this.landing = true;
-                float num = (this.distanceTraveled - this.jumpStartDistance) * 1.5f;
-                this.curJumpScore += num;
-                this.AddScoreEx((int) num, this.jumpBonusPosition, new Vector3(0f, 1f, 0f), BonusType.LandedJump, "Distance ");
+                float landScore = (this.distanceTraveled - this.jumpStartDistance) * 1.5f;
+                this.curJumpScore += landScore;
+                this.AddScoreEx((int) landScore, this.jumpBonusPosition, new Vector3(0f, 1f, 0f), BonusType.LandedJump, "Distance ");
                 if (!(this.curJumpScore <= (float)this.bestJump))
                 {
                     this.bestJump = Mathf.FloorToInt(this.curJumpScore);
                 }
-                string text = null;
-                string text2 = string.Format("{0} Points", Mathf.FloorToInt(this.curJumpScore));
+                string jumpRating = null;
+                string pointsText = string.Format("{0} Points", Mathf.FloorToInt(this.curJumpScore));
                 if (this.curJumpScore >= 500f)
                 {
                     this.bonusText.StartBonus("Epic Jump!", this.lanesplitSound, false, 0f);
@@ -1522,28 +1522,28 @@ public class playerScript : MonoBehaviour
                 }
                 else if (this.curJumpScore >= 300f)
                 {
-                    text = "Impressive Jump!";
+                    jumpRating = "Impressive Jump!";
                 }
                 else if (this.curJumpScore >= 200f)
                 {
-                    text = "Nice Jump!";
+                    jumpRating = "Nice Jump!";
                 }
                 else if (this.curJumpScore >= 150f)
                 {
-                    text = "Good Jump!";
+                    jumpRating = "Good Jump!";
                 }
                 else
                 {
-                    text = "OK Jump";
+                    jumpRating = "OK Jump";
                 }
-                if (text != null)
+                if (jumpRating != null)
                 {
-                    this.StartCoroutine_Auto(this.KudosEx(0f, string.Format("{0}", text), 1.25f));
-                    this.Kudos(2.5f, text2);
+                    this.StartCoroutine_Auto(this.KudosEx(0f, string.Format("{0}", jumpRating), 1.25f));
+                    this.Kudos(2.5f, pointsText);
                 }
                 else
                 {
-                    this.Kudos(1f, text2);
+                    this.Kudos(1f, pointsText);
                 }
                 this.curJumpScore = 0f;
                 this.curJumpCombo = 0;
@@ -1594,8 +1594,8 @@ public class playerScript : MonoBehaviour
 
     public virtual FloatingText3D GetFloatingText(Vector3 position)
     {
-        int num = (int)(this.floatingTextIndex % this.floatingTextPool.Length);
-        FloatingText3D floatingText3D = this.floatingTextPool[num];
+        int index = (int)(this.floatingTextIndex % this.floatingTextPool.Length);
+        FloatingText3D floatingText3D = this.floatingTextPool[index];
         floatingText3D._transform.position = position;
         floatingText3D._transform.localRotation = Quaternion.identity;
         this.floatingTextIndex = this.floatingTextIndex + 1;
@@ -1612,39 +1612,39 @@ public class playerScript : MonoBehaviour
         {
             return;
         }
-        int num = 0;
-        FloatingText3D floatingText = this.GetFloatingText(pos + new Vector3(0f, -1f, 0f));
-        Transform transform = floatingText._transform;
-        FloatingText3D floatingText2 = this.GetFloatingText(pos);
-        Transform transform2 = floatingText2._transform;
-        transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-        transform2.localEulerAngles = new Vector3(0f, 0f, 0f);
+        int bonus = 0;
+        FloatingText3D bonusFloatingText = this.GetFloatingText(pos + new Vector3(0f, -1f, 0f));
+        Transform bonusTextTransform = bonusFloatingText._transform;
+        FloatingText3D scoreFloatingText = this.GetFloatingText(pos);
+        Transform scoreTextTransform = scoreFloatingText._transform;
+        bonusTextTransform.localEulerAngles = new Vector3(0f, 0f, 0f);
+        scoreTextTransform.localEulerAngles = new Vector3(0f, 0f, 0f);
         if (curBonusType == BonusType.Wheelie)
         {
             if (this.wheelie && this.giveWheelieBonus)
             {
                 this.curWheelieCombo = this.curWheelieCombo + 1;
                 int comboLevel = MathS.Min(this.curWheelieCombo, this.wheelieBonusMaxCombo);
-                num = comboLevel * this.wheelieBonusIncrement;
-                this.score += baseScore + num;
+                bonus = comboLevel * this.wheelieBonusIncrement;
+                this.score += baseScore + bonus;
                 this.pitch = 1f + (comboLevel - 1) * 0.05f;
-                floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
-                this.scoreAddText.StartBonus(string.Format("+{0}", num), null, false, 0f);
-                floatingText2.SetText(baseScore.ToString(), new Vector3(0f, 2f, 0f), 1f, Color.white, true, 0.3f, this.smallPointSound, 1f, 0f);
+                bonusFloatingText.SetText(string.Format("{0}+{1}", bonusText, bonus), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
+                this.scoreAddText.StartBonus(string.Format("+{0}", bonus), null, false, 0f);
+                scoreFloatingText.SetText(baseScore.ToString(), new Vector3(0f, 2f, 0f), 1f, Color.white, true, 0.3f, this.smallPointSound, 1f, 0f);
             }
         }
         else if (curBonusType == BonusType.Jump)
         {
             this.curJumpCombo = this.curJumpCombo + 1;
-            num = this.curJumpCombo * baseScore;
-            this.curJumpScore += num;
-            this.score += num;
-            Vector3 localPosition = transform.localPosition;
-            localPosition.z = transform.localPosition.z - (this.curJumpCombo - 1) * 0.25f;
-            transform.localPosition = localPosition;
+            bonus = this.curJumpCombo * baseScore;
+            this.curJumpScore += bonus;
+            this.score += bonus;
+            Vector3 localPosition = bonusTextTransform.localPosition;
+            localPosition.z = bonusTextTransform.localPosition.z - (this.curJumpCombo - 1) * 0.25f;
+            bonusTextTransform.localPosition = localPosition;
             this.pitch = 1f + (MathS.Min(this.curJumpCombo, 10) - 1) * 0.05f;
-            floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
-            this.scoreAddText.StartBonus(string.Format("+{0}", num), null, false, 0f);
+            bonusFloatingText.SetText(string.Format("{0}+{1}", bonusText, bonus), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", bonus), null, false, 0f);
             if (this.jumpingCharacterType == JumpingCharacterType.Megan)
             {
                 this.meganJumpTotal = this.meganJumpTotal + 1;
@@ -1657,20 +1657,20 @@ public class playerScript : MonoBehaviour
         else if (curBonusType == BonusType.JumpTrick)
         {
             this.curJumpCombo = this.curJumpCombo + 1;
-            num = this.curJumpCombo * baseScore;
-            this.curJumpScore += num;
-            this.score += num;
-            Vector3 localPosition2 = transform.localPosition;
-            localPosition2.z = transform.localPosition.z - (this.curJumpCombo - 1) * 0.25f;
-            transform.localPosition = localPosition2;
+            bonus = this.curJumpCombo * baseScore;
+            this.curJumpScore += bonus;
+            this.score += bonus;
+            Vector3 localPosition = bonusTextTransform.localPosition;
+            localPosition.z = bonusTextTransform.localPosition.z - (this.curJumpCombo - 1) * 0.25f;
+            bonusTextTransform.localPosition = localPosition;
             this.pitch = 1f + (MathS.Min(this.curJumpCombo, 10) - 1) * 0.05f;
-            floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
-            this.scoreAddText.StartBonus(string.Format("+{0}", num), null, false, 0f);
+            bonusFloatingText.SetText(string.Format("{0}+{1}", bonusText, bonus), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", bonus), null, false, 0f);
         }
         else if (curBonusType == BonusType.LandedJump)
         {
             this.score += baseScore;
-            floatingText.SetText(string.Format("{0}+{1}", bonusText, baseScore), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, null, 1f, 0.1f);
+            bonusFloatingText.SetText(string.Format("{0}+{1}", bonusText, baseScore), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, null, 1f, 0.1f);
             this.scoreAddText.StartBonus(string.Format("+{0}", baseScore), null, false, 0f);
         }
         else if (curBonusType == BonusType.Slalom)
@@ -1678,35 +1678,35 @@ public class playerScript : MonoBehaviour
             this.curSlalomCombo = this.curSlalomCombo + 1;
             if (this.wheelie && Time.time - this.wheelieStartTime > 1f)
             {
-                num = this.curSlalomCombo * (baseScore * 2);
+                bonus = this.curSlalomCombo * (baseScore * 2);
             }
             else
             {
-                num = this.curSlalomCombo * baseScore;
+                bonus = this.curSlalomCombo * baseScore;
             }
-            this.score += num;
+            this.score += bonus;
             this.pitch = 1f + (MathS.Min(this.curSlalomCombo, 10) - 1) * 0.05f;
-            floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 0.5f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
-            this.scoreAddText.StartBonus(string.Format("+{0}", num), null, false, 0f);
+            bonusFloatingText.SetText(string.Format("{0}+{1}", bonusText, bonus), new Vector3(0f, 1.2f, 0f), 0.5f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", bonus), null, false, 0f);
         }
         else if (curBonusType == BonusType.BonusCone)
         {
             this.curConeCombo = this.curConeCombo + 1;
-            num = MathS.Min(this.curConeCombo, 10) * baseScore;
-            this.score += num;
+            bonus = MathS.Min(this.curConeCombo, 10) * baseScore;
+            this.score += bonus;
             this.pitch = 1f + (MathS.Min(this.curConeCombo, 10) - 1) * 0.05f;
-            floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 0.5f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
-            this.scoreAddText.StartBonus(string.Format("+{0}", num), null, false, 0f);
+            bonusFloatingText.SetText(string.Format("{0}+{1}", bonusText, bonus), new Vector3(0f, 1.2f, 0f), 0.5f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", bonus), null, false, 0f);
         }
         else if (curBonusType == BonusType.HazardCone)
         {
             this.score += baseScore;
-            floatingText.SetText(baseScore.ToString(), new Vector3(0f, 1.2f, 0f), 0.5f, Color.white, true, 0.2f, this.hazardConeSound, 1f, 0.1f);
+            bonusFloatingText.SetText(baseScore.ToString(), new Vector3(0f, 1.2f, 0f), 0.5f, Color.white, true, 0.2f, this.hazardConeSound, 1f, 0.1f);
         }
         else if (curBonusType == BonusType.Car)
         {
             this.score += baseScore;
-            floatingText2.SetText(baseScore.ToString(), new Vector3(0f, 2f, 0f), 1f, Color.white, true, 0.3f, this.smallPointSound, 1f, 0f);
+            scoreFloatingText.SetText(baseScore.ToString(), new Vector3(0f, 2f, 0f), 1f, Color.white, true, 0.3f, this.smallPointSound, 1f, 0f);
         }
         else if (curBonusType == BonusType.Gift)
         {
@@ -1715,11 +1715,11 @@ public class playerScript : MonoBehaviour
             {
                 this.achievementUI.ShowAchievement("MaxGiftBonus");
             }
-            num = MathS.Min(this.curGiftCombo, 8) * baseScore;
-            this.score += num;
+            bonus = MathS.Min(this.curGiftCombo, 8) * baseScore;
+            this.score += bonus;
             this.pitch = 1f + (MathS.Min(this.curGiftCombo, 8) - 1) * 0.05f;
-            floatingText.SetText(string.Format("{0}+{1}", bonusText, num), new Vector3(0f, 1.2f, 0f), 0.5f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
-            this.scoreAddText.StartBonus(string.Format("+{0}", num), null, false, 0f);
+            bonusFloatingText.SetText(string.Format("{0}+{1}", bonusText, bonus), new Vector3(0f, 1.2f, 0f), 0.5f, new Color(0.5f, 1f, 0.5f), true, 0.2f, this.bigPointSound, this.pitch, 0.1f);
+            this.scoreAddText.StartBonus(string.Format("+{0}", bonus), null, false, 0f);
             this.bikeState.StartCoroutine_Auto(this.bikeState.PlayVoiceDialog(VocalSampleType.GiftPickup));
             this.totalGiftsThisCycle = this.totalGiftsThisCycle + 1;
         }
