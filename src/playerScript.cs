@@ -1763,9 +1763,7 @@ public class playerScript : MonoBehaviour
         }
         this.score += honkScore;
         this.scoreAddText.StartBonus(string.Format("+{0}", honkScore), (AudioClip) null, false, 0f);
-        AudioSource audioSource = this.audioSource;
-        AudioClip audioClip = this.bigPointSound;
-        audioSource.PlayOneShot(audioClip);
+        this.audioSource.PlayOneShot(this.bigPointSound);
         FloatingText3D floatingText3 = this.GetFloatingText(pos + new Vector3(0f, -1f, 0f));
         Transform transform = floatingText3._transform;
         transform.parent = this.cameraTransform;
@@ -1790,10 +1788,8 @@ public class playerScript : MonoBehaviour
     {
         checked
         {
-            int carsPassed = this.carsPassed;
-            this.carsPassed = carsPassed + 1;
-            int totalCarsPassed = this.totalCarsPassed;
-            this.totalCarsPassed = checked(totalCarsPassed + 1);
+            this.carsPassed = this.carsPassed + 1;
+            this.totalCarsPassed = checked(this.totalCarsPassed + 1);
         }
     }
 
@@ -1961,9 +1957,7 @@ public class playerScript : MonoBehaviour
         checked
         {
             this.cash = this.cash + num;
-            int num2 = PlayerPrefs.GetInt("PlayerCash", 0);
-            int value = num2 + num;
-            PlayerPrefs.SetInt("PlayerCash", value);
+            PlayerPrefs.SetInt("PlayerCash", PlayerPrefs.GetInt("PlayerCash", 0) + num);
         }
     }
 
@@ -2090,13 +2084,11 @@ public class playerScript : MonoBehaviour
     {
         this.DisableNailWarnings();
         this.endingLevel = true;
-        GameObject gameObject = this.levelPassedUI;
-        gameObject.SetActiveRecursively(true);
+        this.levelPassedUI.SetActiveRecursively(true);
         this.FinishWheelie();
         this.bikeState.StopAllSound();
         this.lastSpeed = this.playerSpeed;
-        IEnumerator routine = FinalizeGame();
-        this.StartCoroutine_Auto(routine);
+        this.StartCoroutine_Auto(FinalizeGame());
         this.CalculateBonusAmount();
         this.passedFinishlineSpeed = this.playerSpeed;
         this.passedFinishline = true;
@@ -2145,8 +2137,7 @@ public class playerScript : MonoBehaviour
             }
             this.curAwardAmount = 1;
         }
-        int curAwardAmount = this.curAwardAmount;
-        this.levelEndAward.SetCurrentAward(curAwardAmount);
+        this.levelEndAward.SetCurrentAward(this.curAwardAmount);
     }
 
     public virtual void PlayNextLevel()
@@ -2156,8 +2147,7 @@ public class playerScript : MonoBehaviour
         {
             PlayerPrefs.SetInt("CurrentLevel", num);
         }
-        IEnumerator routine = RestartGame();
-        this.StartCoroutine_Auto(routine);
+        this.StartCoroutine_Auto(RestartGame());
     }
 
     public virtual IEnumerator GotBusted()
@@ -2169,18 +2159,13 @@ public class playerScript : MonoBehaviour
         this.FinishWheelie();
         this.globalState.trafficDir.GotBusted();
         this.busted = true;
-        IEnumerator routine = PlayerDeath((GameObject) null, true);
-        this.StartCoroutine_Auto(routine);
-        IEnumerator routine2 = PullOverDelay();
-        this.StartCoroutine_Auto(routine2);
+        this.StartCoroutine_Auto(PlayerDeath((GameObject) null, true));
+        this.StartCoroutine_Auto(PullOverDelay());
         this.cameraFollowStrength = 0.3f;
-        float num = 0.2f;
-        yield return new WaitForSeconds(num);
+        yield return new WaitForSeconds(0.2f);
         if ((UnityEngine.Object) this.bustedSound != (UnityEngine.Object) null)
         {
-            AudioSource audioSource = this.audioSource;
-            AudioClip audioClip = this.bustedSound;
-            audioSource.PlayOneShot(audioClip);
+            this.audioSource.PlayOneShot(this.bustedSound);
         }
     }
 
@@ -2219,24 +2204,19 @@ public class playerScript : MonoBehaviour
         this.DisableNailWarnings();
         this.SuspensionCrunch(false);
         this.StopConstantShake();
-        GameObject gameObject8 = this.gageObject;
-        gameObject8.SetActiveRecursively(false);
-        GameObject gameObject9 = this.shockIcon.gameObject;
-        gameObject9.SetActiveRecursively(false);
+        this.gageObject.SetActiveRecursively(false);
+        this.shockIcon.gameObject.SetActiveRecursively(false);
         if (!bustedDeath)
         {
             this.isAlive = false;
-            float volume = AudioListener.volume;
-            if (!(volume <= 0f))
+            if (!(AudioListener.volume <= 0f))
             {
                 iPhoneUtils.Vibrate();
             }
             this.countDownObject.StopCountdown();
             if (!(this.jumpingCharacterType == JumpingCharacterType.Krypton && this.nailDeath))
             {
-                AudioSource audioSource = this.audioSource;
-                AudioClip audioClip = this.crashsnd;
-                audioSource.PlayOneShot(audioClip);
+                this.audioSource.PlayOneShot(this.crashsnd);
             }
             Time.fixedDeltaTime = 0.033f;
             Time.maximumDeltaTime = 0.067f;
@@ -2341,8 +2321,7 @@ public class playerScript : MonoBehaviour
         this.nailWarningLeft.fltTireAudio.Restart();
         if ((bool)this.shockIcon)
         {
-            GameObject gameObject = this.shockIcon.gameObject;
-            if (gameObject.active)
+            if (this.shockIcon.gameObject.active)
             {
                 this.shockIcon.Restart();
             }
@@ -2409,8 +2388,7 @@ public class playerScript : MonoBehaviour
         }
         if ((bool)this.globalScoreHandler)
         {
-            IEnumerator routine = this.globalScoreHandler.ResubmitScore();
-            this.globalScoreHandler.StartCoroutine_Auto(routine);
+            this.globalScoreHandler.StartCoroutine_Auto(this.globalScoreHandler.ResubmitScore());
         }
         if (this.lastLocalIndex != -1 && this.didUpdateStats)
         {
@@ -2512,13 +2490,10 @@ public class playerScript : MonoBehaviour
         {
             this.longestWheelie = this.longestWheelieDur;
         }
-        IEnumerator routine = SubmitScoreAndAchievements();
-        this.StartCoroutine_Auto(routine);
+        this.StartCoroutine_Auto(SubmitScoreAndAchievements());
         if (this.curGameMode == 1 && this.endingLevel)
         {
-            AudioSource audioSource = this.audioSource;
-            AudioClip audioClip = this.levelPassedSound;
-            audioSource.clip = audioClip;
+            this.audioSource.clip = this.levelPassedSound;
             this.audioSource.loop = true;
             this.audioSource.volume = 1f;
             this.audioSource.Play();
@@ -2527,22 +2502,16 @@ public class playerScript : MonoBehaviour
         if (this.busted)
         {
             this.bustedText.active = true;
-            float num = 3f;
-            yield return new WaitForSeconds(num);
+            yield return new WaitForSeconds(3f);
             this.bustedText.active = false;
         }
         else
         {
-            float num2 = 0.6f;
-            yield return new WaitForSeconds(num2);
+            yield return new WaitForSeconds(0.6f);
         }
-        GameObject gameObject = this.endGameUI;
-        gameObject.SetActiveRecursively(true);
-        AudioSource audioSource2 = this.audioSource;
-        AudioClip audioClip2 = this.gameOverSound;
-        audioSource2.PlayOneShot(audioClip2);
-        IEnumerator routine2 = DoCashCountUp();
-        this.StartCoroutine_Auto(routine2);
+        this.endGameUI.SetActiveRecursively(true);
+        this.audioSource.PlayOneShot(this.gameOverSound);
+        this.StartCoroutine_Auto(DoCashCountUp());
     }
 
     public virtual void OnTriggerEnter(Collider other)
@@ -2576,8 +2545,7 @@ public class playerScript : MonoBehaviour
         {
             checked
             {
-                int meganSemisJumped = this.meganSemisJumped;
-                this.meganSemisJumped = meganSemisJumped + 1;
+                this.meganSemisJumped = this.meganSemisJumped + 1;
                 if (this.meganSemisJumped == 20)
                 {
                     this.achievementUI.ShowAchievement("MeganJump20Semis");
@@ -2658,11 +2626,8 @@ public class playerScript : MonoBehaviour
         this.riderAnimations.Play(this.curJumpAnim);
         if (transition)
         {
-            AnimationState animationState = this.animatedBikeAnimation[this.curJumpAnim];
-            animationState.time = time;
-            Animation animation = this.riderAnimations;
-            AnimationState animationState2 = animation[this.curJumpAnim];
-            animationState2.time = time;
+            this.animatedBikeAnimation[this.curJumpAnim].time = time;
+            this.riderAnimations[this.curJumpAnim].time = time;
         }
     }
 
@@ -2776,8 +2741,7 @@ public class playerScript : MonoBehaviour
         this.hasTrickAnimations = this.bikeSettings.storyModeSettings.riderUsesWheelieAnimations;
         if (this.curGameMode == 1)
         {
-            int num = PlayerPrefs.GetInt("CurrentMaxLevel" + (object)((UnityEngine.Object)this.bikeSettings.bikeModel).name, 1);
-            this.curMaxLevel = num;
+            this.curMaxLevel = PlayerPrefs.GetInt("CurrentMaxLevel" + (object)((UnityEngine.Object)this.bikeSettings.bikeModel).name, 1);
         }
         this.canJump = this.bikeSettings.storyModeSettings.canJump;
         if (this.canJump)
@@ -2793,89 +2757,48 @@ public class playerScript : MonoBehaviour
         float a = this.bikeSettings.wheelieSensitivity * num2;
         this.wheelieSensitivity = a;
         this.curWheelieSensitivity = a;
-        float num3 = this.bikeSettings.wheelieMaxSensitivity * num2;
-        this.wheelieMaxSensitivity = num3;
-        float wheelieStability = this.bikeSettings.wheelieStability;
-        this.wheelieStability = wheelieStability;
-        float wheelieMaxStability = this.bikeSettings.wheelieMaxStability;
-        this.wheelieMaxStability = wheelieMaxStability;
-        bool flag1 = this.bikeSettings.wheelieChangeOverTime;
-        this.wheelieChangeOverTime = flag1;
-        float wheelieChangeDuration = this.bikeSettings.wheelieChangeDuration;
-        this.wheelieChangeDuration = wheelieChangeDuration;
-        float trafficDeterminerSpeed = this.bikeSettings.maxAccelTarget;
-        this.maxAccelTarget = trafficDeterminerSpeed;
-        bool flag2 = this.bikeSettings.doWheelieEaseInOut;
-        this.doWheelieEaseInOut = flag2;
-        float wheeliePitch = this.bikeSettings.wheeliePitch;
-        this.wheeliePitch = wheeliePitch;
-        float soundLength = this.bikeSettings.wheelieLoopSound.length;
-        this.cachedWheeliePitchTime = soundLength;
+        this.wheelieMaxSensitivity = this.bikeSettings.wheelieMaxSensitivity * num2;
+        this.wheelieStability = this.bikeSettings.wheelieStability;
+        this.wheelieMaxStability = this.bikeSettings.wheelieMaxStability;
+        this.wheelieChangeOverTime = this.bikeSettings.wheelieChangeOverTime;
+        this.wheelieChangeDuration = this.bikeSettings.wheelieChangeDuration;
+        this.maxAccelTarget = this.bikeSettings.maxAccelTarget;
+        this.doWheelieEaseInOut = this.bikeSettings.doWheelieEaseInOut;
+        this.wheeliePitch = this.bikeSettings.wheeliePitch;
+        this.cachedWheeliePitchTime = this.bikeSettings.wheelieLoopSound.length;
         this.GetCurrentWheelieBalanceCycleTime();
-        float wheelieBlipDelay = this.bikeSettings.wheelieBlipDelay;
-        this.wheelieBlipTime = wheelieBlipDelay;
-        bool flag4 = this.bikeSettings.useWheelieBalanceCycle;
-        this.useBalanceCycle = flag4;
-        bool flag5 = this.bikeSettings.giveWheelieBonus;
-        this.giveWheelieBonus = flag5;
-        int wheelieBonusIncrement = this.bikeSettings.wheelieBonusIncrement;
-        this.wheelieBonusIncrement = wheelieBonusIncrement;
-        int wheelieBonusMaxCombo = this.bikeSettings.wheelieBonusMaxCombo;
-        this.wheelieBonusMaxCombo = wheelieBonusMaxCombo;
-        bool flag6 = this.bikeSettings.doWheelieAchievements;
-        this.doWheelieAchievements = flag6;
-        bool allowZoomFx = this.bikeSettings.allowZoomFX;
-        this.allowZoomFX = allowZoomFx;
-        bool shakeOnWheelie = this.bikeSettings.cameraShakeOnWheelie;
-        this.cameraShakeOnWheelie = shakeOnWheelie;
-        CameraShakeParams cameraShakeOnWheelieParams = this.bikeSettings.cameraShakeOnWheelieParams;
-        this.cameraShakeOnWheelieParams = cameraShakeOnWheelieParams;
-        bool constantShakeOnWheelie = this.bikeSettings.constantShakeOnWheelie;
-        this.constantShakeOnWheelie = constantShakeOnWheelie;
-        CameraShakeParams shakeOnWheelieParams = this.bikeSettings.constantShakeOnWheelieParams;
-        this.constantShakeOnWheelieParams = shakeOnWheelieParams;
-        bool zoomOnWheelie = this.bikeSettings.cameraZoomOnWheelie;
-        this.cameraZoomOnWheelie = zoomOnWheelie;
-        float onWheelieValue = this.bikeSettings.cameraZoomOnWheelieValue;
-        this.cameraZoomOnWheelieValue = onWheelieValue;
-        float zoomOnWheelieDuration = this.bikeSettings.cameraZoomOnWheelieDuration;
-        this.cameraZoomOnWheelieDuration = zoomOnWheelieDuration;
-        float startOfGameAcceleration = this.bikeSettings.startOfGameAcceleration;
-        this.startOfGameAccel = startOfGameAcceleration;
-        float wheelieAcceleration = this.bikeSettings.wheelieAcceleration;
-        this.wheelieAccel = wheelieAcceleration;
-        float wheelieDeceleration = this.bikeSettings.wheelieDeceleration;
-        this.decel = wheelieDeceleration;
-        float tunnelAcceleration = this.bikeSettings.tunnelAcceleration;
-        this.accel = tunnelAcceleration;
-        float wheelieSpeed = this.bikeSettings.wheelieSpeed;
-        this.wheelieSpeed = wheelieSpeed;
-        bool wheelieIsUnstable = this.bikeSettings.wheelieIsUnstable;
-        this.wheelieIsUnstable = wheelieIsUnstable;
-        bool useWheelieSpeedGage = this.bikeSettings.useWheelieSpeedGage;
-        this.useWheelieSpeedGage = useWheelieSpeedGage;
-        bool usesBurst = this.bikeSettings.usesBurst;
-        this.usesBurst = usesBurst;
-        float burstDuration = this.bikeSettings.burstDuration;
-        this.burstDuration = burstDuration;
-        bool burstCanEndEarly = this.bikeSettings.burstCanEndEarly;
-        this.burstCanEndEarly = burstCanEndEarly;
-        float wheelieCooldownDuration = this.bikeSettings.wheelieCooldownDuration;
-        this.wheelieCooldownDuration = wheelieCooldownDuration;
-        bool hasBrakes = this.bikeSettings.hasBrakes;
-        this.hasBrakes = hasBrakes;
-        bool canOverheat = this.bikeSettings.canOverheat;
-        this.canOverheat = canOverheat;
-        float overheatRecoveryDuration = this.bikeSettings.overheatRecoveryDuration;
-        this.overheatRecoveryDuration = overheatRecoveryDuration;
-        float overheatSpeed = this.bikeSettings.overheatSpeed;
-        this.overheatSpeed = overheatSpeed;
-        float overheatCooldownSpeed = this.bikeSettings.overheatCooldownSpeed;
-        this.overheatCooldownSpeed = overheatCooldownSpeed;
-        float overheatCooldownWaitDuration = this.bikeSettings.overheatCooldownWaitDuration;
-        this.overheatCooldownWaitDuration = overheatCooldownWaitDuration;
-        bool throttleAnimation = this.bikeSettings.hasThrottleAnimation;
-        this.hasThrottleAnimation = throttleAnimation;
+        this.wheelieBlipTime = this.bikeSettings.wheelieBlipDelay;
+        this.useBalanceCycle = this.bikeSettings.useWheelieBalanceCycle;
+        this.giveWheelieBonus = this.bikeSettings.giveWheelieBonus;
+        this.wheelieBonusIncrement = this.bikeSettings.wheelieBonusIncrement;
+        this.wheelieBonusMaxCombo = this.bikeSettings.wheelieBonusMaxCombo;
+        this.doWheelieAchievements = this.bikeSettings.doWheelieAchievements;
+        this.allowZoomFX = this.bikeSettings.allowZoomFX;
+        this.cameraShakeOnWheelie = this.bikeSettings.cameraShakeOnWheelie;
+        this.cameraShakeOnWheelieParams = this.bikeSettings.cameraShakeOnWheelieParams;
+        this.constantShakeOnWheelie = this.bikeSettings.constantShakeOnWheelie;
+        this.constantShakeOnWheelieParams = this.bikeSettings.constantShakeOnWheelieParams;
+        this.cameraZoomOnWheelie = this.bikeSettings.cameraZoomOnWheelie;
+        this.cameraZoomOnWheelieValue = this.bikeSettings.cameraZoomOnWheelieValue;
+        this.cameraZoomOnWheelieDuration = this.bikeSettings.cameraZoomOnWheelieDuration;
+        this.startOfGameAccel = this.bikeSettings.startOfGameAcceleration;
+        this.wheelieAccel = this.bikeSettings.wheelieAcceleration;
+        this.decel = this.bikeSettings.wheelieDeceleration;
+        this.accel = this.bikeSettings.tunnelAcceleration;
+        this.wheelieSpeed = this.bikeSettings.wheelieSpeed;
+        this.wheelieIsUnstable = this.bikeSettings.wheelieIsUnstable;
+        this.useWheelieSpeedGage = this.bikeSettings.useWheelieSpeedGage;
+        this.usesBurst = this.bikeSettings.usesBurst;
+        this.burstDuration = this.bikeSettings.burstDuration;
+        this.burstCanEndEarly = this.bikeSettings.burstCanEndEarly;
+        this.wheelieCooldownDuration = this.bikeSettings.wheelieCooldownDuration;
+        this.hasBrakes = this.bikeSettings.hasBrakes;
+        this.canOverheat = this.bikeSettings.canOverheat;
+        this.overheatRecoveryDuration = this.bikeSettings.overheatRecoveryDuration;
+        this.overheatSpeed = this.bikeSettings.overheatSpeed;
+        this.overheatCooldownSpeed = this.bikeSettings.overheatCooldownSpeed;
+        this.overheatCooldownWaitDuration = this.bikeSettings.overheatCooldownWaitDuration;
+        this.hasThrottleAnimation = this.bikeSettings.hasThrottleAnimation;
         if (this.hasBrakes || this.usesBurst || this.useWheelieSpeedGage)
         {
             if ((UnityEngine.Object) this.gageObject != (UnityEngine.Object) null)
@@ -2904,8 +2827,7 @@ public class playerScript : MonoBehaviour
         if (this.usesAnimatedBike)
         {
             this.animatedBikeModel = UnityEngine.Object.Instantiate((UnityEngine.Object) this.bikeSettings.animatedBikeModel, this.bikeReference.position, this.bikeReference.rotation) as GameObject;
-            Component component = this.animatedBikeModel.GetComponent(typeof (Animation));
-            this.animatedBikeAnimation = component as Animation;
+            this.animatedBikeAnimation = this.animatedBikeModel.GetComponent(typeof (Animation)) as Animation;
             this.animatedBikeModel.transform.parent = this._transform;
             this.animatedBikeModel.SetActiveRecursively(false);
         }
@@ -2930,8 +2852,7 @@ public class playerScript : MonoBehaviour
             Transform transform = this.highResBike.transform.Find("BrakeLight");
             if ((bool) (UnityEngine.Object) transform)
             {
-                GameObject gameObject2 = ((Component) transform).gameObject;
-                this.brakeLight = gameObject2;
+                this.brakeLight = ((Component) transform).gameObject;
                 this.brakeLight.SetActiveRecursively(false);
             }
             else
@@ -2955,8 +2876,7 @@ public class playerScript : MonoBehaviour
         (this.ragdollRider.GetComponentInChildren(typeof (Renderer)) as Renderer).material = this.bikeSettings.characterMaterial;
         this.shadowPlane = (ShadowPlane) this.highResBike.GetComponentInChildren(typeof (ShadowPlane));
         this.ragdollRider.SetActiveRecursively(false);
-        Component component1 = this.highResBike.GetComponent(typeof (BikeFX));
-        BikeFX bikeFx = component1 as BikeFX;
+        BikeFX bikeFx = this.highResBike.GetComponent(typeof (BikeFX)) as BikeFX;
         if ((bool) (UnityEngine.Object) bikeFx)
         {
             this.normalExhaustEffect = bikeFx.exhaustNormal;
@@ -3130,8 +3050,7 @@ public class playerScript : MonoBehaviour
         this.bonusText.Restart();
         this.kudosText.Restart();
         this.pauseButton.SetActiveRecursively(true);
-        PauseButton pauseButton = this.pauseButton.GetComponent(typeof (PauseButton)) as PauseButton;
-        pauseButton.Restart();
+        (this.pauseButton.GetComponent(typeof (PauseButton)) as PauseButton).Restart();
         if (PlayerPrefs.GetInt("AutoCalibrate", 0) == 1 && this.doCalibration)
         {
             this.countDownObject.StartCountdown(false);
@@ -3213,8 +3132,7 @@ public class playerScript : MonoBehaviour
         {
             yield break;
         }
-        GameObject gameObject = ((Component) oldGlobalScoreHandler).gameObject;
-        UnityEngine.Object.Destroy((UnityEngine.Object)gameObject);
+        UnityEngine.Object.Destroy((UnityEngine.Object)((Component) oldGlobalScoreHandler).gameObject);
     }
 
     public virtual void Restart()
@@ -3234,8 +3152,7 @@ public class playerScript : MonoBehaviour
         {
             this.passedFinishline = false;
             this.curGameLevel = PlayerPrefs.GetInt("CurrentLevel", 0);
-            StoryLevelSettings storyLevelSettings = this.bikeSettings.storyModeSettings.GetStoryLevel(this.curGameLevel);
-            this.curStoryLevel = storyLevelSettings;
+            this.curStoryLevel = this.bikeSettings.storyModeSettings.GetStoryLevel(this.curGameLevel);
             this.coneSoundSupression = 0.0f;
             this.audioSource.loop = false;
             this.audioSource.volume = 1f;
@@ -3278,13 +3195,11 @@ public class playerScript : MonoBehaviour
             this.possibleToMeet5kScoreAchievement = false;
         if (CharIconSelector.give5kAchievement)
         {
-            AchievementUI achievementUI = this.achievementUI;
-            achievementUI.ShowAchievement("Score5kWith4Characters");
+            this.achievementUI.ShowAchievement("Score5kWith4Characters");
         }
         if (CharIconSelector.give10kAchievement)
         {
-            AchievementUI achievementUI2 = this.achievementUI;
-            achievementUI2.ShowAchievement("Score10kWith6Characters");
+            this.achievementUI.ShowAchievement("Score10kWith6Characters");
         }
         this.set5kPref = false;
         this.set10kPref = false;
@@ -3305,8 +3220,7 @@ public class playerScript : MonoBehaviour
         this.gotGoodJump = false;
         this.pullOver = false;
         this.busted = false;
-        GameObject gameObject = new GameObject("Score Handler");
-        this.globalScoreHandler = (GlobalScoreHandler) gameObject.AddComponent(typeof(GlobalScoreHandler));
+        this.globalScoreHandler = (GlobalScoreHandler) new GameObject("Score Handler").AddComponent(typeof(GlobalScoreHandler));
         this.gameStartTime = checked((int) Time.time);
         this.longestWheelie = PlayerPrefs.GetFloat("LongestWheelie", 0f);
         this.bestJump = PlayerPrefs.GetInt("BestJump", 0);
@@ -3396,8 +3310,7 @@ public class playerScript : MonoBehaviour
         {
             distanceBasedScore = false;
         }
-        IEnumerator routine = this.TouchFloatingTextPool();
-        this.StartCoroutine_Auto(routine);
+        this.StartCoroutine_Auto(this.TouchFloatingTextPool());
         this.camFov = this.mainCamera.fov;
         this.canJump = false;
         this.SpawnPlayer();
