@@ -1779,18 +1779,15 @@ public class playerScript : MonoBehaviour
         }
         else
         {
-            AddScore(checked((int) points), new Vector3(pos.x + 2f, pos.y, pos.z), new Vector3(0f, 0.5f, 0f), BonusType.Slalom);
+            AddScore((int) points, new Vector3(pos.x + 2f, pos.y, pos.z), new Vector3(0f, 0.5f, 0f), BonusType.Slalom);
         }
         this.lastCarPassSide = side;
     }
 
     public virtual void PassedCar(carBehavior car, CarPassSide side, bool passedOnShoulder)
     {
-        checked
-        {
-            this.carsPassed = this.carsPassed + 1;
-            this.totalCarsPassed = checked(this.totalCarsPassed + 1);
-        }
+        this.carsPassed = this.carsPassed + 1;
+        this.totalCarsPassed = this.totalCarsPassed + 1;
     }
 
     public virtual void SetPlayerSpeed()
@@ -1915,30 +1912,24 @@ public class playerScript : MonoBehaviour
 
     public virtual void OnCollisionEnter(Collision other)
     {
-        checked
+        if (!this.isAlive)
         {
-            if (!this.isAlive)
-            {
-                this.applyFriction = this.applyFriction + 1;
-            }
+            this.applyFriction = this.applyFriction + 1;
         }
     }
 
     public virtual void OnCollisionExit(Collision other)
     {
-        checked
+        if (!this.isAlive)
         {
-            if (!this.isAlive)
-            {
-                this.applyFriction = this.applyFriction - 1;
-            }
+            this.applyFriction = this.applyFriction - 1;
         }
     }
 
     public virtual void TurnAllTriggersSolid()
     {
         GameObject[] array = (GameObject[]) UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
-        for (int num = 0; num < array.Length; num = checked(num + 1))
+        for (int num = 0; num < array.Length; num = num + 1)
         {
             if ((bool) array[num].collider)
             {
@@ -1954,11 +1945,8 @@ public class playerScript : MonoBehaviour
             return;
         }
         int num = UnityBuiltins.parseInt(UnityBuiltins.parseInt(points) * conversionFactor);
-        checked
-        {
-            this.cash = this.cash + num;
-            PlayerPrefs.SetInt("PlayerCash", PlayerPrefs.GetInt("PlayerCash", 0) + num);
-        }
+        this.cash = this.cash + num;
+        PlayerPrefs.SetInt("PlayerCash", PlayerPrefs.GetInt("PlayerCash", 0) + num);
     }
 
     public virtual IEnumerator CountCash(string reason, float points, float conversionFactor, float countdownSpeed)
@@ -1986,10 +1974,10 @@ public class playerScript : MonoBehaviour
         {
             fval -= Time.deltaTime * countdownSpeed;
             this.cashBonusReasonValue = UnityBuiltins.parseInt(fval);
-            this.cashCountUp = checked((int)((ipoints - this.cashBonusReasonValue) * conversionFactor + baseCashCount));
+            this.cashCountUp = (int)((ipoints - this.cashBonusReasonValue) * conversionFactor + baseCashCount);
             yield return null;
         }
-        this.cashCountUp = checked(baseCashCount + cashAdd);
+        this.cashCountUp = baseCashCount + cashAdd;
         this.cashBonusReason = string.Empty;
         this.cashBonusReasonValue = 0;
     }
@@ -2051,8 +2039,8 @@ public class playerScript : MonoBehaviour
             int curStoryHighScore = PlayerPrefs.GetInt(key, 0);
             if (!(this.score <= curStoryHighScore))
             {
-                this.storyHighScore = checked((int) this.score);
-                PlayerPrefs.SetInt(key, checked((int) this.score));
+                this.storyHighScore = (int) this.score;
+                PlayerPrefs.SetInt(key, (int) this.score);
             }
             else
             {
@@ -2067,7 +2055,7 @@ public class playerScript : MonoBehaviour
         }
         if (!this.busted)
         {
-            this.globalScoreHandler.StartCoroutine_Auto(this.globalScoreHandler.SubmitScore(this.iscore, checked((int) this.playTime), UnityBuiltins.parseInt(this.longestWheelieDur), this.hiScore, false));
+            this.globalScoreHandler.StartCoroutine_Auto(this.globalScoreHandler.SubmitScore(this.iscore, (int) this.playTime, UnityBuiltins.parseInt(this.longestWheelieDur), this.hiScore, false));
         }
         yield return new WaitForSeconds(1f);
         if (this.canJump && this.jumpingCharacterType == JumpingCharacterType.Megan)
@@ -2096,11 +2084,11 @@ public class playerScript : MonoBehaviour
         this.isAlive = false;
         this.setSpeed = false;
         this.guiInteraction.enableTouchRegionHack = false;
-        int nextLevel = checked(this.curGameLevel + 1);
+        int nextLevel = this.curGameLevel + 1;
         if (nextLevel == this.curMaxLevel && nextLevel < this.bikeSettings.storyModeSettings.storyLevelSettings.Length)
         {
             this.bonusText.StartBonus("New Level Unlocked!", this.levelUnlockedSound, true, 5.2f);
-            this.curMaxLevel = checked(this.curMaxLevel + 1);
+            this.curMaxLevel = this.curMaxLevel + 1;
             PlayerPrefs.SetInt("CurrentMaxLevel" + this.bikeSettings.bikeModel.name, this.curMaxLevel);
         }
     }
@@ -2142,7 +2130,7 @@ public class playerScript : MonoBehaviour
 
     public virtual void PlayNextLevel()
     {
-        int num = checked(this.curGameLevel + 1);
+        int num = this.curGameLevel + 1;
         if (num < this.bikeSettings.storyModeSettings.storyLevelSettings.Length)
         {
             PlayerPrefs.SetInt("CurrentLevel", num);
@@ -2172,7 +2160,7 @@ public class playerScript : MonoBehaviour
     public virtual IEnumerator PullOverDelay()
     {
         yield return new WaitForSeconds((float)4);
-        this.globalScoreHandler.StartCoroutine_Auto(this.globalScoreHandler.SubmitScore(this.iscore, checked((int) this.playTime), UnityBuiltins.parseInt(this.longestWheelieDur), this.hiScore, false));
+        this.globalScoreHandler.StartCoroutine_Auto(this.globalScoreHandler.SubmitScore(this.iscore, (int) this.playTime, UnityBuiltins.parseInt(this.longestWheelieDur), this.hiScore, false));
         this.pullOver = true;
         this.pullOverStartTime = Time.time;
         this.pullOverStartPos = this._transform.position.x;
@@ -2262,7 +2250,7 @@ public class playerScript : MonoBehaviour
                 {
                     torqueParams[i] = torqueParams[i] + 10f;
                 }
-                i = checked(i + 1);
+                i = i + 1;
             }
             riderCollision2.rigidbody.AddTorque(new Vector3(torqueParams[0], torqueParams[1], 0f), ForceMode.Impulse);
             Transform transform3 = this.ragdollInstance.transform;
@@ -2349,15 +2337,15 @@ public class playerScript : MonoBehaviour
         LocalScore[] localScores = new LocalScore[10];
         LocalScore[] tempScores = new LocalScore[10];
         int num;
-        for (num = 0; num < 10; num = checked(num + 1))
+        for (num = 0; num < 10; num = num + 1)
         {
-            int rank = checked(num + 1);
+            int rank = num + 1;
             localScores[num] = new LocalScore();
             localScores[num].playerName = PlayerPrefs.GetString("PlayerName" + rank, NameField.GetDefaultNameChange());
             localScores[num].score = PlayerPrefs.GetInt("Score" + rank, -1);
             tempScores[num] = new LocalScore();
         }
-        for (num = 0; num < 10; num = checked(num + 1))
+        for (num = 0; num < 10; num = num + 1)
         {
             if (score > localScores[num].score)
             {
@@ -2368,13 +2356,13 @@ public class playerScript : MonoBehaviour
             }
             tempScores[num] = localScores[num];
         }
-        for (int num11 = checked(num + 1); num11 < 10; num11 = checked(num11 + 1))
+        for (int num11 = num + 1; num11 < 10; num11 = num11 + 1)
         {
-            tempScores[num11] = localScores[checked(num11 - 1)];
+            tempScores[num11] = localScores[num11 - 1];
         }
-        for (num = 0; num < 10; num = checked(num + 1))
+        for (num = 0; num < 10; num = num + 1)
         {
-            int rank = checked(num + 1);
+            int rank = num + 1;
             PlayerPrefs.SetString("PlayerName" + rank, tempScores[num].playerName);
             PlayerPrefs.SetInt("Score" + rank, tempScores[num].score);
         }
@@ -2392,7 +2380,7 @@ public class playerScript : MonoBehaviour
         }
         if (this.lastLocalIndex != -1 && this.didUpdateStats)
         {
-            PlayerPrefs.SetString("PlayerName" + checked(this.lastLocalIndex + 1), PlayerPrefs.GetString("Player Name", NameField.GetDefaultNameChange()));
+            PlayerPrefs.SetString("PlayerName" + (this.lastLocalIndex + 1), PlayerPrefs.GetString("Player Name", NameField.GetDefaultNameChange()));
         }
     }
 
@@ -2416,76 +2404,73 @@ public class playerScript : MonoBehaviour
         {
             PlayerPrefs.SetInt("ReceivedScoreAchievement10k", 1);
         }
-        checked
+        this.totalGamesPlayed = this.totalGamesPlayed + 1;
+        PlayerPrefs.SetInt("TotalGamesPlayed", this.totalGamesPlayed);
+        PlayerPrefs.SetInt("LastPlaytime", gameTime);
+        this.totalPlaytime += gameTime;
+        PlayerPrefs.SetInt("TotalPlaytime", (int)this.totalPlaytime);
+        this.averagePlaytime = this.totalPlaytime / this.totalGamesPlayed;
+        PlayerPrefs.SetInt("AveragePlaytime", (int)this.averagePlaytime);
+        if (!(gameTime <= this.longestPlaytime))
         {
-            this.totalGamesPlayed = this.totalGamesPlayed + 1;
-            PlayerPrefs.SetInt("TotalGamesPlayed", this.totalGamesPlayed);
-            PlayerPrefs.SetInt("LastPlaytime", gameTime);
-            this.totalPlaytime += gameTime;
-            PlayerPrefs.SetInt("TotalPlaytime", (int)this.totalPlaytime);
-            this.averagePlaytime = this.totalPlaytime / this.totalGamesPlayed;
-            PlayerPrefs.SetInt("AveragePlaytime", (int)this.averagePlaytime);
-            if (!(gameTime <= this.longestPlaytime))
-            {
-                this.longestPlaytime = gameTime;
-                PlayerPrefs.SetInt("LongestPlaytime", gameTime);
-            }
-            this.totalScore = (int)(this.totalScore + score);
-            PlayerPrefs.SetInt("TotalScore", this.totalScore);
-            this.averageScore = this.totalScore / this.totalGamesPlayed;
-            PlayerPrefs.SetInt("AverageScore", this.averageScore);
-            PlayerPrefs.SetInt("LastScore", (int)score);
-            PlayerPrefs.SetInt("High Score", this.hiScore);
-            PlayerPrefs.SetFloat("LongestWheelie", this.longestWheelie);
-            PlayerPrefs.SetInt("PlayerHasWheelied", this.playerHasWheelied);
-            PlayerPrefs.SetInt("BestJump", this.bestJump);
-            if (this.setNewHighScore || this.firstTimePlayingCurChar)
-            {
-                PlayerPrefs.SetInt("CharHighScore_" + this.bikeSettings.name, (int)this.score);
-            }
-            if (this.busted)
-            {
-                PlayerPrefs.SetInt("BustedByCops", this.bustedTotal + 1);
-            }
-            if (this.copLights.evadedCount > 0)
-            {
-                PlayerPrefs.SetInt("EvadedCops", this.evadedCopsTotal + this.copLights.evadedCount);
-            }
-            if (!(this.copLights.fastestEvadeTime >= this.fastestEvadeTime))
-            {
-                PlayerPrefs.SetFloat("FastestEvadeTime", this.copLights.fastestEvadeTime);
-            }
-            if (this.totalGiftsThisCycle > 0)
-            {
-                PlayerPrefs.SetInt("TotalGifts", this.totalGifts + this.totalGiftsThisCycle);
-            }
-            this.copLights.ResetCopStats();
-            PlayerPrefs.SetInt("CarsPassed", this.totalCarsPassed);
-            if (score < 10000f)
-            {
-                this.chain10k = 0;
-            }
-            PlayerPrefs.SetInt("Chain10K", this.chain10k);
-            if (score < 15000f)
-            {
-                this.chain15k = 0;
-            }
-            PlayerPrefs.SetInt("Chain15K", this.chain15k);
-            if (score < 20000f)
-            {
-                this.chain20k = 0;
-            }
-            PlayerPrefs.SetInt("Chain20K", this.chain20k);
-            this.globalState.trafficDir.WritePlayerPrefs();
-            CommitLocalScore((int)score);
-            this.didUpdateStats = true;
+            this.longestPlaytime = gameTime;
+            PlayerPrefs.SetInt("LongestPlaytime", gameTime);
         }
+        this.totalScore = (int)(this.totalScore + score);
+        PlayerPrefs.SetInt("TotalScore", this.totalScore);
+        this.averageScore = this.totalScore / this.totalGamesPlayed;
+        PlayerPrefs.SetInt("AverageScore", this.averageScore);
+        PlayerPrefs.SetInt("LastScore", (int)score);
+        PlayerPrefs.SetInt("High Score", this.hiScore);
+        PlayerPrefs.SetFloat("LongestWheelie", this.longestWheelie);
+        PlayerPrefs.SetInt("PlayerHasWheelied", this.playerHasWheelied);
+        PlayerPrefs.SetInt("BestJump", this.bestJump);
+        if (this.setNewHighScore || this.firstTimePlayingCurChar)
+        {
+            PlayerPrefs.SetInt("CharHighScore_" + this.bikeSettings.name, (int)this.score);
+        }
+        if (this.busted)
+        {
+            PlayerPrefs.SetInt("BustedByCops", this.bustedTotal + 1);
+        }
+        if (this.copLights.evadedCount > 0)
+        {
+            PlayerPrefs.SetInt("EvadedCops", this.evadedCopsTotal + this.copLights.evadedCount);
+        }
+        if (!(this.copLights.fastestEvadeTime >= this.fastestEvadeTime))
+        {
+            PlayerPrefs.SetFloat("FastestEvadeTime", this.copLights.fastestEvadeTime);
+        }
+        if (this.totalGiftsThisCycle > 0)
+        {
+            PlayerPrefs.SetInt("TotalGifts", this.totalGifts + this.totalGiftsThisCycle);
+        }
+        this.copLights.ResetCopStats();
+        PlayerPrefs.SetInt("CarsPassed", this.totalCarsPassed);
+        if (score < 10000f)
+        {
+            this.chain10k = 0;
+        }
+        PlayerPrefs.SetInt("Chain10K", this.chain10k);
+        if (score < 15000f)
+        {
+            this.chain15k = 0;
+        }
+        PlayerPrefs.SetInt("Chain15K", this.chain15k);
+        if (score < 20000f)
+        {
+            this.chain20k = 0;
+        }
+        PlayerPrefs.SetInt("Chain20K", this.chain20k);
+        this.globalState.trafficDir.WritePlayerPrefs();
+        CommitLocalScore((int)score);
+        this.didUpdateStats = true;
     }
 
     public virtual IEnumerator FinalizeGame()
     {
-        this.gameEndTime = checked((int)Time.time);
-        this.gameTime = checked(this.gameEndTime - this.gameStartTime);
+        this.gameEndTime = (int)Time.time;
+        this.gameTime = this.gameEndTime - this.gameStartTime;
         if (!(this.longestWheelieDur <= this.longestWheelie))
         {
             this.longestWheelie = this.longestWheelieDur;
@@ -2543,13 +2528,10 @@ public class playerScript : MonoBehaviour
     {
         if (this.jumpingCharacterType == JumpingCharacterType.Megan)
         {
-            checked
+            this.meganSemisJumped = this.meganSemisJumped + 1;
+            if (this.meganSemisJumped == 20)
             {
-                this.meganSemisJumped = this.meganSemisJumped + 1;
-                if (this.meganSemisJumped == 20)
-                {
-                    this.achievementUI.ShowAchievement("MeganJump20Semis");
-                }
+                this.achievementUI.ShowAchievement("MeganJump20Semis");
             }
         }
     }
@@ -3001,7 +2983,7 @@ public class playerScript : MonoBehaviour
                 this.SetCalibration();
                 yield return null;
             }
-            countdown = checked(countdown - 1);
+            countdown = countdown - 1;
         }
         this.doCalibration = false;
         this.calibrationText.gameObject.active = false;
@@ -3120,7 +3102,7 @@ public class playerScript : MonoBehaviour
             floatingText3D.transform.position = Vector3.zero;
             floatingText3D.SetText("Cache", Vector3.zero, 0.1f, Color.clear, false, 1f, (AudioClip) null, 1f, 0.0f);
             yield return new WaitForSeconds(0.1f);
-            num = checked(num + 1);
+            num = num + 1;
         }
     }
 
@@ -3221,7 +3203,7 @@ public class playerScript : MonoBehaviour
         this.pullOver = false;
         this.busted = false;
         this.globalScoreHandler = (GlobalScoreHandler) new GameObject("Score Handler").AddComponent(typeof(GlobalScoreHandler));
-        this.gameStartTime = checked((int) Time.time);
+        this.gameStartTime = (int) Time.time;
         this.longestWheelie = PlayerPrefs.GetFloat("LongestWheelie", 0f);
         this.bestJump = PlayerPrefs.GetInt("BestJump", 0);
         this.totalCarsPassed = PlayerPrefs.GetInt("CarsPassed", 0);
@@ -3295,7 +3277,7 @@ public class playerScript : MonoBehaviour
     public virtual void Start()
     {
         this.floatingTextPool = new FloatingText3D[20];
-        for (int num = 0; num < this.floatingTextPool.Length; num = checked(num + 1))
+        for (int num = 0; num < this.floatingTextPool.Length; num = num + 1)
         {
             FloatingText3D floatingText = UnityEngine.Object.Instantiate((UnityEngine.Object) this.floatingText) as FloatingText3D;
             this.floatingTextPool[num] = floatingText;
