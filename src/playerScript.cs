@@ -1762,13 +1762,13 @@ public class playerScript : MonoBehaviour
             return;
         }
         this.score += honkScore;
-        this.scoreAddText.StartBonus(string.Format("+{0}", honkScore), (AudioClip) null, false, 0f);
+        this.scoreAddText.StartBonus(string.Format("+{0}", honkScore), null, false, 0f);
         this.audioSource.PlayOneShot(this.bigPointSound);
         FloatingText3D floatingText3 = this.GetFloatingText(pos + new Vector3(0f, -1f, 0f));
         Transform transform = floatingText3._transform;
         transform.parent = this.cameraTransform;
         transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-        floatingText3.SetText(string.Format("+{0}", honkScore), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, (AudioClip) null, 1f, 0.1f);
+        floatingText3.SetText(string.Format("+{0}", honkScore), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, null, 1f, 0.1f);
     }
 
     public virtual void CheckSlalomObject(CarPassSide side, Vector3 pos, float points)
@@ -2147,11 +2147,11 @@ public class playerScript : MonoBehaviour
         this.FinishWheelie();
         this.globalState.trafficDir.GotBusted();
         this.busted = true;
-        this.StartCoroutine_Auto(PlayerDeath((GameObject) null, true));
+        this.StartCoroutine_Auto(PlayerDeath(null, true));
         this.StartCoroutine_Auto(PullOverDelay());
         this.cameraFollowStrength = 0.3f;
         yield return new WaitForSeconds(0.2f);
-        if ((UnityEngine.Object) this.bustedSound != (UnityEngine.Object) null)
+        if (this.bustedSound != null)
         {
             this.audioSource.PlayOneShot(this.bustedSound);
         }
@@ -2159,12 +2159,12 @@ public class playerScript : MonoBehaviour
 
     public virtual IEnumerator PullOverDelay()
     {
-        yield return new WaitForSeconds((float)4);
+        yield return new WaitForSeconds(4f);
         this.globalScoreHandler.StartCoroutine_Auto(this.globalScoreHandler.SubmitScore(this.iscore, (int) this.playTime, UnityBuiltins.parseInt(this.longestWheelieDur), this.hiScore, false));
         this.pullOver = true;
         this.pullOverStartTime = Time.time;
         this.pullOverStartPos = this._transform.position.x;
-        yield return new WaitForSeconds((float)6);
+        yield return new WaitForSeconds(6f);
         CommitLocalStatsToPlayerPrefs();
     }
 
@@ -2175,7 +2175,7 @@ public class playerScript : MonoBehaviour
             yield break;
         }
         this.globalState.guiInteraction.enableTouchRegionHack = false;
-        if ((UnityEngine.Object)this.warningIcon != (UnityEngine.Object)null)
+        if (this.warningIcon != null)
             this.warningIcon.DisableLaneWarnings(true);
         this.StartCoroutine_Auto(this.FinalizeGame());
         this.crashTime = Time.time;
@@ -2217,7 +2217,7 @@ public class playerScript : MonoBehaviour
             this.ragdollInstance = UnityEngine.Object.Instantiate(this.ragdollRider, this.riderReference.position, this.riderReference.rotation) as GameObject;
             this.ragdollInstance.SetActiveRecursively(true);
             Transform bip001 = this.ragdollInstance.transform.Find("Bip001");
-            if ((UnityEngine.Object)bip001 != (UnityEngine.Object)null)
+            if (bip001 != null)
                 GarletecUtils.CopyTransformHeirarchy(oldRider, bip001);
 
             if (!this.inJump)
@@ -2293,16 +2293,16 @@ public class playerScript : MonoBehaviour
         this.Restart();
         this.globalState.roadDir.Restart();
         this.diffProg.Restart();
-        if ((UnityEngine.Object)this.coneHandler != (UnityEngine.Object)null)
+        if (this.coneHandler != null)
         {
             this.coneHandler.Restart();
         }
         this.globalState.Restart();
-        if ((UnityEngine.Object)this.copLights != (UnityEngine.Object)null)
+        if (this.copLights != null)
         {
             this.copLights.Restart();
         }
-        if ((UnityEngine.Object)this.warningIcon != (UnityEngine.Object)null)
+        if (this.warningIcon != null)
         {
             this.warningIcon.Restart();
         }
@@ -2323,11 +2323,11 @@ public class playerScript : MonoBehaviour
     public virtual IEnumerator ContinueScreen()
     {
         globalState.trafficDir.ClearAllCarsFromHighway();
-        yield return new WaitForSeconds((float)2);
+        yield return new WaitForSeconds(2f);
         continueUI.SetActiveRecursively(true);
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1f);
         StartCoroutine(GarletecUtils.Wiggle(continueText));
-        yield return new WaitForSeconds((float)3);
+        yield return new WaitForSeconds(3f);
         continueUI.SetActiveRecursively(false);
         SpawnPlayer();
     }
@@ -2691,7 +2691,7 @@ public class playerScript : MonoBehaviour
     public virtual void EnableAnimatedRider(bool activateRecursively)
     {
         this.animatedRider.SetActiveRecursively(true);
-        if ((bool)activateRecursively)
+        if (activateRecursively)
         {
             this.highResBike.SetActiveRecursively(true);
         }
@@ -2699,7 +2699,7 @@ public class playerScript : MonoBehaviour
         {
             this.highResBike.active = true;
         }
-        if ((bool)this.hasLeanAnimations)
+        if (this.hasLeanAnimations)
         {
             this.leanLeft.enabled = true;
             this.leanRight.enabled = true;
@@ -2710,20 +2710,20 @@ public class playerScript : MonoBehaviour
     public virtual void ApplyBikeSettings()
     {
         this.bikeSettings = BikeSettings.GetBikeSettings();
-        if ((UnityEngine.Object)this.bikeSettings == (UnityEngine.Object)null)
+        if (this.bikeSettings == null)
             return;
         this.newHighScore = new AchievementDesc();
         Material material = this.charSelectScreenPrefab.iconSelector.GetCurrentIconMaterial();
         this.newHighScore.achievementTitle = "New Hero High Score";
         this.newHighScore.achievementText = this.bikeSettings.charName;
         this.newHighScore.achievementIcon = (Texture2D)material.mainTexture;
-        this.usesAnimatedBike = (UnityEngine.Object)this.bikeSettings.animatedBikeModel != (UnityEngine.Object)null;
+        this.usesAnimatedBike = this.bikeSettings.animatedBikeModel != null;
         this.hasHornCapability = this.bikeSettings.storyModeSettings.hasHornCapability;
         this.hornHonkSound = this.bikeSettings.storyModeSettings.hornHonkSound;
         this.hasTrickAnimations = this.bikeSettings.storyModeSettings.riderUsesWheelieAnimations;
         if (this.curGameMode == 1)
         {
-            this.curMaxLevel = PlayerPrefs.GetInt("CurrentMaxLevel" + (object)((UnityEngine.Object)this.bikeSettings.bikeModel).name, 1);
+            this.curMaxLevel = PlayerPrefs.GetInt("CurrentMaxLevel" + this.bikeSettings.bikeModel.name, 1);
         }
         this.canJump = this.bikeSettings.storyModeSettings.canJump;
         if (this.canJump)
@@ -2783,32 +2783,32 @@ public class playerScript : MonoBehaviour
         this.hasThrottleAnimation = this.bikeSettings.hasThrottleAnimation;
         if (this.hasBrakes || this.usesBurst || this.useWheelieSpeedGage)
         {
-            if ((UnityEngine.Object) this.gageObject != (UnityEngine.Object) null)
+            if (this.gageObject != null)
             {
                 this.gageObject.SetActiveRecursively(true);
                 this.gage.burstStyle = this.usesBurst;
                 this.gage.downColor = this.bikeSettings.guageDownColor;
                 this.gage.upColor = this.bikeSettings.guageUpColor;
-                if ((UnityEngine.Object) this.bikeSettings.guageMaterial != (UnityEngine.Object) null)
-                    ((Component) this.gage).renderer.material = this.bikeSettings.guageMaterial;
+                if (this.bikeSettings.guageMaterial != null)
+                    this.gage.renderer.material = this.bikeSettings.guageMaterial;
                 this.gage.Restart();
             }
             this.giveWheelieBonus = false;
         }
-        else if ((UnityEngine.Object) this.gageObject != (UnityEngine.Object) null)
+        else if (this.gageObject != null)
             this.gageObject.SetActiveRecursively(false);
         if (this.jumpingCharacterType == JumpingCharacterType.Megan)
-            ((Component) this.shockIcon).gameObject.SetActiveRecursively(true);
+            this.shockIcon.gameObject.SetActiveRecursively(true);
         else
-            ((Component) this.shockIcon).gameObject.SetActiveRecursively(false);
-        if ((bool) (UnityEngine.Object) this.highResBike)
-            UnityEngine.Object.Destroy((UnityEngine.Object) this.highResBike);
-        if ((bool) (UnityEngine.Object) this.animatedBikeModel)
-            UnityEngine.Object.Destroy((UnityEngine.Object) this.animatedBikeModel);
-        this.highResBike = UnityEngine.Object.Instantiate((UnityEngine.Object) this.bikeSettings.bikeModel, this.bikeReference.position, this.bikeReference.rotation) as GameObject;
+            this.shockIcon.gameObject.SetActiveRecursively(false);
+        if ((bool) this.highResBike)
+            UnityEngine.Object.Destroy(this.highResBike);
+        if ((bool) this.animatedBikeModel)
+            UnityEngine.Object.Destroy(this.animatedBikeModel);
+        this.highResBike = UnityEngine.Object.Instantiate(this.bikeSettings.bikeModel, this.bikeReference.position, this.bikeReference.rotation) as GameObject;
         if (this.usesAnimatedBike)
         {
-            this.animatedBikeModel = UnityEngine.Object.Instantiate((UnityEngine.Object) this.bikeSettings.animatedBikeModel, this.bikeReference.position, this.bikeReference.rotation) as GameObject;
+            this.animatedBikeModel = UnityEngine.Object.Instantiate(this.bikeSettings.animatedBikeModel, this.bikeReference.position, this.bikeReference.rotation) as GameObject;
             this.animatedBikeAnimation = this.animatedBikeModel.GetComponent(typeof (Animation)) as Animation;
             this.animatedBikeModel.transform.parent = this._transform;
             this.animatedBikeModel.SetActiveRecursively(false);
@@ -2818,40 +2818,40 @@ public class playerScript : MonoBehaviour
             this.animatedBikeModel = null;
             this.animatedBikeAnimation = null;
         }
-        if ((UnityEngine.Object) this.highResBike == (UnityEngine.Object) null)
-            UnityEngine.Debug.LogError((object) "A high res bike must be specified on the bike settings");
+        if (this.highResBike == null)
+            UnityEngine.Debug.LogError("A high res bike must be specified on the bike settings");
         this.highResBike.transform.parent = this._transform;
         Collider childOfType = this.highResBike.GetComponentInChildren(typeof (Collider)) as Collider;
-        if ((UnityEngine.Object) childOfType != (UnityEngine.Object) null)
+        if (childOfType != null)
         {
             this.playerFrontPos = childOfType.bounds.min.z;
             this.playerRearPos = childOfType.bounds.max.z;
         }
-        if ((UnityEngine.Object) this.bikeSettings.altBikeMaterial != (UnityEngine.Object) null)
+        if (this.bikeSettings.altBikeMaterial != null)
             this.highResBike.renderer.material = this.bikeSettings.altBikeMaterial;
         if (this.hasBrakes)
         {
             Transform transform = this.highResBike.transform.Find("BrakeLight");
-            if ((bool) (UnityEngine.Object) transform)
+            if ((bool) transform)
             {
-                this.brakeLight = ((Component) transform).gameObject;
+                this.brakeLight = transform.gameObject;
                 this.brakeLight.SetActiveRecursively(false);
             }
             else
-                this.brakeLight = (GameObject) null;
+                this.brakeLight = null;
             this.distancePointMultiplier = 0.75f;
         }
         else
         {
-            this.brakeLight = (GameObject) null;
+            this.brakeLight = null;
             this.distancePointMultiplier = 1f;
         }
-        if ((bool) (UnityEngine.Object) this.ragdollRider)
-            UnityEngine.Object.Destroy((UnityEngine.Object) this.ragdollRider);
-        if ((bool) (UnityEngine.Object) this.animatedRider)
-            UnityEngine.Object.Destroy((UnityEngine.Object) this.animatedRider);
-        this.ragdollRider = UnityEngine.Object.Instantiate((UnityEngine.Object) this.bikeSettings.ragdollCharacter, this.riderReference.position, this.riderReference.rotation) as GameObject;
-        this.animatedRider = UnityEngine.Object.Instantiate((UnityEngine.Object) this.bikeSettings.animatedCharacter, this.riderReference.position, this.riderReference.rotation) as GameObject;
+        if ((bool) this.ragdollRider)
+            UnityEngine.Object.Destroy(this.ragdollRider);
+        if ((bool) this.animatedRider)
+            UnityEngine.Object.Destroy(this.animatedRider);
+        this.ragdollRider = UnityEngine.Object.Instantiate(this.bikeSettings.ragdollCharacter, this.riderReference.position, this.riderReference.rotation) as GameObject;
+        this.animatedRider = UnityEngine.Object.Instantiate(this.bikeSettings.animatedCharacter, this.riderReference.position, this.riderReference.rotation) as GameObject;
         this.animatedRider.transform.parent = this._transform;
         this.animatedRider.transform.localScale = this.riderReference.localScale;
         (this.animatedRider.GetComponentInChildren(typeof (Renderer)) as Renderer).material = this.bikeSettings.characterMaterial;
@@ -2859,7 +2859,7 @@ public class playerScript : MonoBehaviour
         this.shadowPlane = (ShadowPlane) this.highResBike.GetComponentInChildren(typeof (ShadowPlane));
         this.ragdollRider.SetActiveRecursively(false);
         BikeFX bikeFx = this.highResBike.GetComponent(typeof (BikeFX)) as BikeFX;
-        if ((bool) (UnityEngine.Object) bikeFx)
+        if ((bool) bikeFx)
         {
             this.normalExhaustEffect = bikeFx.exhaustNormal;
             this.wheelieExhaustEffect = bikeFx.exhaustWheelie;
@@ -2870,12 +2870,12 @@ public class playerScript : MonoBehaviour
             this.overheatEffect = null;
             this.normalExhaustEffect = this.wheelieExhaustEffect = null;
         }
-        if (!(bool) (UnityEngine.Object) this.normalExhaustEffect)
+        if (!(bool) this.normalExhaustEffect)
             this.normalExhaustEffect = this.highResBike.GetComponentInChildren(typeof (ParticleEmitter)) as ParticleEmitter;
         this.crashForceMultiplierMin = this.bikeSettings.characterCrashForceMultiplierMin;
         this.crashForceMultiplierMax = this.bikeSettings.characterCrashForceMultiplierMax;
-        if ((UnityEngine.Object) this.ragdollRider == (UnityEngine.Object) null || (UnityEngine.Object) this.animatedRider == (UnityEngine.Object) null)
-            UnityEngine.Debug.LogError((object) "A ragdoll character and animated character must be specified on the bike settings");
+        if (this.ragdollRider == null || this.animatedRider == null)
+            UnityEngine.Debug.LogError("A ragdoll character and animated character must be specified on the bike settings");
         this.riderAnimations = this.animatedRider.GetComponent(typeof (Animation)) as Animation;
         this.hasLeanAnimations = this.bikeSettings.usesLeanAnimations;
         this.leanAnimMaxAngle = this.bikeSettings.leanAnimMaxAngle;
@@ -3012,15 +3012,15 @@ public class playerScript : MonoBehaviour
         this.lastCarPassSide = CarPassSide.None;
         this.lowSensitivity = PlayerPrefs.GetInt("LowSensitivity", 0) != 0;
         this.audioSource.Stop();
-        ((Component) this.sidewallCollisionLeft).gameObject.active = false;
-        ((Component) this.sidewallCollisionRight).gameObject.active = false;
+        this.sidewallCollisionLeft.gameObject.active = false;
+        this.sidewallCollisionRight.gameObject.active = false;
         this.tal = (turnAndLean) this.GetComponent(typeof (turnAndLean));
         this.ApplyBikeSettings();
-        if ((UnityEngine.Object) this._rigidbody == (UnityEngine.Object) null)
+        if (this._rigidbody == null)
             this._rigidbody = (Rigidbody) this.gameObject.AddComponent(typeof (Rigidbody));
         this._rigidbody.isKinematic = true;
-        if ((bool) (UnityEngine.Object) this.ragdollInstance)
-            UnityEngine.Object.Destroy((UnityEngine.Object) this.ragdollInstance);
+        if ((bool) this.ragdollInstance)
+            UnityEngine.Object.Destroy(this.ragdollInstance);
         this.ActivateBikeAndPlayerModel(false);
         this.SetBikeFX(BikeFXState.On, BikeFXState.Off, BikeFXState.Off);
         Time.fixedDeltaTime = 0.05f;
@@ -3039,7 +3039,7 @@ public class playerScript : MonoBehaviour
             this.StartCoroutine_Auto(this.DoCalibrationCountdown());
         }
         else
-            ((Component) this.calibrationText).gameObject.active = false;
+            this.calibrationText.gameObject.active = false;
         this.inGameScoreObj.active = true;
         this.isAlive = true;
         this.nailDeath = false;
@@ -3056,39 +3056,39 @@ public class playerScript : MonoBehaviour
 
     public virtual void Awake()
     {
-        Screen.sleepTimeout = (float) 0;
+        Screen.sleepTimeout = 0f;
         this.mainCamera = Camera.main;
         this._transform = this.transform;
         this.cameraTransform = this.globalState.cameraObject.transform;
         this.leftShoulderPos = this.leftShoulder.transform.position.x;
         this.rightShoulderPos = this.rightShoulder.transform.position.x;
-        this.sidewallCollisionLeftX = ((Collider) this.sidewallCollisionLeft).bounds.min.x;
-        this.sidewallCollisionRightX = ((Collider) this.sidewallCollisionRight).bounds.max.x;
+        this.sidewallCollisionLeftX = this.sidewallCollisionLeft.bounds.min.x;
+        this.sidewallCollisionRightX = this.sidewallCollisionRight.bounds.max.x;
         this.doCalibration = true;
         this.initialPos = this._transform.position;
         this.initialRot = this._transform.rotation;
-        if ((bool) (UnityEngine.Object) this.endGameUIWithCash)
+        if ((bool) this.endGameUIWithCash)
         {
             this.endGameUIWithCash.SetActiveRecursively(false);
             if (this.enableCash)
                 this.endGameUI = this.endGameUIWithCash;
         }
-        if ((bool) (UnityEngine.Object) this.endGameUINoCash)
+        if ((bool) this.endGameUINoCash)
         {
             this.endGameUINoCash.SetActiveRecursively(false);
             if (!this.enableCash)
                 this.endGameUI = this.endGameUINoCash;
         }
-        if ((UnityEngine.Object) this.levelPassedUI != (UnityEngine.Object) null)
+        if (this.levelPassedUI != null)
             this.levelPassedUI.SetActiveRecursively(false);
-        if ((UnityEngine.Object) this.bustedText != (UnityEngine.Object) null)
+        if (this.bustedText != null)
             this.bustedText.SetActiveRecursively(false);
-        if (!(bool) (UnityEngine.Object) this.instantDeathButton)
+        if (!(bool) this.instantDeathButton)
             return;
         if (PlayerPrefs.GetString("Player Name", string.Empty) == "TestRiderQa")
             this.instantDeathButton.active = true;
         else
-            UnityEngine.Object.Destroy((UnityEngine.Object) this.instantDeathButton);
+            UnityEngine.Object.Destroy(this.instantDeathButton);
     }
 
     public virtual IEnumerator TouchFloatingTextPool()
@@ -3100,7 +3100,7 @@ public class playerScript : MonoBehaviour
         {
             FloatingText3D floatingText3D = array[num];
             floatingText3D.transform.position = Vector3.zero;
-            floatingText3D.SetText("Cache", Vector3.zero, 0.1f, Color.clear, false, 1f, (AudioClip) null, 1f, 0.0f);
+            floatingText3D.SetText("Cache", Vector3.zero, 0.1f, Color.clear, false, 1f, null, 1f, 0.0f);
             yield return new WaitForSeconds(0.1f);
             num = num + 1;
         }
@@ -3114,7 +3114,7 @@ public class playerScript : MonoBehaviour
         {
             yield break;
         }
-        UnityEngine.Object.Destroy((UnityEngine.Object)((Component) oldGlobalScoreHandler).gameObject);
+        UnityEngine.Object.Destroy(oldGlobalScoreHandler.gameObject);
     }
 
     public virtual void Restart()
@@ -3126,7 +3126,7 @@ public class playerScript : MonoBehaviour
         this.cameraFollowStrength = 0.0f;
         this.cameraFollowVel = 0.0f;
         this.cameraFollowX = 0.0f;
-        if ((bool) (UnityEngine.Object) this.globalScoreHandler)
+        if ((bool) this.globalScoreHandler)
         {
             this.StartCoroutine_Auto(this.DelayedDestroyGlobalScoreHandler());
         }
@@ -3142,9 +3142,9 @@ public class playerScript : MonoBehaviour
             this.endingLevel = false;
             if (BikeSettings.CheckCurrentStoryModeReferences(this.curGameLevel))
             {
-                this.curAwardAmount = PlayerPrefs.GetInt("AwardsEarned" + (object)this.bikeSettings.bikeModel + (object)this.curGameLevel, 0);
-                this.curAwardQualifyAmount1 = (float) this.curStoryLevel.award1Value;
-                this.curAwardQualifyAmount2 = (float) this.curStoryLevel.award2Value;
+                this.curAwardAmount = PlayerPrefs.GetInt("AwardsEarned" + this.bikeSettings.bikeModel + this.curGameLevel, 0);
+                this.curAwardQualifyAmount1 = this.curStoryLevel.award1Value;
+                this.curAwardQualifyAmount2 = this.curStoryLevel.award2Value;
                 this.calculateBonusAmount = true;
             }
             else
@@ -3230,10 +3230,10 @@ public class playerScript : MonoBehaviour
             this.achievementUI.ShowAchievement("Pass50000");
         if (Facebook.HasPostedToWall())
             this.achievementUI.ShowAchievement("Facebook");
-        this.longestPlaytime = (float) PlayerPrefs.GetInt("LongestPlaytime", 0);
-        this.totalPlaytime = (float) PlayerPrefs.GetInt("TotalPlaytime", 0);
-        this.lastPlaytime = (float) PlayerPrefs.GetInt("LastPlaytime", 0);
-        this.averagePlaytime = (float) PlayerPrefs.GetInt("AveragePlaytime", 0);
+        this.longestPlaytime = PlayerPrefs.GetInt("LongestPlaytime", 0);
+        this.totalPlaytime = PlayerPrefs.GetInt("TotalPlaytime", 0);
+        this.lastPlaytime = PlayerPrefs.GetInt("LastPlaytime", 0);
+        this.averagePlaytime = PlayerPrefs.GetInt("AveragePlaytime", 0);
         this.totalGamesPlayed = PlayerPrefs.GetInt("TotalGamesPlayed", 0);
         this.averageScore = PlayerPrefs.GetInt("AverageScore", 0);
         this.totalScore = PlayerPrefs.GetInt("TotalScore", 0);
@@ -3270,7 +3270,7 @@ public class playerScript : MonoBehaviour
         this.constantShake = new CameraShakeParams();
         this.curZoomValue = 0.0f;
         this.endGameUI.SetActiveRecursively(false);
-        if ((bool) (UnityEngine.Object) this.levelPassedUI)
+        if ((bool) this.levelPassedUI)
             this.levelPassedUI.SetActiveRecursively(false);
     }
 
@@ -3279,7 +3279,7 @@ public class playerScript : MonoBehaviour
         this.floatingTextPool = new FloatingText3D[20];
         for (int num = 0; num < this.floatingTextPool.Length; num = num + 1)
         {
-            FloatingText3D floatingText = UnityEngine.Object.Instantiate((UnityEngine.Object) this.floatingText) as FloatingText3D;
+            FloatingText3D floatingText = UnityEngine.Object.Instantiate(this.floatingText) as FloatingText3D;
             this.floatingTextPool[num] = floatingText;
             floatingText.transform.parent = this.cameraTransform;
         }
