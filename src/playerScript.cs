@@ -1764,11 +1764,11 @@ public class playerScript : MonoBehaviour
         this.score += honkScore;
         this.scoreAddText.StartBonus(string.Format("+{0}", honkScore), null, false, 0f);
         this.audioSource.PlayOneShot(this.bigPointSound);
-        FloatingText3D floatingText3 = this.GetFloatingText(pos + new Vector3(0f, -1f, 0f));
-        Transform transform = floatingText3._transform;
-        transform.parent = this.cameraTransform;
-        transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-        floatingText3.SetText(string.Format("+{0}", honkScore), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, null, 1f, 0.1f);
+        FloatingText3D honkText = this.GetFloatingText(pos + new Vector3(0f, -1f, 0f));
+        Transform textTransform = honkText._transform;
+        textTransform.parent = this.cameraTransform;
+        textTransform.localEulerAngles = new Vector3(0f, 0f, 0f);
+        honkText.SetText(string.Format("+{0}", honkScore), new Vector3(0f, 1.2f, 0f), 1f, new Color(0.5f, 1f, 0.5f), true, 0.2f, null, 1f, 0.1f);
     }
 
     public virtual void CheckSlalomObject(CarPassSide side, Vector3 pos, float points)
@@ -1792,7 +1792,7 @@ public class playerScript : MonoBehaviour
 
     public virtual void SetPlayerSpeed()
     {
-        float a = this.accel;
+        float acceleration = this.accel;
         if (this.busted)
         {
             if (this._transform.position.x > -3f)
@@ -1812,31 +1812,31 @@ public class playerScript : MonoBehaviour
         {
             float animSpeed = this.playerSpeed / 60f * 2f;
             this.kryptonRun.speed = MathS.Max(0.4f, animSpeed);
-            a = this.startOfGameAccel * 2f;
+            acceleration = this.startOfGameAccel * 2f;
         }
         else if (this.playerSpeed < 28f)
         {
-            a = this.startOfGameAccel;
+            acceleration = this.startOfGameAccel;
             if (this.targetSpeed > 50f)
             {
-                a = this.startOfGameAccel * 3f;
+                acceleration = this.startOfGameAccel * 3f;
             }
             else if (this.targetSpeed > 45f)
             {
-                a = this.startOfGameAccel * 2.5f;
+                acceleration = this.startOfGameAccel * 2.5f;
             }
             else if (this.targetSpeed > 40f)
             {
-                a = this.startOfGameAccel * 2f;
+                acceleration = this.startOfGameAccel * 2f;
             }
             else if (this.targetSpeed > 35f)
             {
-                a = this.startOfGameAccel * 1.5f;
+                acceleration = this.startOfGameAccel * 1.5f;
             }
         }
         if (this.inJump)
         {
-            a = 0f;
+            acceleration = 0f;
         }
         else if (this.wheelie)
         {
@@ -1845,11 +1845,11 @@ public class playerScript : MonoBehaviour
                 this.targetSpeed = this.wheelieSpeed;
                 if (this.usesBurst)
                 {
-                    a = (this.wheelieSpeed - this.speed) / this.burstDuration;
+                    acceleration = (this.wheelieSpeed - this.speed) / this.burstDuration;
                 }
                 else
                 {
-                    a = this.wheelieAccel;
+                    acceleration = this.wheelieAccel;
                 }
             }
             else if (this.hasBrakes && this.wheelieSpeed < this.targetSpeed)
@@ -1863,27 +1863,27 @@ public class playerScript : MonoBehaviour
                 {
                     this.targetSpeed = brakeSpeed;
                 }
-                a = this.wheelieAccel;
+                acceleration = this.wheelieAccel;
             }
         }
         else if (this.playerSpeed > this.targetSpeed)
         {
             if (this.usesBurst && Time.time < this.nextWheelieTime)
             {
-                a = (this.wheelieSpeed - this.targetSpeed) / this.wheelieCooldownDuration;
+                acceleration = (this.wheelieSpeed - this.targetSpeed) / this.wheelieCooldownDuration;
             }
             else
             {
-                a = this.decel;
+                acceleration = this.decel;
             }
         }
         if (this.playerSpeed < this.targetSpeed)
         {
-            this.playerSpeed = MathS.Min(this.playerSpeed + a * Time.deltaTime, this.targetSpeed);
+            this.playerSpeed = MathS.Min(this.playerSpeed + acceleration * Time.deltaTime, this.targetSpeed);
         }
         else if (this.playerSpeed > this.targetSpeed)
         {
-            this.playerSpeed = MathS.Max(this.playerSpeed - a * Time.deltaTime, this.targetSpeed);
+            this.playerSpeed = MathS.Max(this.playerSpeed - acceleration * Time.deltaTime, this.targetSpeed);
         }
         if (this.useWheelieSpeedGage && (this.wheelie || this.playerSpeed > this.targetSpeed))
         {
@@ -1928,12 +1928,12 @@ public class playerScript : MonoBehaviour
 
     public virtual void TurnAllTriggersSolid()
     {
-        GameObject[] array = (GameObject[]) UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
-        for (int num = 0; num < array.Length; num = num + 1)
+        GameObject[] gameObjects = (GameObject[]) UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
+        for (int i = 0; i < gameObjects.Length; i = i + 1)
         {
-            if ((bool) array[num].collider)
+            if ((bool) gameObjects[i].collider)
             {
-                array[num].collider.isTrigger = false;
+                gameObjects[i].collider.isTrigger = false;
             }
         }
     }
@@ -1944,9 +1944,9 @@ public class playerScript : MonoBehaviour
         {
             return;
         }
-        int num = UnityBuiltins.parseInt(UnityBuiltins.parseInt(points) * conversionFactor);
-        this.cash = this.cash + num;
-        PlayerPrefs.SetInt("PlayerCash", PlayerPrefs.GetInt("PlayerCash", 0) + num);
+        int cashAdd = UnityBuiltins.parseInt(UnityBuiltins.parseInt(points) * conversionFactor);
+        this.cash = this.cash + cashAdd;
+        PlayerPrefs.SetInt("PlayerCash", PlayerPrefs.GetInt("PlayerCash", 0) + cashAdd);
     }
 
     public virtual IEnumerator CountCash(string reason, float points, float conversionFactor, float countdownSpeed)
@@ -1961,7 +1961,7 @@ public class playerScript : MonoBehaviour
         {
             yield break;
         }
-        float fval = ipoints;
+        float pointsLeft = ipoints;
         int baseCashCount = this.cashCountUp;
         this.cashBonusReason = reason;
         this.cashBonusReasonValue = ipoints;
@@ -1972,8 +1972,8 @@ public class playerScript : MonoBehaviour
         }
         while (this.cashBonusReasonValue > 0 && !this.skipCashCount)
         {
-            fval -= Time.deltaTime * countdownSpeed;
-            this.cashBonusReasonValue = UnityBuiltins.parseInt(fval);
+            pointsLeft -= Time.deltaTime * countdownSpeed;
+            this.cashBonusReasonValue = UnityBuiltins.parseInt(pointsLeft);
             this.cashCountUp = (int)((ipoints - this.cashBonusReasonValue) * conversionFactor + baseCashCount);
             yield return null;
         }
@@ -2130,10 +2130,10 @@ public class playerScript : MonoBehaviour
 
     public virtual void PlayNextLevel()
     {
-        int num = this.curGameLevel + 1;
-        if (num < this.bikeSettings.storyModeSettings.storyLevelSettings.Length)
+        int nextLevel = this.curGameLevel + 1;
+        if (nextLevel < this.bikeSettings.storyModeSettings.storyLevelSettings.Length)
         {
-            PlayerPrefs.SetInt("CurrentLevel", num);
+            PlayerPrefs.SetInt("CurrentLevel", nextLevel);
         }
         this.StartCoroutine_Auto(RestartGame());
     }
@@ -2233,10 +2233,10 @@ public class playerScript : MonoBehaviour
             {
                 this.highResBike.transform.localPosition = this.animatedBikeModel.transform.localPosition;
             }
-            riderCollision riderCollision2 = (riderCollision) this.ragdollInstance.GetComponentInChildren(typeof(riderCollision));
+            riderCollision ragdollCollision = (riderCollision) this.ragdollInstance.GetComponentInChildren(typeof(riderCollision));
             float xDir = -this._transform.position.x * UnityEngine.Random.Range(2.5f, 5f);
             float upForce = MathS.Clamp(this.playerSpeed * 2f, 0f, 150f);
-            riderCollision2.rigidbody.AddForce(new Vector3(xDir, upForce, -9f), ForceMode.Impulse);
+            ragdollCollision.rigidbody.AddForce(new Vector3(xDir, upForce, -9f), ForceMode.Impulse);
             float[] torqueParams = new float[3];
             int i = 0;
             while (i < 3)
@@ -2252,13 +2252,13 @@ public class playerScript : MonoBehaviour
                 }
                 i = i + 1;
             }
-            riderCollision2.rigidbody.AddTorque(new Vector3(torqueParams[0], torqueParams[1], 0f), ForceMode.Impulse);
-            Transform transform3 = this.ragdollInstance.transform;
-            Vector3 riderPos = transform3.position;
-            Quaternion riderQuat = transform3.rotation;
-            transform3.parent = null;
-            transform3.position = riderPos;
-            transform3.rotation = riderQuat;
+            ragdollCollision.rigidbody.AddTorque(new Vector3(torqueParams[0], torqueParams[1], 0f), ForceMode.Impulse);
+            Transform ragdollTransform = this.ragdollInstance.transform;
+            Vector3 riderPos = ragdollTransform.position;
+            Quaternion riderQuat = ragdollTransform.rotation;
+            ragdollTransform.parent = null;
+            ragdollTransform.position = riderPos;
+            ragdollTransform.rotation = riderQuat;
             Physics.gravity = new Vector3(0f, -14f, 0f);
             this.CameraShake(new Vector3(this.playerSpeed * 0.005f, this.playerSpeed * 0.005f, this.playerSpeed * 0.005f), new Vector3(0f, 0f, this.playerSpeed * 0.07f), 1f);
             if ((bool)this.ragdollInstance.animation)
@@ -2336,35 +2336,35 @@ public class playerScript : MonoBehaviour
     {
         LocalScore[] localScores = new LocalScore[10];
         LocalScore[] tempScores = new LocalScore[10];
-        int num;
-        for (num = 0; num < 10; num = num + 1)
+        int i;
+        for (i = 0; i < 10; i = i + 1)
         {
-            int rank = num + 1;
-            localScores[num] = new LocalScore();
-            localScores[num].playerName = PlayerPrefs.GetString("PlayerName" + rank, NameField.GetDefaultNameChange());
-            localScores[num].score = PlayerPrefs.GetInt("Score" + rank, -1);
-            tempScores[num] = new LocalScore();
+            int rank = i + 1;
+            localScores[i] = new LocalScore();
+            localScores[i].playerName = PlayerPrefs.GetString("PlayerName" + rank, NameField.GetDefaultNameChange());
+            localScores[i].score = PlayerPrefs.GetInt("Score" + rank, -1);
+            tempScores[i] = new LocalScore();
         }
-        for (num = 0; num < 10; num = num + 1)
+        for (i = 0; i < 10; i = i + 1)
         {
-            if (score > localScores[num].score)
+            if (score > localScores[i].score)
             {
-                tempScores[num].score = score;
-                tempScores[num].playerName = PlayerPrefs.GetString("Player Name", NameField.GetDefaultNameChange());
-                this.lastLocalIndex = num;
+                tempScores[i].score = score;
+                tempScores[i].playerName = PlayerPrefs.GetString("Player Name", NameField.GetDefaultNameChange());
+                this.lastLocalIndex = i;
                 break;
             }
-            tempScores[num] = localScores[num];
+            tempScores[i] = localScores[i];
         }
-        for (int num11 = num + 1; num11 < 10; num11 = num11 + 1)
+        for (int j = i + 1; j < 10; j = j + 1)
         {
-            tempScores[num11] = localScores[num11 - 1];
+            tempScores[j] = localScores[j - 1];
         }
-        for (num = 0; num < 10; num = num + 1)
+        for (i = 0; i < 10; i = i + 1)
         {
-            int rank = num + 1;
-            PlayerPrefs.SetString("PlayerName" + rank, tempScores[num].playerName);
-            PlayerPrefs.SetInt("Score" + rank, tempScores[num].score);
+            int rank = i + 1;
+            PlayerPrefs.SetString("PlayerName" + rank, tempScores[i].playerName);
+            PlayerPrefs.SetInt("Score" + rank, tempScores[i].score);
         }
     }
 
@@ -2662,8 +2662,8 @@ public class playerScript : MonoBehaviour
     {
         if (!(Time.time >= this.shake.endTime))
         {
-            float num2 = MathS.Max(this.shake.posOffset.sqrMagnitude, this.shake.angleOffset.sqrMagnitude);
-            if (num2 > @params.positionRange.sqrMagnitude && num2 > @params.angleRange.sqrMagnitude)
+            float curShakeSqrMagnitude = MathS.Max(this.shake.posOffset.sqrMagnitude, this.shake.angleOffset.sqrMagnitude);
+            if (curShakeSqrMagnitude > @params.positionRange.sqrMagnitude && curShakeSqrMagnitude > @params.angleRange.sqrMagnitude)
             {
                 return;
             }
@@ -2734,12 +2734,12 @@ public class playerScript : MonoBehaviour
         else
             this.jumpingCharacterType = JumpingCharacterType.None;
         this.sensitivity = !this.lowSensitivity ? 40f : 25f;
-        float num2 = !this.lowSensitivity ? 1f : 0.8f;
+        float sensitivityScale = !this.lowSensitivity ? 1f : 0.8f;
         this.hasWheelieCapability = this.bikeSettings.hasWheelieCapability;
-        float a = this.bikeSettings.wheelieSensitivity * num2;
-        this.wheelieSensitivity = a;
-        this.curWheelieSensitivity = a;
-        this.wheelieMaxSensitivity = this.bikeSettings.wheelieMaxSensitivity * num2;
+        float wheelieSensitivity = this.bikeSettings.wheelieSensitivity * sensitivityScale;
+        this.wheelieSensitivity = wheelieSensitivity;
+        this.curWheelieSensitivity = wheelieSensitivity;
+        this.wheelieMaxSensitivity = this.bikeSettings.wheelieMaxSensitivity * sensitivityScale;
         this.wheelieStability = this.bikeSettings.wheelieStability;
         this.wheelieMaxStability = this.bikeSettings.wheelieMaxStability;
         this.wheelieChangeOverTime = this.bikeSettings.wheelieChangeOverTime;
@@ -2821,20 +2821,20 @@ public class playerScript : MonoBehaviour
         if (this.highResBike == null)
             UnityEngine.Debug.LogError("A high res bike must be specified on the bike settings");
         this.highResBike.transform.parent = this._transform;
-        Collider childOfType = this.highResBike.GetComponentInChildren(typeof (Collider)) as Collider;
-        if (childOfType != null)
+        Collider bikeCollider = this.highResBike.GetComponentInChildren(typeof (Collider)) as Collider;
+        if (bikeCollider != null)
         {
-            this.playerFrontPos = childOfType.bounds.min.z;
-            this.playerRearPos = childOfType.bounds.max.z;
+            this.playerFrontPos = bikeCollider.bounds.min.z;
+            this.playerRearPos = bikeCollider.bounds.max.z;
         }
         if (this.bikeSettings.altBikeMaterial != null)
             this.highResBike.renderer.material = this.bikeSettings.altBikeMaterial;
         if (this.hasBrakes)
         {
-            Transform transform = this.highResBike.transform.Find("BrakeLight");
-            if ((bool) transform)
+            Transform brakeLightTransform = this.highResBike.transform.Find("BrakeLight");
+            if ((bool) brakeLightTransform)
             {
-                this.brakeLight = transform.gameObject;
+                this.brakeLight = brakeLightTransform.gameObject;
                 this.brakeLight.SetActiveRecursively(false);
             }
             else
@@ -3093,16 +3093,16 @@ public class playerScript : MonoBehaviour
 
     public virtual IEnumerator TouchFloatingTextPool()
     {
-        int num = 0;
-        FloatingText3D[] array = this.floatingTextPool;
-        int length = array.Length;
-        while (num < length)
+        int i = 0;
+        FloatingText3D[] pool = this.floatingTextPool;
+        int length = pool.Length;
+        while (i < length)
         {
-            FloatingText3D floatingText3D = array[num];
-            floatingText3D.transform.position = Vector3.zero;
-            floatingText3D.SetText("Cache", Vector3.zero, 0.1f, Color.clear, false, 1f, null, 1f, 0.0f);
+            FloatingText3D pooledText = pool[i];
+            pooledText.transform.position = Vector3.zero;
+            pooledText.SetText("Cache", Vector3.zero, 0.1f, Color.clear, false, 1f, null, 1f, 0.0f);
             yield return new WaitForSeconds(0.1f);
-            num = num + 1;
+            i = i + 1;
         }
     }
 
@@ -3277,10 +3277,10 @@ public class playerScript : MonoBehaviour
     public virtual void Start()
     {
         this.floatingTextPool = new FloatingText3D[20];
-        for (int num = 0; num < this.floatingTextPool.Length; num = num + 1)
+        for (int i = 0; i < this.floatingTextPool.Length; i = i + 1)
         {
             FloatingText3D floatingText = UnityEngine.Object.Instantiate(this.floatingText) as FloatingText3D;
-            this.floatingTextPool[num] = floatingText;
+            this.floatingTextPool[i] = floatingText;
             floatingText.transform.parent = this.cameraTransform;
         }
         curGameMode = PlayerPrefs.GetInt("GameMode", 0);
