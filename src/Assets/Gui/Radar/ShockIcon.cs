@@ -81,12 +81,10 @@ public class ShockIcon : MonoBehaviour
 			if (percent != _percent || force)
 			{
 				percent = _percent;
-				float num = MathS.LerpUnclamped(initialScale, targetScale, percent);
-				Vector3 vector = _transform.localScale;
-				float num2;
-				vector.y = num2 = num;
-				Vector3 vector2;
-				_transform.localScale = vector2 = vector;
+				float yScale = MathS.LerpUnclamped(initialScale, targetScale, percent);
+				Vector3 scale = _transform.localScale;
+				scale.y = yScale;
+				_transform.localScale = scale;
 				_renderer.material.color = Color.Lerp(startColor, endColor, percent);
 				fadeDir = 1;
 				fadeOutTime = Time.time + (float)1;
@@ -117,29 +115,22 @@ public class ShockIcon : MonoBehaviour
 		_renderer.material.color = Color.green;
 		for (float count = 1f; count >= (float)0; count -= Time.deltaTime * (float)4)
 		{
-			float num = MathS.LerpUnclamped(initialScale, targetScale, count);
-			Vector3 vector = _transform.localScale;
-			float num2;
-			vector.y = num2 = num;
-			_transform.localScale = vector;
+			float yScale = MathS.LerpUnclamped(initialScale, targetScale, count);
+			Vector3 scale = _transform.localScale;
+			scale.y = yScale;
+			_transform.localScale = scale;
 			yield return null;
 		}
 		for (float count2 = (float)0; count2 < 1f; count2 += Time.deltaTime)
 		{
-			Vector3 vector2 = _transform.localScale;
-			float num3;
-			vector2.y = num3 = initialScale;
-			_transform.localScale = vector2;
+			Vector3 scale = _transform.localScale;
+			scale.y = initialScale;
+			_transform.localScale = scale;
 			yield return null;
 		}
-		float num4;
-		float num5 = num4 = 1f;
-		Vector3 vector3;
-		Vector3 vector4 = vector3 = _transform.localScale;
-		float num6;
-		vector4.y = num6 = num5;
-		Vector3 vector5;
-		_transform.localScale = vector5 = vector4;
+		Vector3 restoredScale = _transform.localScale;
+		restoredScale.y = 1f;
+		_transform.localScale = restoredScale;
 		_renderer.material.color = Color.white;
 		springingUp = false;
 		if (pendingPercent)
@@ -163,14 +154,9 @@ public class ShockIcon : MonoBehaviour
 				fadeDir = 0;
 				alpha = (float)0;
 			}
-			float num;
-			float num2 = num = alpha;
-			Color color;
-			Color color2 = color = _renderer.material.color;
-			float num3;
-			color2.a = num3 = num2;
-			Color color3;
-			_renderer.material.color = color3 = color2;
+			Color color = _renderer.material.color;
+			color.a = alpha;
+			_renderer.material.color = color;
 		}
 		else if (fadeDir == 1)
 		{
@@ -180,14 +166,9 @@ public class ShockIcon : MonoBehaviour
 				fadeDir = 0;
 				alpha = (float)1;
 			}
-			float num4;
-			float num5 = num4 = alpha;
-			Color color4;
-			Color color5 = color4 = _renderer.material.color;
-			float num6;
-			color5.a = num6 = num5;
-			Color color6;
-			_renderer.material.color = color6 = color5;
+			Color color = _renderer.material.color;
+			color.a = alpha;
+			_renderer.material.color = color;
 		}
 		_transform.forward = -mainCameraTransform.forward;
 	}
