@@ -62,9 +62,9 @@ public class ShockIcon : MonoBehaviour
 
 	public virtual void Restart()
 	{
-		SetPercent((float)0, true);
+		SetPercent(0f, true);
 		fadeDir = 1;
-		alpha = (float)0;
+		alpha = 0f;
 		Update();
 	}
 
@@ -87,17 +87,17 @@ public class ShockIcon : MonoBehaviour
 				_transform.localScale = scale;
 				_renderer.material.color = Color.Lerp(startColor, endColor, percent);
 				fadeDir = 1;
-				fadeOutTime = Time.time + (float)1;
+				fadeOutTime = Time.time + 1f;
 			}
 		}
 	}
 
 	public virtual void Alert()
 	{
-		if ((!(alpha >= (float)1) && fadeDir == -1) || (!(alpha > (float)0) && fadeDir == 0))
+		if ((!(alpha >= 1f) && fadeDir == -1) || (!(alpha > 0f) && fadeDir == 0))
 		{
 			fadeDir = 1;
-			fadeOutTime = Time.time + (float)2;
+			fadeOutTime = Time.time + 2f;
 		}
 	}
 
@@ -108,12 +108,12 @@ public class ShockIcon : MonoBehaviour
 			yield break;
 		}
 		springingUp = true;
-		alpha = (float)1;
+		alpha = 1f;
 		fadeDir = 0;
-		fadeOutTime = Time.time + (float)2;
+		fadeOutTime = Time.time + 2f;
 		StartCoroutine(GarletecUtils.Wiggle(_transform));
 		_renderer.material.color = Color.green;
-		for (float count = 1f; count >= (float)0; count -= Time.deltaTime * (float)4)
+		for (float count = 1f; count >= 0f; count -= Time.deltaTime * 4f)
 		{
 			float yScale = MathS.LerpUnclamped(initialScale, targetScale, count);
 			Vector3 scale = _transform.localScale;
@@ -121,7 +121,7 @@ public class ShockIcon : MonoBehaviour
 			_transform.localScale = scale;
 			yield return null;
 		}
-		for (float count2 = (float)0; count2 < 1f; count2 += Time.deltaTime)
+		for (float count2 = 0f; count2 < 1f; count2 += Time.deltaTime)
 		{
 			Vector3 scale = _transform.localScale;
 			scale.y = initialScale;
@@ -149,10 +149,10 @@ public class ShockIcon : MonoBehaviour
 		if (fadeDir == -1)
 		{
 			alpha -= Time.deltaTime * (1 / fadeOutDuration);
-			if (!(alpha >= (float)0))
+			if (!(alpha >= 0f))
 			{
 				fadeDir = 0;
-				alpha = (float)0;
+				alpha = 0f;
 			}
 			Color color = _renderer.material.color;
 			color.a = alpha;
@@ -161,10 +161,10 @@ public class ShockIcon : MonoBehaviour
 		else if (fadeDir == 1)
 		{
 			alpha += Time.deltaTime * (1 / fadeInDuration);
-			if (!(alpha <= (float)1))
+			if (!(alpha <= 1f))
 			{
 				fadeDir = 0;
-				alpha = (float)1;
+				alpha = 1f;
 			}
 			Color color = _renderer.material.color;
 			color.a = alpha;
