@@ -121,7 +121,7 @@ public class ShockIcon : MonoBehaviour
 			_transform.localScale = scale;
 			yield return null;
 		}
-		for (float count2 = 0f; count2 < 1f; count2 += Time.deltaTime)
+		for (float elapsed = 0f; elapsed < 1f; elapsed += Time.deltaTime)
 		{
 			Vector3 scale = _transform.localScale;
 			scale.y = initialScale;
