@@ -51,32 +51,23 @@ public class UIScrollingElement : MonoBehaviour
 		{
 		case 0:
 		{
-			float num = scrollStartPos;
-			Vector3 vector = transform.localPosition;
-			float num2;
-			vector.x = num2 = num;
-			Vector3 vector2;
-			transform.localPosition = vector2 = vector;
+			Vector3 position = transform.localPosition;
+			position.x = scrollStartPos;
+			transform.localPosition = position;
 			break;
 		}
 		case 1:
 		{
-			float num3 = scrollStartPos;
-			Vector3 vector3 = transform.localPosition;
-			float num4;
-			vector3.y = num4 = num3;
-			Vector3 vector4;
-			transform.localPosition = vector4 = vector3;
+			Vector3 position = transform.localPosition;
+			position.y = scrollStartPos;
+			transform.localPosition = position;
 			break;
 		}
 		case 2:
 		{
-			float num5 = scrollStartPos;
-			Vector3 vector5 = transform.localPosition;
-			float num6;
-			vector5.z = num6 = num5;
-			Vector3 vector6;
-			transform.localPosition = vector6 = vector5;
+			Vector3 position = transform.localPosition;
+			position.z = scrollStartPos;
+			transform.localPosition = position;
 			break;
 		}
 		}
@@ -114,35 +105,23 @@ public class UIScrollingElement : MonoBehaviour
 			{
 			case 0:
 			{
-				float num2 = num;
-				Vector3 vector;
-				Vector3 vector2 = vector = transform.localPosition;
-				float num3;
-				vector2.x = num3 = num2;
-				Vector3 vector3;
-				transform.localPosition = vector3 = vector2;
+				Vector3 position = transform.localPosition;
+				position.x = num;
+				transform.localPosition = position;
 				break;
 			}
 			case 1:
 			{
-				float num4 = num;
-				Vector3 vector4;
-				Vector3 vector5 = vector4 = transform.localPosition;
-				float num5;
-				vector5.y = num5 = num4;
-				Vector3 vector6;
-				transform.localPosition = vector6 = vector5;
+				Vector3 position = transform.localPosition;
+				position.y = num;
+				transform.localPosition = position;
 				break;
 			}
 			case 2:
 			{
-				float num6 = num;
-				Vector3 vector7;
-				Vector3 vector8 = vector7 = transform.localPosition;
-				float num7;
-				vector8.z = num7 = num6;
-				Vector3 vector9;
-				transform.localPosition = vector9 = vector8;
+				Vector3 position = transform.localPosition;
+				position.z = num;
+				transform.localPosition = position;
 				break;
 			}
 			}

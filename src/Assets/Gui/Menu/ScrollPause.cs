@@ -16,25 +16,17 @@ public class ScrollPause : MonoBehaviour
 			float t = MathS.Clamp((Time.time - startTime) / duration, (float)0, 1f);
 			if (smooth)
 			{
-				float num;
-				float num2 = num = MathS.SmoothStep(start, end, t);
-				Vector3 vector2;
-				Vector3 vector3 = vector2 = transform.localPosition;
-				float num3;
-				vector3.x = num3 = num2;
-				Vector3 vector4;
-				transform.localPosition = vector4 = vector3;
+				float x = MathS.SmoothStep(start, end, t);
+				Vector3 position = transform.localPosition;
+				position.x = x;
+				transform.localPosition = position;
 			}
 			else
 			{
-				float num4;
-				float num5 = num4 = MathS.Lerp(start, end, t);
-				Vector3 vector7;
-				Vector3 vector6 = vector7 = transform.localPosition;
-				float num6;
-				vector6.x = num6 = num5;
-				Vector3 vector8;
-				transform.localPosition = vector8 = vector6;
+				float x = MathS.Lerp(start, end, t);
+				Vector3 position = transform.localPosition;
+				position.x = x;
+				transform.localPosition = position;
 			}
 			if (!(t < 1f))
 			{
