@@ -91,7 +91,7 @@ public class UIScrollingElement : MonoBehaviour
 		float startTime = Time.time;
 		for (;;)
 		{
-			float t = MathS.Clamp((Time.time - startTime) / duration, (float)0, 1f);
+			float t = MathS.Clamp((Time.time - startTime) / duration, 0f, 1f);
 			float num = default(float);
 			if (smooth)
 			{

@@ -13,7 +13,7 @@ public class ScrollPause : MonoBehaviour
 		float startTime = Time.time;
 		for (;;)
 		{
-			float t = MathS.Clamp((Time.time - startTime) / duration, (float)0, 1f);
+			float t = MathS.Clamp((Time.time - startTime) / duration, 0f, 1f);
 			if (smooth)
 			{
 				float x = MathS.SmoothStep(start, end, t);
@@ -38,12 +38,12 @@ public class ScrollPause : MonoBehaviour
 
 	public virtual void ScrollOut()
 	{
-		StartCoroutine_Auto(Scroll(-0.07f, (float)0, 0.15f, true));
+		StartCoroutine_Auto(Scroll(-0.07f, 0f, 0.15f, true));
 	}
 
 	public virtual void ScrollBack()
 	{
-		StartCoroutine_Auto(Scroll((float)0, -0.07f, 0.15f, true));
+		StartCoroutine_Auto(Scroll(0f, -0.07f, 0.15f, true));
 	}
 
 	public virtual void Main()
