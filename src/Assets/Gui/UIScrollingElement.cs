@@ -79,9 +79,9 @@ public class UIScrollingElement : MonoBehaviour
 
 	public virtual void OnDisable()
 	{
-		Vector3 vector = transform.localPosition;
-		vector[scrollAxis] = scrollEndPos;
-		transform.localPosition = vector;
+		Vector3 position = transform.localPosition;
+		position[scrollAxis] = scrollEndPos;
+		transform.localPosition = position;
 		finishedScrolling = false;
 	}
 
@@ -92,35 +92,35 @@ public class UIScrollingElement : MonoBehaviour
 		for (;;)
 		{
 			float t = MathS.Clamp((Time.time - startTime) / duration, 0f, 1f);
-			float num = default(float);
+			float axisPos = default(float);
 			if (smooth)
 			{
-				num = MathS.SmoothStep(start, end, t);
+				axisPos = MathS.SmoothStep(start, end, t);
 			}
 			else
 			{
-				num = MathS.LerpUnclamped(start, end, t);
+				axisPos = MathS.LerpUnclamped(start, end, t);
 			}
 			switch (axis)
 			{
 			case 0:
 			{
 				Vector3 position = transform.localPosition;
-				position.x = num;
+				position.x = axisPos;
 				transform.localPosition = position;
 				break;
 			}
 			case 1:
 			{
 				Vector3 position = transform.localPosition;
-				position.y = num;
+				position.y = axisPos;
 				transform.localPosition = position;
 				break;
 			}
 			case 2:
 			{
 				Vector3 position = transform.localPosition;
-				position.z = num;
+				position.z = axisPos;
 				transform.localPosition = position;
 				break;
 			}
