@@ -7,9 +7,9 @@ public class SelectScreenAnimation : MonoBehaviour
 	public virtual System.Collections.IEnumerator DoIntroAnimation()
 	{
 		float num = 1f;
-		while (num > (float)0)
+		while (num > 0f)
 		{
-			num = Mathf.MoveTowards(num, (float)0, Time.deltaTime * (float)3);
+			num = Mathf.MoveTowards(num, 0f, Time.deltaTime * 3f);
 			Vector3 position = transform.localPosition;
 			position.y = num;
 			transform.localPosition = position;
