@@ -6,12 +6,12 @@ public class SelectScreenAnimation : MonoBehaviour
 {
 	public virtual System.Collections.IEnumerator DoIntroAnimation()
 	{
-		float num = 1f;
-		while (num > 0f)
+		float height = 1f;
+		while (height > 0f)
 		{
-			num = Mathf.MoveTowards(num, 0f, Time.deltaTime * 3f);
+			height = Mathf.MoveTowards(height, 0f, Time.deltaTime * 3f);
 			Vector3 position = transform.localPosition;
-			position.y = num;
+			position.y = height;
 			transform.localPosition = position;
 			yield return null;
 		}
