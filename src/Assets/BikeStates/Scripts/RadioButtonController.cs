@@ -23,13 +23,13 @@ public class RadioButtonController : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		int num = 0;
-		Button[] array = buttons;
-		int num2 = array.Length;
-		for (; num < num2; num++)
+		int i = 0;
+		Button[] radioButtons = buttons;
+		int count = radioButtons.Length;
+		for (; i < count; i++)
 		{
-			array[num].radioButtonController = this;
-			array[num].radioButton = true;
+			radioButtons[i].radioButtonController = this;
+			radioButtons[i].radioButton = true;
 		}
 		firstActivation = true;
 	}
@@ -113,13 +113,13 @@ public class RadioButtonController : MonoBehaviour
 		DeactivateButtons();
 	}
 
-	public virtual void ActivateRadioChildren(GameObject @object, bool activate)
+	public virtual void ActivateRadioChildren(GameObject buttonObject, bool activate)
 	{
 		if (!deactivateChildren)
 		{
 			return;
 		}
-		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(@object.transform);
+		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(buttonObject.transform);
 		while (enumerator.MoveNext())
 		{
 			Transform child = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
@@ -130,14 +130,14 @@ public class RadioButtonController : MonoBehaviour
 
 	public virtual void UnselectRadioButtons(int ignoreIndex)
 	{
-		for (int num = 0; num < UnityScript.Lang.Extensions.get_length(buttons); num++)
+		for (int i = 0; i < UnityScript.Lang.Extensions.get_length(buttons); i++)
 		{
-			if (num != ignoreIndex)
+			if (i != ignoreIndex)
 			{
-				if (buttons[num] != null)
+				if (buttons[i] != null)
 				{
-					buttons[num].gameObject.SendMessage("OnRadioUnselect", null, SendMessageOptions.DontRequireReceiver);
-					ActivateRadioChildren(buttons[num].gameObject, false);
+					buttons[i].gameObject.SendMessage("OnRadioUnselect", null, SendMessageOptions.DontRequireReceiver);
+					ActivateRadioChildren(buttons[i].gameObject, false);
 				}
 			}
 		}
@@ -145,11 +145,11 @@ public class RadioButtonController : MonoBehaviour
 
 	public virtual void SelectRadioButton(Button btn)
 	{
-		for (int num = 0; num < UnityScript.Lang.Extensions.get_length(buttons); num++)
+		for (int i = 0; i < UnityScript.Lang.Extensions.get_length(buttons); i++)
 		{
-			if (buttons[num] == btn)
+			if (buttons[i] == btn)
 			{
-				SelectRadioButton(num);
+				SelectRadioButton(i);
 				break;
 			}
 		}
