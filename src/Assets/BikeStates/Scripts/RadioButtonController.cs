@@ -88,7 +88,7 @@ public class RadioButtonController : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		Button button = gameObject.GetComponent(typeof(Button)) as Button;
-		if ((bool)button)
+		if (button)
 		{
 			if (button.radioButton)
 			{
