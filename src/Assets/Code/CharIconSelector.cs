@@ -171,9 +171,7 @@ public class CharIconSelector : MonoBehaviour {
         Plane plane=new Plane(guiCamera.transform.forward, guiCamera.transform.position);
         plane.Raycast(ray, out zDistance);
         
-        Transform iconTransform=null;
-        foreach (Transform iconTransform_ in iconTransforms) {
-            iconTransform=iconTransform_;
+        foreach (Transform iconTransform in iconTransforms) {
             iconTransform.localScale=new Vector3(iconSmallScale, iconSmallScale, iconSmallScale);
         }
         Transform activeIcon=iconTransforms[activeId];
@@ -182,14 +180,11 @@ public class CharIconSelector : MonoBehaviour {
         AlignIcons();
 
         float offset=activeIcon.localPosition.x;
-        foreach (Transform iconTransform_ in  iconTransforms) {
-            iconTransform=iconTransform_;
-            float val=iconTransform.localPosition.x-offset;
-            Vector3 theVec=iconTransform.localPosition;
-            float tempVal = val;
-            theVec.x = tempVal;
-            Vector3 tempVec = theVec;
-            iconTransform.localPosition=tempVec;
+        foreach (Transform iconTransform in  iconTransforms) {
+            float newPos=iconTransform.localPosition.x-offset;
+            Vector3 iconPos=iconTransform.localPosition;
+            iconPos.x = newPos;
+            iconTransform.localPosition=iconPos;
         }
 
         AlignIcons();
@@ -204,12 +199,9 @@ public class CharIconSelector : MonoBehaviour {
         for (int i=1; i<iconTransforms.Length; i++) {
             float currExtent=iconRenderers[i].bounds.extents.x;
             float newPos=lastExtent-currExtent-iconSpacing;
-            float val=newPos;
-            Vector3 theVec=iconTransforms[i].localPosition;
-            float temp = val;
-            theVec.x = temp;
-            Vector3 theTempVec = theVec;
-            iconTransforms[i].localPosition=theTempVec;
+            Vector3 iconPos=iconTransforms[i].localPosition;
+            iconPos.x = newPos;
+            iconTransforms[i].localPosition=iconPos;
             lastExtent=newPos-currExtent;
         }
     }
@@ -311,11 +303,9 @@ public class CharIconSelector : MonoBehaviour {
         deltaTime=Mathf.Min(Time.deltaTime, 0.07f);
         
         if (velocity!=0) {
-            Vector3 theVec=firstIconTransform.localPosition;
-            float temp = firstIconTransform.localPosition.x + velocity;
-            theVec.x = temp;
-            Vector3 theTempVec = theVec;
-            firstIconTransform.localPosition=theTempVec;
+            Vector3 iconPos=firstIconTransform.localPosition;
+            iconPos.x = firstIconTransform.localPosition.x + velocity;
+            firstIconTransform.localPosition=iconPos;
             UpdateIconTransforms();
             if (!snappingToCenter) {
                 velocity=Mathf.MoveTowards(velocity, 0, deltaTime*0.15f);
@@ -378,27 +368,18 @@ public class CharIconSelector : MonoBehaviour {
         curPos+=dragOffset;
         delta=curPos.x-lastDragPos.x;
         lastDragPos=curPos;
-        Vector3 theVec=dragReference.position;
-        float val=curPos.x;
-        float temp = val;
-        theVec.x = temp;
-        Vector3 theTempVec = theVec;
-        dragReference.position=theTempVec;
+        Vector3 referencePos=dragReference.position;
+        referencePos.x = curPos.x;
+        dragReference.position=referencePos;
 
         if (IsInsideRange()) {
-            Vector3 theVec2=firstIconTransform.position;
-            float val2=firstIconTransform.position.x+delta;
-            float temp2 = val2;
-            theVec2.x = temp2;
-            Vector3 theTempVec2 = theVec2;
-            firstIconTransform.position=theTempVec2;
+            Vector3 iconPos=firstIconTransform.position;
+            iconPos.x = firstIconTransform.position.x+delta;
+            firstIconTransform.position=iconPos;
         } else {
-            Vector3 theVec2=firstIconTransform.position;
-            float val2=firstIconTransform.position.x+delta*0.5f;
-            float temp2 = val2;
-            theVec2.x = temp2;
-            Vector3 theTempVec2 = theVec2;
-            firstIconTransform.position=theTempVec2;
+            Vector3 iconPos=firstIconTransform.position;
+            iconPos.x = firstIconTransform.position.x+delta*0.5f;
+            firstIconTransform.position=iconPos;
         }
 
         UpdateIconTransforms();
