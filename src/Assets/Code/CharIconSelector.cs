@@ -82,15 +82,15 @@ public class CharIconSelector : MonoBehaviour {
         string currentBikeModel = PlayerPrefs.GetString("CurActiveBikePrefab","default");
         
         int i = 0;
-        Transform other = transform.Find(("Icon" + i));
-        while (other != null) {
-            CharDescription otherCharDesc = other.GetComponent(typeof(CharDescription)) as CharDescription;
-            if ( otherCharDesc.bikeSettingsName.ToLower() == currentBikeModel.ToLower()) {
+        Transform icon = transform.Find(("Icon" + i));
+        while (icon != null) {
+            CharDescription iconCharDesc = icon.GetComponent(typeof(CharDescription)) as CharDescription;
+            if ( iconCharDesc.bikeSettingsName.ToLower() == currentBikeModel.ToLower()) {
                 
-                return other.renderer.sharedMaterial;
+                return icon.renderer.sharedMaterial;
             }
             i = (i + 1);
-            other = transform.Find(("Icon" + i));
+            icon = transform.Find(("Icon" + i));
         }
         return null;
     }
@@ -103,10 +103,10 @@ public class CharIconSelector : MonoBehaviour {
         int i = 0;
         for(;;)
         {
-        	Transform other = transform.Find(("Icon" + i));
-        	if(other == null)
+        	Transform icon = transform.Find(("Icon" + i));
+        	if(icon == null)
         		break;
-        	iconsList.Add(other.gameObject);
+        	iconsList.Add(icon.gameObject);
         	++i;
         }
         icons = iconsList.ToArray();
@@ -222,8 +222,8 @@ public class CharIconSelector : MonoBehaviour {
                 float param=Mathf.Abs( icon_trans.localPosition.x * (1.0F / iconScalingWindow));
                 float scale=Mathf.SmoothStep(iconLargeScale, iconSmallScale, param);
                 icon_trans.localScale=new Vector3(scale, scale, scale);
-                float color = Mathf.Clamp( 1.0f-param, 0.5f, 1.0F );
-                icon_rend.material.color=new Color(color,color,color,1.0F);
+                float brightness = Mathf.Clamp( 1.0f-param, 0.5f, 1.0F );
+                icon_rend.material.color=new Color(brightness,brightness,brightness,1.0F);
             } else 
             {
                 icon_trans.localScale=new Vector3(iconSmallScale, iconSmallScale, iconSmallScale);
@@ -250,10 +250,10 @@ public class CharIconSelector : MonoBehaviour {
     }
     
     public virtual void UpdateCharDescription(int iconIndex, bool playSound) {        
-        CharDescription tempCharDesc=iconTransforms[iconIndex].GetComponent(typeof(CharDescription)) as CharDescription;
-        if (tempCharDesc==charDesc) return;
+        CharDescription iconCharDesc=iconTransforms[iconIndex].GetComponent(typeof(CharDescription)) as CharDescription;
+        if (iconCharDesc==charDesc) return;
         
-        charDesc = tempCharDesc;
+        charDesc = iconCharDesc;
         if (charDesc==null) {
             Debug.LogError("No CharDescription component on icon");
             return;
@@ -317,10 +317,10 @@ public class CharIconSelector : MonoBehaviour {
             }
         }
         if (snappingToCenter) {
-            float param=iconTransforms[centerIcon].localPosition.x;
-            float absParam=Mathf.Abs(param);
-            if (absParam>0.001f) {
-                velocity=-param * Mathf.Clamp01( deltaTime * snapSpeed ) ;
+            float centerOffset=iconTransforms[centerIcon].localPosition.x;
+            float absOffset=Mathf.Abs(centerOffset);
+            if (absOffset>0.001f) {
+                velocity=-centerOffset * Mathf.Clamp01( deltaTime * snapSpeed ) ;
                 
             } else snappingToCenter=false;
         }
