@@ -515,21 +515,21 @@ public void FillScenarios()
 			
 			//Find and set the offset of our maximum offset
 			
-			carBehavior maxSpawnOffset = null;
+			carBehavior itemBehavior = null;
 			float maxValue = 0;
 			
 			for(int z =0; z<scenarios[index].items.Length; z++)
 			{
 				if(scenarios[index].items[z].carType != null)
-					maxSpawnOffset = scenarios[index].items[z].carType.carPrefab.GetComponent(typeof(carBehavior)) as carBehavior;
+					itemBehavior = scenarios[index].items[z].carType.carPrefab.GetComponent(typeof(carBehavior)) as carBehavior;
 				else
-					maxSpawnOffset = scenarios[index].items[z].gameObj.GetComponent(typeof(carBehavior)) as carBehavior;
+					itemBehavior = scenarios[index].items[z].gameObj.GetComponent(typeof(carBehavior)) as carBehavior;
 				
-				if(maxSpawnOffset != null)
+				if(itemBehavior != null)
 				{
 			//capture our max offset for this scenario to be able to set distance between the last
-					if(maxSpawnOffset.spawnOffset < maxValue)
-						maxValue = maxSpawnOffset.spawnOffset;
+					if(itemBehavior.spawnOffset < maxValue)
+						maxValue = itemBehavior.spawnOffset;
 				}
 			}
 			
@@ -777,9 +777,9 @@ public void SpawnCar(CarType carType, GameObject gameObj, int lane, float laneOf
 	
 	
 	Vector3 posVector = new Vector3(laneBeginning + laneOffset, 0, (carSpawnZ + (playerObject.distanceTraveled - spawnDistance)) + spawnOffset); //format for position spawn
-	Transform transform = spawnedCar.transform;
-		transform.position = posVector;
-		transform.rotation = Quaternion.Euler(rotation.x, rotation.y, rotation.z);
+	Transform spawnedTransform = spawnedCar.transform;
+		spawnedTransform.position = posVector;
+		spawnedTransform.rotation = Quaternion.Euler(rotation.x, rotation.y, rotation.z);
 
 	if(scenarioActive)
 	{
@@ -870,7 +870,7 @@ public void SpawnCar(CarType carType, GameObject gameObj, int lane, float laneOf
 		spawnedCar.SetActiveRecursively(true);
 	}
 	
-	lastObjStartPositionZ = transform.position.z;
+	lastObjStartPositionZ = spawnedTransform.position.z;
 	lastObjSpawned = spawnedCar;
 
 }
@@ -1186,25 +1186,25 @@ public void UpdateProbabilities()
 		carType.chanceSum = totalSum;
 		carType.laneSum = 0;
 		
-		foreach(int thang in carType.laneChances)
-			carType.laneSum = carType.laneSum + thang;
+		foreach(int laneChance in carType.laneChances)
+			carType.laneSum = carType.laneSum + laneChance;
 	}
 }
 
 public void DestroyOldCars()
 {
-	CarType thang;
+	CarType carType;
 	
 	foreach(object car in carTypes)
 	{
-		thang = car as CarType;
+		carType = car as CarType;
 		
-		if(thang.pool == null)
+		if(carType.pool == null)
 			continue;
 		
-		for(int i =0; i<thang.pool.Length; i++)
+		for(int i =0; i<carType.pool.Length; i++)
 		{
-			Destroy(thang.pool[i]); //this is for editor changes in the number of carTypes
+			Destroy(carType.pool[i]); //this is for editor changes in the number of carTypes
 		}
 	}
 	
