@@ -739,10 +739,8 @@ public void SpawnCar(CarType carType, GameObject gameObj, int lane, float laneOf
 //Apply any scenario datatypes
 	if(curScenarioSetup != null && curScenarioSetup.scenarioDataType != ScenarioDataType.None)
 	{
-		ScenarioDataType scenarioDataType;
-		scenarioDataType = curScenarioSetup.scenarioDataType;
 		
-		switch(scenarioDataType)
+		switch(curScenarioSetup.scenarioDataType)
 		{
 			case ScenarioDataType.Cop:
 				if(copLightsScript == null) //no cop script
@@ -1228,7 +1226,7 @@ public void SetupCars()
 		else//try to find in children (this is hoping there is a renderer named obj comp
 		{
 			cars.pool[0].SetActiveRecursively(true);
-			Transform transObj = cars.pool[0].transform.Find("Renderer") as Transform;
+			Transform transObj = cars.pool[0].transform.Find("Renderer");
 			print( "ObjName " +  transObj.name);
 			cars.carLength = transObj.renderer.bounds.size.z; 
 		}
