@@ -28,7 +28,7 @@ public class KryptonManSound : MonoBehaviour
 	}
 
 	virtual public void Start () {
-		_audio = (AudioSource)this.audio;
+		_audio = this.audio;
 		glblState = GlobalState.GetInstance();
 	}
 }
