@@ -32,7 +32,7 @@ public class CollisionDetection : MonoBehaviour
 
         for (int i = 0; i < objectsToSendMessageTag.Length; i++)
         {
-            currentGameObject = (GameObject)GameObject.FindWithTag(objectsToSendMessageTag[i]);
+            currentGameObject = GameObject.FindWithTag(objectsToSendMessageTag[i]);
 
             if (broadcastMessage)
                 currentGameObject.BroadcastMessage(tagMessages[i], 0.0f, SendMessageOptions.DontRequireReceiver);
