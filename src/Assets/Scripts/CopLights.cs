@@ -230,16 +230,16 @@ public class CopLights : MonoBehaviour
     // Update is called once per frame
     public virtual void Update()
     {
-        CopLights copLigts;
+        CopLights followerLights;
 
         if (!activatedFollower && onBike && copFollowerObject != null)
         {
             if (_transform.position.z > 10)
             {
                 copFollowerObject.SetActiveRecursively(true);
-                copLigts = ((CopLights)copFollowerObject.GetComponentInChildren(typeof(CopLights)));
+                followerLights = ((CopLights)copFollowerObject.GetComponentInChildren(typeof(CopLights)));
 
-                copLigts.SetPositionX(transform.position.x);
+                followerLights.SetPositionX(transform.position.x);
                 activatedFollower = true;
                 transform.parent.gameObject.SetActiveRecursively(false);
             }
@@ -269,9 +269,9 @@ public class CopLights : MonoBehaviour
 
             if (following)
             {
-                float x_ = MathS.SmoothStep(_transform.position.x, player._transform.position.x, 8 * Time.deltaTime);
+                float smoothedX = MathS.SmoothStep(_transform.position.x, player._transform.position.x, 8 * Time.deltaTime);
                 Vector3 position = _transform.position;
-                position.x = x_;
+                position.x = smoothedX;
                 _transform.position = position;
             }
 
