@@ -225,10 +225,10 @@ public class BikeInventoryController : MonoBehaviour {
 		TextMesh bikeDescriptionBg = null;
 		TextMesh bikeClass = null;
 		
-		int initialPos = 0;
+		int activeIndex = 0;
 		for (int i=0; i < bikes.Length; i++){
 			
-			if ( activeBike == bikes[i] ) initialPos = i;
+			if ( activeBike == bikes[i] ) activeIndex = i;
 			
 			if ( ! spawnedUi ){
 				
@@ -315,7 +315,7 @@ public class BikeInventoryController : MonoBehaviour {
 		if ( ! spawnedUi ) {
 		numOfBikes = bikes.Length;
 			
-		inventoryPos = initialPos;
+		inventoryPos = activeIndex;
 		
 		float initPos = this.initialPos.x + (prefabSpacing * inventoryPos);
 		Vector3 localPos = transform.localPosition;
