@@ -6,8 +6,8 @@ public class Gage : MonoBehaviour {
 	public Renderer gageRenderer;
 	public Color upColor;
 	public Color downColor;
-	private Vector3 v1, v2;
-	private Vector3 curVector;
+	private Vector3 upRgb, downRgb;
+	private Vector3 curRgb;
 	public float percent = 0;
 	private int fadeDir = 0;
 	private float fadeDuration = 1;
@@ -29,8 +29,8 @@ public class Gage : MonoBehaviour {
 		Restart();
 	}
 	public virtual void Restart() {
-		v1 = new Vector3(upColor.r, upColor.g, upColor.b);
-		v2 = new Vector3(downColor.r, downColor.g, downColor.b);
+		upRgb = new Vector3(upColor.r, upColor.g, upColor.b);
+		downRgb = new Vector3(downColor.r, downColor.g, downColor.b);
 		transform.localEulerAngles = transform.localEulerAngles.WithZ(-140);
 		gageRenderer.material.color = downColor;
 		gageRenderer.material.color = gageRenderer.material.color.WithA(0);
@@ -60,12 +60,12 @@ public class Gage : MonoBehaviour {
 			if (percent < 0.5f) {
 				gageRenderer.material.color = downColor.WithA(alpha);
 			} else {
-				curVector = Vector3.Lerp(v2, v1, (percent-0.5f)*2);
-				gageRenderer.material.color = new Color(curVector.x, curVector.y, curVector.z, alpha);
+				curRgb = Vector3.Lerp(downRgb, upRgb, (percent-0.5f)*2);
+				gageRenderer.material.color = new Color(curRgb.x, curRgb.y, curRgb.z, alpha);
 			}
 		}
-		var zDif = 280 * percent - 140;
-		_transform.localEulerAngles = _transform.localEulerAngles.WithZ(zDif);
+		var zAngle = 280 * percent - 140;
+		_transform.localEulerAngles = _transform.localEulerAngles.WithZ(zAngle);
 		
 		if (incr || force) {
 			if (Time.time >= cooldownEndTime) {
