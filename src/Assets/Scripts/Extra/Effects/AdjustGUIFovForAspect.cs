@@ -23,14 +23,13 @@ public class  AdjustGUIFovForAspect :MonoBehaviour
         }
       
     
-         float rat = ((float)width / height);
+         float rat = (width / height);
 
          if ( rat > 1.5f && menuUICamera ) {
                  float yaxis = (camera.pixelRect.xMax * 1.5f);
                  float offset = width - yaxis;
-                 float newYaxis = yaxis;
                  Rect rect = camera.pixelRect;
-                 rect.height = newYaxis;
+                 rect.height = yaxis;
                  camera.pixelRect = rect;
                  float calced = camera.pixelRect.y + (offset * 0.5f);
                  rect = camera.pixelRect;
