@@ -23,28 +23,28 @@ public class  AdjustGUIFovForAspect :MonoBehaviour
         }
       
     
-         float rat = (width / height);
+         float aspect = (width / height);
 
-         if ( rat > 1.5f && menuUICamera ) {
+         if ( aspect > 1.5f && menuUICamera ) {
                  float yaxis = (camera.pixelRect.xMax * 1.5f);
                  float offset = width - yaxis;
                  Rect rect = camera.pixelRect;
                  rect.height = yaxis;
                  camera.pixelRect = rect;
-                 float calced = camera.pixelRect.y + (offset * 0.5f);
+                 float centeredY = camera.pixelRect.y + (offset * 0.5f);
                  rect = camera.pixelRect;
-                 rect.y = calced;
+                 rect.y = centeredY;
                  camera.pixelRect = rect;
              
          }
-         else if ( rat > 1.77f )
+         else if ( aspect > 1.77f )
          {
              // 16:9
              camera.fov = 67.66f;
              if ( gameCamera )
                 camera.transform.parent.localEulerAngles = camera.transform.parent.localEulerAngles + new Vector3(3.9f, 0, 0);
          }
-         else if ( rat > 1.501f )
+         else if ( aspect > 1.501f )
          {
              // 5:3
              camera.fov = 65.1f;
