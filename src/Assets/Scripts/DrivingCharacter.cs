@@ -15,12 +15,12 @@ public class DrivingCharacter : MonoBehaviour
         instantiatedChars = new GameObject[characters.Length];
         for (int i = 0; i < characters.Length; i++)
         {
-            GameObject g = (GameObject)Instantiate(characters[i], Vector3.zero, Quaternion.identity);
-            g.transform.parent = transform;
-            g.transform.localRotation = Quaternion.Euler(0, 0, 0);
-            g.transform.localPosition = new Vector3(0, 0, 0);
-            g.transform.localScale = new Vector3(1, 1, 1);
-            instantiatedChars[i] = g;
+            GameObject character = (GameObject)Instantiate(characters[i], Vector3.zero, Quaternion.identity);
+            character.transform.parent = transform;
+            character.transform.localRotation = Quaternion.Euler(0, 0, 0);
+            character.transform.localPosition = new Vector3(0, 0, 0);
+            character.transform.localScale = new Vector3(1, 1, 1);
+            instantiatedChars[i] = character;
         }
 
     }
