@@ -170,11 +170,11 @@ public class BikeSettings : MonoBehaviour
 			bikeName = "default";
 		}
 		
-		var temp = Resources.Load(string.Format("Prefabs/Bikes/{0}", bikeName), typeof(BikeSettings)) as BikeSettings;
+		var settings = Resources.Load(string.Format("Prefabs/Bikes/{0}", bikeName), typeof(BikeSettings)) as BikeSettings;
 		if (useCachedValue == true)
-			currentInstance = temp;
+			currentInstance = settings;
 		
-		return temp;
+		return settings;
 	}
 	
 	public static void Cleanup()
