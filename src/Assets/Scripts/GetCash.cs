@@ -8,7 +8,7 @@ public class GetCash : MonoBehaviour
 
 	virtual public void Start ()
 	{
-		bikeInventoryController = (BikeInventoryController)(GameObject.FindWithTag("BikeInventory").GetComponent(typeof(BikeInventoryController))) as BikeInventoryController;
+		bikeInventoryController = (BikeInventoryController)(GameObject.FindWithTag("BikeInventory").GetComponent(typeof(BikeInventoryController)));
 	}
 
 	virtual public void OnFingerUp ()
