@@ -25,9 +25,9 @@ public class ArrowButton : MonoBehaviour {
             {
                 for (int i = 0; i < tagNames.Length; i ++)
                 {
-                    GameObject currentTag = GameObject.FindWithTag(tagNames[i]);
-                    if (currentTag)
-                        currentTag.BroadcastMessage(functionName[i], functionValue[i], SendMessageOptions.DontRequireReceiver);
+                    GameObject taggedObject = GameObject.FindWithTag(tagNames[i]);
+                    if (taggedObject)
+                        taggedObject.BroadcastMessage(functionName[i], functionValue[i], SendMessageOptions.DontRequireReceiver);
                 }
             }
         } else 
