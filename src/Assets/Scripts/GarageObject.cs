@@ -15,11 +15,11 @@ public class GarageObject : MonoBehaviour {
 		for (;;) {
 			var t = Mathf.Clamp((Time.time - startTime) / duration, 0, 1);
 			if (smooth) {
-				var valueToToggle = Mathf.SmoothStep(start, end, t);
-    			transform.localPosition = transform.localPosition.WithY(valueToToggle);
+				var newY = Mathf.SmoothStep(start, end, t);
+    			transform.localPosition = transform.localPosition.WithY(newY);
 			} else {
-				var valueToToggle = Mathf.Lerp(start, end, t);
-    			transform.localPosition = transform.localPosition.WithY(valueToToggle);
+				var newY = Mathf.Lerp(start, end, t);
+    			transform.localPosition = transform.localPosition.WithY(newY);
 			}
 			if (t >= 1) { break; }
 			yield return null;
