@@ -15,13 +15,13 @@ public class DifficultyLevel {
 	public int roadstripSequence;								// Which road sequence to go to after end of tunnel or transition
 	public int windowGiftProbability;							// Possibility of a window gift appearing during a window
 	
-	public DifficultyLevel(string _stageName, Vector2 _carFrequencyRange, float _playerSpeed, float _laneChangeMultiplier, float _laneChangeWarningTimeMultiplier, int _roadstripSequence, int _windowGiftProbabitity) {
+	public DifficultyLevel(string _stageName, Vector2 _carFrequencyRange, float _playerSpeed, float _laneChangeMultiplier, float _laneChangeWarningTimeMultiplier, int _roadstripSequence, int _windowGiftProbability) {
 		stageName = _stageName;
 		carFrequencyRange = _carFrequencyRange;
 		playerSpeed = _playerSpeed;
 		laneChangeMultiplier = _laneChangeMultiplier;
 		laneChangeWarningTimeMultiplier = _laneChangeWarningTimeMultiplier;
 		roadstripSequence = _roadstripSequence;
-		windowGiftProbability = _windowGiftProbabitity;
+		windowGiftProbability = _windowGiftProbability;
 	}
 }
