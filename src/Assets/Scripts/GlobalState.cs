@@ -172,7 +172,7 @@ public class GlobalState : MonoBehaviour
 		
 		
 		// Destroy other objects out of the root's hierarchy
-		randomHistory = new RandomHistory[8];
+		randomHistory = new RandomHistory[(int)RandomCategory.NumCategories];
 		
 		
         for (var i = 0; i < randomHistory.Length; ++i)
