@@ -114,8 +114,8 @@ public class GlobalState : MonoBehaviour
 			}
 			prevVal = curVal;
 		}
-		print("Max LessRandomRoll win/loss streak: " + randomHistory[0].maxWinStreak + " / " + randomHistory[0].maxLoseStreak);
-		print("Average = " + (float)randomHistory[0].numWins / (float)(randomHistory[0].numLosses + randomHistory[0].numWins));
+		print("Max LessRandomRoll win/loss streak: " + randomHistory[(int)RandomCategory.Gifts].maxWinStreak + " / " + randomHistory[(int)RandomCategory.Gifts].maxLoseStreak);
+		print("Average = " + (float)randomHistory[(int)RandomCategory.Gifts].numWins / (float)(randomHistory[(int)RandomCategory.Gifts].numLosses + randomHistory[(int)RandomCategory.Gifts].numWins));
 		
 		streakCounter = maxStreakCounter = 0;
 		prevVal = false;
