@@ -77,9 +77,9 @@ public class Button : MonoBehaviour {
 			return;
 
 		if( useScalingFX ) {
-			Vector3 p = (Vector3) _transform.position;
-			_transform.localScale = (Vector3) startScale;
-			_transform.position = (Vector3) p;
+			Vector3 p = _transform.position;
+			_transform.localScale = startScale;
+			_transform.position = p;
 		}
 		
 		if( useAudio && buttonUpSound )
@@ -98,9 +98,9 @@ public class Button : MonoBehaviour {
 		}
 				
 		if( useScalingFX ) {
-			Vector3 p = (Vector3) _transform.position;		
-			_transform.localScale = (Vector3) (startScale * buttonScaleMultiplier);
-			_transform.position = (Vector3) p;
+			Vector3 p = _transform.position;		
+			_transform.localScale = startScale * buttonScaleMultiplier;
+			_transform.position = p;
 		}
 	}
 
@@ -110,9 +110,9 @@ public class Button : MonoBehaviour {
 			return;
 
 		if( useScalingFX ) {
-			Vector3 p = (Vector3) _transform.position;
+			Vector3 p = _transform.position;
 			_transform.localScale = startScale;
-			_transform.position = (Vector3) p;
+			_transform.position = p;
 		}
 		
 	}
@@ -124,13 +124,13 @@ public class Button : MonoBehaviour {
 	
 	public virtual void OnRadioSelect () {
 		
-		Vector3 p = (Vector3) _transform.position;
+		Vector3 p = _transform.position;
 
 		if( reverseRadioButtonScale )
-			_transform.localScale = (Vector3) (startScale * buttonScaleMultiplier);
+			_transform.localScale = startScale * buttonScaleMultiplier;
 		else							
-			_transform.localScale = (Vector3) (startScale);
-		_transform.position = (Vector3) p;
+			_transform.localScale = startScale;
+		_transform.position = p;
 		
 		_renderer.material.color = highLightColor;
 		
@@ -138,12 +138,12 @@ public class Button : MonoBehaviour {
 	
 	public virtual void OnRadioUnselect () {
 
-		Vector3 p = (Vector3) _transform.position;		
+		Vector3 p = _transform.position;		
 		if( !reverseRadioButtonScale )
-			_transform.localScale = (Vector3) (startScale * buttonScaleMultiplier);
+			_transform.localScale = startScale * buttonScaleMultiplier;
 		else
-			_transform.localScale = (Vector3) (startScale);
-		_transform.position = (Vector3) p;
+			_transform.localScale = startScale;
+		_transform.position = p;
 		
 		_renderer.material.color = startColor;
 		
