@@ -2,7 +2,7 @@ using UnityEngine;
 [System.Serializable]
 public class ScenarioSetup {
 	public ScenarioSetup() {
-		warningLaneTypes = new LaneTypes[]{LaneTypes.None, LaneTypes.None, LaneTypes.None } as LaneTypes[];
+		warningLaneTypes = new LaneTypes[]{LaneTypes.None, LaneTypes.None, LaneTypes.None };
 		startBuffer = 50f;
 		endBuffer = 50f;
 	}
