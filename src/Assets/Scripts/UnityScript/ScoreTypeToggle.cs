@@ -17,7 +17,7 @@ public class ScoreTypeToggle : MonoBehaviour
 
 	public virtual void OnEnable()
 	{
-		if (!(UnityEngine.Object)StatWindow.GetInstance())
+		if (!StatWindow.GetInstance())
 		{
 			return;
 		}
