@@ -11,7 +11,7 @@ public class ResetLocalScores : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		TextMesh textMesh = GetComponent<TextMesh>() as TextMesh;
+		TextMesh textMesh = GetComponent<TextMesh>();
 		textMesh.text = "Reset Local\nScores & Stats";
 	}
 
