@@ -19,9 +19,9 @@ public class ScrollTextUiStats : MonoBehaviour
 			}
 			else
 			{
-				Vector3 p2 = transform.localPosition;
-				p2.x = MathS.Lerp(start, end, t);
-				transform.localPosition = p2;
+				Vector3 p = transform.localPosition;
+				p.x = MathS.Lerp(start, end, t);
+				transform.localPosition = p;
 			}
 			if (!(t < 1f))
 			{
