@@ -66,7 +66,6 @@ public class ResetLocalScores : MonoBehaviour
 		{
 			yield break;
 		}
-		Score[] resetScores = new Score[10];
 		PlayerPrefs.DeleteKey("High Score");
 		int i = 0;
 		while (i < 10)
