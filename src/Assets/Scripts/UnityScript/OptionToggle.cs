@@ -16,9 +16,7 @@ public class OptionToggle : MonoBehaviour
 
 	public virtual bool GetCurrentValue()
 	{
-		int num;
-		num = ((PlayerPrefs.GetInt(playerPref, ((!onByDefault) ? 0 : 1)) != 0) ? 1 : 0);
-		return (num != 0);
+		return PlayerPrefs.GetInt(playerPref, ((!onByDefault) ? 0 : 1)) != 0;
 	}
 
 	public virtual void Refresh()
