@@ -17,8 +17,8 @@ public class HelmetPhysics : MonoBehaviour
 	private bool onGround;
 	private bool canPlayImpact = true;
 	private int startLayer;
-	private int i;
-	private float p;
+	private int impactSoundIndex;
+	private float impactPitch;
 	
 	
 	public virtual void Update() 
@@ -50,11 +50,11 @@ public class HelmetPhysics : MonoBehaviour
 
 		if(impactSnd.Length > 0)
 		{
-			i = Random.Range(0, impactSnd.Length);
+			impactSoundIndex = Random.Range(0, impactSnd.Length);
 		
-			p = Random.Range(1.0f, 1.5f);
-			audio.pitch = p;
-			audio.PlayOneShot(impactSnd[i]);
+			impactPitch = Random.Range(1.0f, 1.5f);
+			audio.pitch = impactPitch;
+			audio.PlayOneShot(impactSnd[impactSoundIndex]);
 		}
 
 		allowPhysics = true;
@@ -92,7 +92,7 @@ public class HelmetPhysics : MonoBehaviour
 		if(Time.time < timeToStart) return;
 		
 		
-		i = Random.Range(0, impactSnd.Length);
+		impactSoundIndex = Random.Range(0, impactSnd.Length);
 		
 		if(_collider.bounds.center.y <= 1)
 		{
@@ -103,9 +103,9 @@ public class HelmetPhysics : MonoBehaviour
 				
 				if(canPlayImpact && impactSnd.Length > 0)
 				{
-					p = Random.Range(1.0f, 1.5f);
-					audio.pitch = p;
-					audio.PlayOneShot(impactSnd[i]);
+					impactPitch = Random.Range(1.0f, 1.5f);
+					audio.pitch = impactPitch;
+					audio.PlayOneShot(impactSnd[impactSoundIndex]);
 					canPlayImpact = false;
 				}
 			
