@@ -61,15 +61,15 @@ public class ItemOpen : MonoBehaviour
 				
 				//scale
 				var newScale = Mathf.Lerp(closedScale, openScale, percent);
-				var a = transform.localScale;
-				a.z = newScale;
-				transform.localScale = a;
+				var openingScale = transform.localScale;
+				openingScale.z = newScale;
+				transform.localScale = openingScale;
 				
 				//position
 				var newPosY = Mathf.Lerp(startPosY, endPosY, percent);
-				var building = transform.localPosition;
-				building.y = newPosY;
-				transform.localPosition = building;
+				var openingPosition = transform.localPosition;
+				openingPosition.y = newPosY;
+				transform.localPosition = openingPosition;
 				
 				//move other items
 				stItemHandler.MoveOtherItems(transform.parent.localPosition.y, true, percent);
@@ -92,15 +92,15 @@ public class ItemOpen : MonoBehaviour
 				
 				oldPosition = transform.localPosition.y;
 				var newScale1 = Mathf.Lerp(openScale, closedScale, percent);
-				var a1 = transform.localScale;
-				a1.z = newScale1;
-				transform.localScale = a1;
+				var closingScale = transform.localScale;
+				closingScale.z = newScale1;
+				transform.localScale = closingScale;
 				
 
 				var newPosY1 = Mathf.Lerp(endPosY, startPosY, percent);
-				var build1 = transform.localPosition;
-				build1.y = newPosY1;
-				transform.localPosition = build1;
+				var closingPosition = transform.localPosition;
+				closingPosition.y = newPosY1;
+				transform.localPosition = closingPosition;
 				
 				stItemHandler.MoveOtherItems(transform.parent.localPosition.y, false, percent);
 				
