@@ -53,11 +53,11 @@ public class MMGlobalState : MonoBehaviour
 		}
 		
 
-		System.DateTime lastNagReminderTime = now.AddHours(23);
-		PlayerPrefs.SetInt("NextNagReminderYear", lastNagReminderTime.Year);
-		PlayerPrefs.SetInt("NextNagReminderMonth", lastNagReminderTime.Month);
-		PlayerPrefs.SetInt("NextNagReminderDay", lastNagReminderTime.Day);
-		PlayerPrefs.SetInt("NextNagReminderHour", lastNagReminderTime.Hour);
+		System.DateTime nextNagReminderTime = now.AddHours(23);
+		PlayerPrefs.SetInt("NextNagReminderYear", nextNagReminderTime.Year);
+		PlayerPrefs.SetInt("NextNagReminderMonth", nextNagReminderTime.Month);
+		PlayerPrefs.SetInt("NextNagReminderDay", nextNagReminderTime.Day);
+		PlayerPrefs.SetInt("NextNagReminderHour", nextNagReminderTime.Hour);
 		
 		PlayerPrefs.SetInt("ShowNagScreen", 1);
 	}
