@@ -14,10 +14,10 @@ public class spinningText : MonoBehaviour {
         if (textMesh.text == string.Empty) return;
         var runningTime = Time.time - startTime;
         var t = Mathf.Clamp(runningTime*spd, 0, 1);
-        var startPos = new Vector3(startScale, startScale, startScale);
-        var endPos = new Vector3(endScale, endScale, endScale);
+        var fromScale = new Vector3(startScale, startScale, startScale);
+        var toScale = new Vector3(endScale, endScale, endScale);
         var z = MathS.LerpUnclamped(startSpin, endSpin, t);
-        transform.localScale = Vector3.Lerp(startPos, endPos, t);
+        transform.localScale = Vector3.Lerp(fromScale, toScale, t);
         transform.localEulerAngles = new Vector3(0, 0, z);
 	}
     public virtual void Start() {
