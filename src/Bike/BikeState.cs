@@ -509,9 +509,9 @@ public class BikeState : MonoBehaviour
 		yield break;
 	}
 	
-	public int GetRandomNumber(int numb)
+	public int GetRandomNumber(int max)
 	{
-		return Random.Range(0,numb);
+		return Random.Range(0,max);
 	}
 
 	public void StopAllSound()
