@@ -117,7 +117,7 @@ public class RoadStripGenerator : MonoBehaviour {
         GameObject instantiatedPrefab = null;
         
         RoadSequence s = sequences[curSequence];
-        RoadSequenceEntry sequence = s.entries[s.curIndex];
+        RoadSequenceEntry entry = s.entries[s.curIndex];
         
         // if the next sequence entry was requested, spawn a tunnel first
         if (setNextRoadstripEntry) {
@@ -134,15 +134,15 @@ public class RoadStripGenerator : MonoBehaviour {
         
         if (roadStripSpawnState == RoadStripSpawnState.RoadSequenceIndex)
         {
-            sequence.curCount++;
-            if (sequence.curCount >= sequence.count)
+            entry.curCount++;
+            if (entry.curCount >= entry.count)
             {
-                if (sequence.endWithTunnel)
+                if (entry.endWithTunnel)
                     roadStripSpawnState = RoadStripSpawnState.Tunnel;
-                sequence.curCount = 0;
+                entry.curCount = 0;
             }
-            instantiatedPrefab = sequence.stripPrefabs[sequence.randomPick];
-            newStrip = sequence.poolEntry.GetNextStrip();
+            instantiatedPrefab = entry.stripPrefabs[entry.randomPick];
+            newStrip = entry.poolEntry.GetNextStrip();
         } 
         else if (roadStripSpawnState == RoadStripSpawnState.Tunnel)
         {
@@ -162,7 +162,7 @@ public class RoadStripGenerator : MonoBehaviour {
         newStripTransform.position = pos;
 		
 		if (lastPrefab != instantiatedPrefab)
-            stripScript.RandomizeMaterial(sequence.seed);
+            stripScript.RandomizeMaterial(entry.seed);
 		
 		lastPrefab = instantiatedPrefab;
 		
@@ -276,12 +276,12 @@ public class RoadStripGenerator : MonoBehaviour {
 		// init sequences
 		foreach (RoadSequence s in sequences) {
 			s.curIndex = 0;
-			foreach (RoadSequenceEntry sequence in s.entries) {
-				sequence.curCount = 0;
-				if (sequence.useRandomSeed)
-					sequence.randomPick = UnityEngine.Random.Range(0, sequence.stripPrefabs.Length);
+			foreach (RoadSequenceEntry entry in s.entries) {
+				entry.curCount = 0;
+				if (entry.useRandomSeed)
+					entry.randomPick = UnityEngine.Random.Range(0, entry.stripPrefabs.Length);
                 
-                sequence.seed = UnityEngine.Random.Range(System.Int32.MinValue, System.Int32.MaxValue);
+                entry.seed = UnityEngine.Random.Range(System.Int32.MinValue, System.Int32.MaxValue);
 			}
 		}
 			
