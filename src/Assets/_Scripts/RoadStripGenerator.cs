@@ -342,9 +342,9 @@ public class RoadStripGenerator : MonoBehaviour {
 					uniquePrefabs.Add(prefab);
 		
 		// copy the prefabs into an indexable array
-		UnityScript.Lang.Array sortedUniquePrefabs = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array uniquePrefabList = new UnityScript.Lang.Array();
 		foreach (GameObject prefab in uniquePrefabs)
-			sortedUniquePrefabs.Add(prefab);
+			uniquePrefabList.Add(prefab);
 		
 		// if we have an existing list of Strip objects, destroy them
 		if (pool != null && pool.Length > 0) {
@@ -362,7 +362,7 @@ public class RoadStripGenerator : MonoBehaviour {
 		pool = new RoadStripPoolEntry[uniquePrefabs.Count];
 		
 		var poolIndex = 0;
-		foreach (GameObject prefab in sortedUniquePrefabs) {
+		foreach (GameObject prefab in uniquePrefabList) {
 			// allocate double buffer
 			pool[poolIndex] = new RoadStripPoolEntry();
 			pool[poolIndex].strips = new GameObject[2];
@@ -379,8 +379,8 @@ public class RoadStripGenerator : MonoBehaviour {
 			foreach (var entry in sequence.entries) {
 				// simple linear search.
 				var prefab = entry.stripPrefabs[entry.randomPick];
-				for (var i = 0; i < sortedUniquePrefabs.length; ++i) {
-					if (sortedUniquePrefabs[i] == prefab) {
+				for (var i = 0; i < uniquePrefabList.length; ++i) {
+					if (uniquePrefabList[i] == prefab) {
 						entry.poolEntry = pool[i];
 						break;
 					}
