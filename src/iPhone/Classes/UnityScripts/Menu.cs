@@ -12,12 +12,12 @@ public class Menu : MonoBehaviour{
 	}
 	
 	public virtual   IEnumerator  OnFingerUp (){
-		if ((bool) ask)
+		if (ask)
 		{
 			IOSUtils.ShowYesNoAlertDialog("Really Quit?", "Are you sure you want to quit?");
 			while (IOSUtils.IsAlertDialogShowing()) 
 			yield return null;
-			if (!(bool) IOSUtils.GetAlertDialogResult()) 
+			if (!IOSUtils.GetAlertDialogResult()) 
 			yield break ;
 		}
 		StartCoroutine_Auto(LoadMenu()) ;
@@ -30,8 +30,8 @@ public class Menu : MonoBehaviour{
 		yield return null;
 		Time.timeScale = 1.0f ;
 		AudioListener.volume = PlayerPrefs.GetFloat("VolumePercent", 1) ;
-		if (!(bool) ask) 
-		yield return new WaitForSeconds((float)1);
+		if (!ask) 
+		yield return new WaitForSeconds(1f);
 		IOSUtils.ShowActivityIndicator(true);
 		Admob.ShowAd();
 		Application.LoadLevel(1);
