@@ -26,7 +26,7 @@ public class FacebookSubmit : MonoBehaviour{
 			yield return null;
 			if (!Facebook.IsConnected()) 
 			yield break ;
-			yield return new WaitForSeconds((float)0.25f);
+			yield return new WaitForSeconds(0.25f);
 			if (GlobalState.GetInstance().playerObject.globalScoreHandler) 
 			GlobalState.GetInstance().playerObject.globalScoreHandler.StartCoroutine_Auto(GlobalState.GetInstance().playerObject.globalScoreHandler.ResubmitScore()) ;
 		}
@@ -35,7 +35,7 @@ public class FacebookSubmit : MonoBehaviour{
 	
 	public virtual   IEnumerator  AchievementObserver (){
 		while (!Facebook.HasPostedToWall()) 
-		yield return new WaitForSeconds((float)0.5f);
+		yield return new WaitForSeconds(0.5f);
 		achievementUI.ShowAchievement("Facebook") ;
 		PlayerPrefs.SetInt("FBDidPostToWall", 0) ;
 	}
