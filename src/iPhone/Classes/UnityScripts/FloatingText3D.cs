@@ -46,7 +46,7 @@ public class FloatingText3D : MonoBehaviour{
 		_transform.localScale = new Vector3(scale, scale, scale) ;
 		_audio.pitch = audioPitch;
 		_audio.PlayOneShot(audioClip);
-		if ((float) _delay > 0)
+		if (_delay > 0)
 		{
 			_renderer.enabled = false;
 		}
@@ -61,7 +61,7 @@ public class FloatingText3D : MonoBehaviour{
 				_renderer.enabled = true;
 			}
 			float t = MathS.Clamp01((Time.time - startTime) / lifeTime) ;
-			if ((float) Time.time >= (float) (startTime + lifeTime))
+			if (Time.time >= startTime + lifeTime)
 			{
 				this.gameObject.active = false;
 			}
