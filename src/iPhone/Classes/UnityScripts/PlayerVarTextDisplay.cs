@@ -36,7 +36,7 @@ public class PlayerVarTextDisplay : MonoBehaviour{
 					return ;
 				}
 				float wheeliePercent = playerObject.CurrentWheelieTime() ;
-				if ((float) wheeliePercent > 0.25f && playerObject.doWheelieAchievements)
+				if (wheeliePercent > 0.25f && playerObject.doWheelieAchievements)
 				{
 					textMesh.text = string.Format("{0:0.00}", wheeliePercent);
 				}
@@ -51,10 +51,10 @@ public class PlayerVarTextDisplay : MonoBehaviour{
 				break;
 			case PlayerVariable.PoseTime:
 				float t = bikeState.CurrentPoseTime() ;
-				if ((float) t > 0.25f)
+				if (t > 0.25f)
 				{
 					textMesh.text = string.Format("{0:0.00}", t);
-					if (!(bool) gotCurrentPose)
+					if (!gotCurrentPose)
 					{
 						parentTextMesh.text = bikeState.CurrentPoseName();
 						gotCurrentPose = true;
@@ -66,7 +66,7 @@ public class PlayerVarTextDisplay : MonoBehaviour{
 					{
 						textMesh.text = string.Empty;
 					}
-					if ((bool) gotCurrentPose)
+					if (gotCurrentPose)
 					{
 						gotCurrentPose = false;
 						parentTextMesh.text = string.Empty;
