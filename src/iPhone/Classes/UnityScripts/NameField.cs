@@ -35,7 +35,7 @@ public class NameField : MonoBehaviour{
 	}
 	
 	public virtual   IEnumerator  WaitAndShowKeyboard (){
-		yield return new WaitForSeconds((float)3);
+		yield return new WaitForSeconds(3f);
 		OnFingerUp();
 		PlayerPrefs.SetInt("DefaultKeyboard", 1);
 	}
@@ -56,7 +56,7 @@ public class NameField : MonoBehaviour{
 	}
 	
 	public static   string GetDefaultNameChange (){
-		return ((!(bool) GameCenter.IsPlayerAuthenticated())) ? "Lane Splitter" : GameCenter.GetPlayerName() ;
+		return ((!GameCenter.IsPlayerAuthenticated())) ? "Lane Splitter" : GameCenter.GetPlayerName() ;
 	}
 	
 	public virtual   void  OnFingerUp (){
@@ -75,7 +75,7 @@ public class NameField : MonoBehaviour{
 	
 	public virtual   IEnumerator  WiggleItJustALittleBit (){
 		StartCoroutine(GarletecUtils.Wiggle(transform));
-		yield return new WaitForSeconds((float)0.75f);
+		yield return new WaitForSeconds(0.75f);
 		StartCoroutine(GarletecUtils.Wiggle(tapToChange));
 	}
 	
@@ -83,7 +83,7 @@ public class NameField : MonoBehaviour{
 		string n = name.Trim();
 		n = n.Replace("|", ".");
 		n = n.Replace(",", ".");
-		if ((float) n.Length > 14)
+		if (n.Length > 14)
 		{
 			n = n.Substring(0, 14);
 		}
@@ -93,19 +93,19 @@ public class NameField : MonoBehaviour{
 	public virtual   void  Update (){
 		if (object.ReferenceEquals(keyboard, null)) 
 		{
-			if ((float) Time.time >= (float) nextBounceTime)
+			if (Time.time >= nextBounceTime)
 			{
 				StartCoroutine_Auto(WiggleItJustALittleBit()) ;
 				nextBounceTime = Time.time + 5;
 			}
 			return ;
 		}
-		if ((bool) iPhoneKeyboard.visible)
+		if (iPhoneKeyboard.visible)
 		{
 			keyboard.text = FixName(keyboard.text);
 			textMesh.text = keyboard.text;
 		}
-		if (keyboard.done || !(bool) keyboard.active)
+		if (keyboard.done || !keyboard.active)
 		{
 			if (keyboard.text == string.Empty)
 			{
