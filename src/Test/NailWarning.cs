@@ -28,7 +28,7 @@ public class NailWarning : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		int result = (int)Mathf.RoundToInt((Time.time-startTime)*flashSpeed)%2;
+		int result = Mathf.RoundToInt((Time.time-startTime)*flashSpeed)%2;
 		if(result != 0)
 		{
 			guiTexture.enabled = true;
