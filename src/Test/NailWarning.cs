@@ -28,8 +28,8 @@ public class NailWarning : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		int result = Mathf.RoundToInt((Time.time-startTime)*flashSpeed)%2;
-		if(result != 0)
+		int flashPhase = Mathf.RoundToInt((Time.time-startTime)*flashSpeed)%2;
+		if(flashPhase != 0)
 		{
 			guiTexture.enabled = true;
 			warningText.active = true;
@@ -48,7 +48,7 @@ public class NailWarning : MonoBehaviour
 			warningText.active = false;
 		}
 		
-		wasOn = (result == 1);
+		wasOn = (flashPhase == 1);
 	}
 	
 	public virtual void OnEnable()
