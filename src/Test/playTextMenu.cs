@@ -58,7 +58,7 @@ public class playTextMenu : MonoBehaviour
 		switch(buttonType)
 		{
 		case ButtonType.CharSelectScreen:
-			CharSelectScreen charSelectScreen = (CharSelectScreen)charSelectScreenPrefab.Open();
+			CharSelectScreen charSelectScreen = charSelectScreenPrefab.Open();
 			if(charSelectScreen == null) {return;}
 			charSelectScreen.rideButtonDelegate = gameObject;
 			charSelectScreen.backButtonDelegate = gameObject;
@@ -66,7 +66,7 @@ public class playTextMenu : MonoBehaviour
 			break;
 		
 		case ButtonType.Store:
-			CharSelectScreen storeSelectScreen = (CharSelectScreen)storeSelectScreenPrefab.Open();
+			CharSelectScreen storeSelectScreen = storeSelectScreenPrefab.Open();
 			if(storeSelectScreen == null) {return;}
 			storeSelectScreen.backButtonDelegate = gameObject;
 			storeSelectScreen.screenType = buttonType;
