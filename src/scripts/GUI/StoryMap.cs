@@ -57,7 +57,7 @@ public class StoryMap : MonoBehaviour {
             
             yield return null;
             
-            mapPrefabParent = GameObject.FindWithTag("MapPrefabParent") as GameObject;
+            mapPrefabParent = GameObject.FindWithTag("MapPrefabParent");
             
             if ( mapPrefabParent == null ) {
                 Debug.LogError("Story map object in garage scene does not contain a map prefab, check to see if the current bike you are loading contains a map prefab");
