@@ -99,7 +99,7 @@ public class ObjectPhysics : MonoBehaviour
 	
 	public virtual void CheckConeType()
 	{
-		coneType = (ConeType) transform.GetComponent(typeof(ConeType)) as  ConeType;
+		coneType = transform.GetComponent(typeof(ConeType)) as  ConeType;
 		
 		if(coneType == null)
 		{
@@ -136,7 +136,7 @@ public class ObjectPhysics : MonoBehaviour
 		plyr = GlobalState.GetInstance().playerObject;
 		_transform.position = Vector3.zero;
 		
-		groundCenter = (Mathf.Max( (float)(Mathf.Max(collider.bounds.center.y, collider.bounds.center.x)), (float)(collider.bounds.center.z) ) + 0.15f);
+		groundCenter = (Mathf.Max( Mathf.Max(collider.bounds.center.y, collider.bounds.center.x), collider.bounds.center.z ) + 0.15f);
 	}
 	
 	public virtual void FixedUpdate()
@@ -170,7 +170,7 @@ public class ObjectPhysics : MonoBehaviour
 				}
 				
 				onGround = true;
-				_rigidbody.AddForce(new Vector3(0, Mathf.Abs((float)(_rigidbody.velocity.y*0.8f)), plyr.playerSpeed*0.15f), ForceMode.Impulse);
+				_rigidbody.AddForce(new Vector3(0, Mathf.Abs(_rigidbody.velocity.y*0.8f), plyr.playerSpeed*0.15f), ForceMode.Impulse);
 				_rigidbody.AddTorque(new Vector3(plyr.playerSpeed*0.15f, plyr.playerSpeed*0.15f, plyr.playerSpeed*0.15f), ForceMode.Impulse);
 				timeToStart = Time.time + 0.25f;
 			}
