@@ -232,10 +232,8 @@ public class ObjectPhysics : MonoBehaviour
 		{
 			float newZ = _transform.position.z + plyr.playerSpeed*Time.deltaTime;
 			Vector3 newPosition = _transform.position;
-			float z;
-			newPosition.z = z = newZ;
-			Vector3 _position;
-			_transform.position = _position = newPosition;
+			newPosition.z = newZ;
+			_transform.position = newPosition;
 		}		
 	}
 
