@@ -36,8 +36,8 @@ public class ObjectPhysics : MonoBehaviour
 	
 	private int startLayer;
 	
-	private int i;
-	private float p;
+	private int impactSndIndex;
+	private float impactPitch;
 	private float groundCenter;
 	
 	private bool checkConePosition;
@@ -70,10 +70,10 @@ public class ObjectPhysics : MonoBehaviour
 		
 		if(impactSnd.Length > 0)
 		{
-			i = UnityEngine.Random.Range(0, impactSnd.Length);
-			p = UnityEngine.Random.Range(1.0f, 1.5f);
-			audio.pitch = p;
-			audio.PlayOneShot(impactSnd[i]);
+			impactSndIndex = UnityEngine.Random.Range(0, impactSnd.Length);
+			impactPitch = UnityEngine.Random.Range(1.0f, 1.5f);
+			audio.pitch = impactPitch;
+			audio.PlayOneShot(impactSnd[impactSndIndex]);
 		}
 		
 		allowPhysics = true;
@@ -156,16 +156,16 @@ public class ObjectPhysics : MonoBehaviour
 			gameObject.SetActiveRecursively(false);
 		}
 		
-		i = UnityEngine.Random.Range(0, impactSnd.Length);
+		impactSndIndex = UnityEngine.Random.Range(0, impactSnd.Length);
 		if(_collider.bounds.center.y <= groundCenter)
 		{
 			if(!onGround)
 			{
 				if(canPlayImpact && impactSnd.Length > 0)
 				{
-					p = UnityEngine.Random.Range(1.0f, 1.5f);
-					audio.pitch = p;
-					audio.PlayOneShot(impactSnd[i]);
+					impactPitch = UnityEngine.Random.Range(1.0f, 1.5f);
+					audio.pitch = impactPitch;
+					audio.PlayOneShot(impactSnd[impactSndIndex]);
 					canPlayImpact = false;
 				}
 				
@@ -195,8 +195,8 @@ public class ObjectPhysics : MonoBehaviour
 		
 		if(allowSlalom && !passedCone)
 		{
-			float result = collider.bounds.min.z;
-			if(result >= plyr.playerRearPos && plyr.isAlive)
+			float coneMinZ = collider.bounds.min.z;
+			if(coneMinZ >= plyr.playerRearPos && plyr.isAlive)
 			{
 				if(plyr._transform.position.x > _transform.position.x)
 				{
