@@ -165,7 +165,7 @@ public class carBehavior : MonoBehaviour
                     if(activeGiftL == null)
                         { isOfferingGift = false; return; }
                     activeGiftL.SetActiveRecursively(true);
-                    GiftPickup gp = (GiftPickup)activeGiftL.GetComponentInChildren(typeof(GiftPickup) ) as GiftPickup;
+                    GiftPickup gp = activeGiftL.GetComponentInChildren(typeof(GiftPickup) ) as GiftPickup;
                     if(gp == null)
                         return;
                     gp.SetCarBehavior(this);
@@ -181,7 +181,7 @@ public class carBehavior : MonoBehaviour
                     if(activeGiftR == null)
                         { isOfferingGift = false; return; }
                     activeGiftR.SetActiveRecursively(true);
-                    GiftPickup gp = (GiftPickup)activeGiftR.GetComponentInChildren(typeof(GiftPickup) ) as GiftPickup;
+                    GiftPickup gp = activeGiftR.GetComponentInChildren(typeof(GiftPickup) ) as GiftPickup;
                     if(gp == null)
                         return;
                     gp.SetCarBehavior(this);                  
@@ -472,7 +472,7 @@ public class carBehavior : MonoBehaviour
             return;
         collisionNum++;
         if(collisionNum == 2) {
-            playerScript aplayer= (playerScript)((playerScript)playerObject.GetComponent(typeof(playerScript)));
+            playerScript aplayer= (playerScript)playerObject.GetComponent(typeof(playerScript));
             _rigidbody.AddForce(new Vector3(0,0,aplayer.playerSpeed * 50));
             _rigidbody.AddTorque(new Vector3(UnityEngine.Random.Range(-10,10),UnityEngine.Random.Range(-10,10),UnityEngine.Random.Range(-10,10)));
         }
