@@ -374,13 +374,13 @@ public class carBehavior : MonoBehaviour
                 targetSpeed = mySpeed;
                 myLanePosition = trafficDir.lanePositions[myLaneIndex];
             } else {
-                float b = Mathf.Clamp01((Time.time - laneChangeStartTime) / laneChangeDuration);
-                float e = MathS.SmoothStep(myLanePosition,targetLanePos,b);
-                Vector3 _pos = _transform.position;
-                _pos.x = e;
-                _transform.position = _pos;
+                float laneChangeProgress = Mathf.Clamp01((Time.time - laneChangeStartTime) / laneChangeDuration);
+                float newX = MathS.SmoothStep(myLanePosition,targetLanePos,laneChangeProgress);
+                Vector3 position = _transform.position;
+                position.x = newX;
+                _transform.position = position;
                 //finished changing lanes
-                if (b >= 1){ //should fairly rarely be greater than 1.
+                if (laneChangeProgress >= 1){ //should fairly rarely be greater than 1.
                     if(nearPlayer){
                         globalState.playerLanesOccupied[myLaneIndex] = globalState.playerLanesOccupied[myLaneIndex] - 1;
                         globalState.playerLanesOccupied[targetLane] = globalState.playerLanesOccupied[targetLane] + 1;
@@ -397,25 +397,25 @@ public class carBehavior : MonoBehaviour
         }
     } else {
         //we're in our final lane and driving straight
-        float pos2 = myLanePosition - _transform.position.x;
+        float toLaneCenter = myLanePosition - _transform.position.x;
         //We have a set inaccuracy that the AI is prone to drive at, and it'll average it out over time.
-        if (Mathf.Abs(pos2) > driverInaccuracy * 2){
+        if (Mathf.Abs(toLaneCenter) > driverInaccuracy * 2){
             float target = _transform.position.x <= myLanePosition ? myLanePosition - driverInaccuracy * 2: myLanePosition + driverInaccuracy * 2;
-            float pos4 = MathS.LerpUnclamped(_transform.position.x, target, Time.deltaTime*2);
-            Vector3 _pos3 = _transform.position;
-            _pos3.x = pos4;
-            _transform.position = _pos3;
+            float newX = MathS.LerpUnclamped(_transform.position.x, target, Time.deltaTime*2);
+            Vector3 position = _transform.position;
+            position.x = newX;
+            _transform.position = position;
             offset = 0;
         } else{
             //trying to stay in the middle of the lane with somewhat erratic movements. That means find the middle ground between the current and target positions, and lean towards the target position as time goes on.
-            float pos1 = pos2;
+            float pos1 = toLaneCenter;
             float lerpPerc = Mathf.Clamp01(Time.deltaTime * swerveRate);
             float swerveRandom = UnityEngine.Random.Range(-driverInaccuracy + pos1, driverInaccuracy + pos1);
             offset = MathS.LerpUnclamped(offset, swerveRandom ,lerpPerc);
-            float pos3 = _transform.position.x + offset;
-            Vector3 _pos2 = _transform.position;
-            _pos2.x = pos3;
-            _transform.position = _pos2;
+            float newX = _transform.position.x + offset;
+            Vector3 position = _transform.position;
+            position.x = newX;
+            _transform.position = position;
             
         }
     }
