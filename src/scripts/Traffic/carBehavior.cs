@@ -408,9 +408,8 @@ public class carBehavior : MonoBehaviour
             offset = 0;
         } else{
             //trying to stay in the middle of the lane with somewhat erratic movements. That means find the middle ground between the current and target positions, and lean towards the target position as time goes on.
-            float pos1 = toLaneCenter;
             float lerpPerc = Mathf.Clamp01(Time.deltaTime * swerveRate);
-            float swerveRandom = UnityEngine.Random.Range(-driverInaccuracy + pos1, driverInaccuracy + pos1);
+            float swerveRandom = UnityEngine.Random.Range(-driverInaccuracy + toLaneCenter, driverInaccuracy + toLaneCenter);
             offset = MathS.LerpUnclamped(offset, swerveRandom ,lerpPerc);
             float newX = _transform.position.x + offset;
             Vector3 position = _transform.position;
