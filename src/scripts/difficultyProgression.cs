@@ -149,8 +149,7 @@ public class difficultyProgression : MonoBehaviour {
 			td.LoopbackScenarios(loopbackDistance); // causes scenarios to jump back to the very beginning
 			plyr.scenarioDistanceTraveled = loopbackDistance; // causes player.scenarioDistanceTraveled to jump back to 0, so that the Y position of cars will remain normal
 		}else{
-			var plus = difficultyLevel + 1;
-			SetDifficultyLevel(plus, false);
+			SetDifficultyLevel(difficultyLevel + 1, false);
 		}
 	}
 	
