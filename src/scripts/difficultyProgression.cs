@@ -67,8 +67,8 @@ public class difficultyProgression : MonoBehaviour {
 		}
 		
 		if(difficultyLevel != -1){ // check achievement "NavigateTraffic"
-			var difDiff = difficultyLevels[difficultyLevel];
-			if(difDiff.carFrequencyRange.y <= 30)
+			var previousDif = difficultyLevels[difficultyLevel];
+			if(previousDif.carFrequencyRange.y <= 30)
 				globalState.achievementUI.ShowAchievement("NavigateTraffic");
 		}
 		
@@ -303,17 +303,17 @@ public class difficultyProgression : MonoBehaviour {
 		// Setup carTypes into the trafficDirector.
 		// Each level can have additional vehicles, or an undefined carEntries array, in which case it just uses the provided defaults for the Traffic Director's carEntries.
 		CarDifficultyEntry[] additionalEntries;
-		CarDifficultyEntry[] ni;
+		CarDifficultyEntry[] mergedEntries;
 		
 		if(bikeSettings.storyModeSettings.usesAdditionalCarEntries) {
 			// Can't have the "carEntries" dynamically changing, so we do this merge fix here first if available.
 			additionalEntries = bikeSettings.storyModeSettings.additionalCarEntries;
 			if(additionalEntries != null && additionalEntries.Length > 0){ // additional cars are set, and there are some cars in the entry...
 				
-				ni = new CarDifficultyEntry[defaultCarEntries.Length + bikeSettings.storyModeSettings.additionalCarEntries.Length]; // set up new array with the length of both.
-				System.Array.Copy(defaultCarEntries, 0, ni, 0, defaultCarEntries.Length); // copy in the defaults first
-				System.Array.Copy(bikeSettings.storyModeSettings.additionalCarEntries, 0, ni, defaultCarEntries.Length, bikeSettings.storyModeSettings.additionalCarEntries.Length);
-				carEntries = ni;
+				mergedEntries = new CarDifficultyEntry[defaultCarEntries.Length + bikeSettings.storyModeSettings.additionalCarEntries.Length]; // set up new array with the length of both.
+				System.Array.Copy(defaultCarEntries, 0, mergedEntries, 0, defaultCarEntries.Length); // copy in the defaults first
+				System.Array.Copy(bikeSettings.storyModeSettings.additionalCarEntries, 0, mergedEntries, defaultCarEntries.Length, bikeSettings.storyModeSettings.additionalCarEntries.Length);
+				carEntries = mergedEntries;
 			} else {
 				carEntries = defaultCarEntries;
 			}
@@ -374,7 +374,7 @@ public class difficultyProgression : MonoBehaviour {
 	
 	// Called when entering a tunnel
 	public void OnEnterTunnel() {
-		var health = 0;
+		var hasWheelied = 0;
 		
 		if(!globalState.playerObject.isAlive) // make sure you're actually alive
 			return;
@@ -383,9 +383,9 @@ public class difficultyProgression : MonoBehaviour {
 			NextLevel();
 		
 		// Achievements
-		health = globalState.playerObject.playerHasWheelied;
+		hasWheelied = globalState.playerObject.playerHasWheelied;
 		
-		if(health == 0 && !hasShownWheelieTip) {
+		if(hasWheelied == 0 && !hasShownWheelieTip) {
 			// the first time you complete a tunnel in good balance, we show you a tip on proper balancing
 			hasShownWheelieTip = true;
 		}
