@@ -31,7 +31,7 @@ public class turnAndLean : MonoBehaviour {
 	public bool startPitchShift = true;
 	public float curPitch = 1.0f;
 	
-	private bool ff = true;
+	private bool firstFrame = true;
 	private float leanPercent;
 	private bool isPlayerObject;
 	public bool noScreechSound;
@@ -58,7 +58,7 @@ public class turnAndLean : MonoBehaviour {
 		
 		var ft = playerScript.smoothDeltaTime;
 		var x = 0f;
-		if (ff)
+		if (firstFrame)
 			x = 0;
 		else
 			x = (_transform.position.x - oldx) / (ft * 60);
@@ -67,7 +67,7 @@ public class turnAndLean : MonoBehaviour {
 		targetAngles.y = -x * turnStrength;
 		targetAngles.z = -x * leanStrength;
 		
-		if (smoothing <= 0 || ff == true) {
+		if (smoothing <= 0 || firstFrame == true) {
 			curAngles.y = targetAngles.y;
 			curAngles.z = targetAngles.z;
 		} else {
@@ -83,7 +83,7 @@ public class turnAndLean : MonoBehaviour {
 			}
 		}
 		
-		if (pitchSmoothing <= 0 || ff == true) {
+		if (pitchSmoothing <= 0 || firstFrame == true) {
 			curAngles.x = targetAngles.x;
 		} else {
 			curAngles.x = MathS.LerpUnclamped(curAngles.x, targetAngles.x, ft * invPitchSmoothing);
@@ -97,12 +97,12 @@ public class turnAndLean : MonoBehaviour {
 		
 		if (screechSoundObject != null && !noScreechSound) {
 			var mx = Mathf.Abs(x);
-			var vw = Mathf.Clamp(mx * 3.5f, 0f, 1.0f);
-			var cs = Mathf.Clamp(mx * 0.3f, 0f, 1.0f);
-			screechSoundObject.volume = vw;
+			var screechVolume = Mathf.Clamp(mx * 3.5f, 0f, 1.0f);
+			var pitchDrop = Mathf.Clamp(mx * 0.3f, 0f, 1.0f);
+			screechSoundObject.volume = screechVolume;
 			if (enablePitchShift) {
-				loopingSoundObject.pitch = curPitch - cs;
-				loopingSoundObject2.pitch = curPitch - cs;
+				loopingSoundObject.pitch = curPitch - pitchDrop;
+				loopingSoundObject2.pitch = curPitch - pitchDrop;
 			}
 			if (mx >= screechThreshold && screechHappened == false) {
 				screechHappened = true;
@@ -115,7 +115,7 @@ public class turnAndLean : MonoBehaviour {
 		_transform.eulerAngles = initialAngles + curAngles;
 		
 		oldx = _transform.position.x;
-		ff = false;
+		firstFrame = false;
 	}
 	
 	public void SetTargetPitch (float p) {
@@ -142,7 +142,7 @@ public class turnAndLean : MonoBehaviour {
 		enablePitchShift = true;
 		curPitch = 1f;
 		initialAngles = curAngles = targetAngles = _transform.eulerAngles;		
-		ff = true;
+		firstFrame = true;
 		oldx = _transform.position.x;
 		screechHappened = false;
 		targetPitch = 0;
