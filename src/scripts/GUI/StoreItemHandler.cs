@@ -66,8 +66,8 @@ public class StoreItemHandler : MonoBehaviour {
     }
  
     public bool CloseAllItems() {        // checking all the items back into their resting position (used when another item is pushed down)
-        foreach (GameObject i in itemReferences) {
-            ItemOpen itemOpen = i.transform.FindChild("Background").GetComponent<ItemOpen>();
+        foreach (GameObject itemReference in itemReferences) {
+            ItemOpen itemOpen = itemReference.transform.FindChild("Background").GetComponent<ItemOpen>();
         
             if (itemOpen.itemIsOpen) {              // only the one item is open at a time, so exit the loop once we find it
                 itemOpen.CloseItem();               // an ItemOpen reference within each item entry, use that to close the item
@@ -89,16 +89,16 @@ public class StoreItemHandler : MonoBehaviour {
     public void MoveOtherItems(float startPos, bool down, float percent) {
         int itemCount = 0;
  
-        foreach (GameObject i in itemReferences) {
-            if (i.transform.localPosition.y < startPos) {        // only items below the opened one are moved
+        foreach (GameObject itemReference in itemReferences) {
+            if (itemReference.transform.localPosition.y < startPos) {        // only items below the opened one are moved
                 if (down) {                                    // moving the other items down to make space for the last one (clicked on item)
                     float _lowPosition = Mathf.Lerp ( itemPositions[itemCount],
                                                                   itemPositions[itemCount] - 0.085f,
                                                                   percent );
  
-                    Vector3 _lowPositionT = i.transform.localPosition ;
+                    Vector3 _lowPositionT = itemReference.transform.localPosition ;
                     _lowPositionT.y = _lowPosition;
-                    i.transform.localPosition = _lowPositionT;
+                    itemReference.transform.localPosition = _lowPositionT;
 
                 }
                 else {                                         // moving the items back up to the original positions
@@ -106,9 +106,9 @@ public class StoreItemHandler : MonoBehaviour {
                                                                    itemPositions[itemCount] + 0.085f,
                                                                    percent );
  
-                    Vector3 _higherPositionT = i.transform.localPosition;
+                    Vector3 _higherPositionT = itemReference.transform.localPosition;
                     _higherPositionT.y = _highPosition;
-                    i.transform.localPosition = _higherPositionT;
+                    itemReference.transform.localPosition = _higherPositionT;
                 }
             }
             
