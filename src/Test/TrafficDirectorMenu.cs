@@ -27,28 +27,28 @@ public class trafficDirectorMenu : MonoBehaviour
 	
 	public virtual Bounds GetRenderBounds(GameObject obj)
 	{
-		Bounds r = new Bounds();
+		Bounds bounds = new Bounds();
 		bool hasStart = false;
 		int erbIndex = 0;
 		Component[] renderers = obj.GetComponentsInChildren(typeof(Renderer));
 		if(obj.renderer)
 		{
-			r = obj.renderer.bounds;
+			bounds = obj.renderer.bounds;
 			erbIndex = 1;
 		}
 		
 		foreach(Renderer ren in renderers)
 		{
 			if(erbIndex == 0)
-				r = ren.bounds;
+				bounds = ren.bounds;
 			else
 			{
-				r.Encapsulate(ren.bounds.min);
-				r.Encapsulate(ren.bounds.max);
+				bounds.Encapsulate(ren.bounds.min);
+				bounds.Encapsulate(ren.bounds.max);
 			}
 			erbIndex++;
 		}
-		return r;
+		return bounds;
 	}
 	
 	public virtual void Update()
@@ -64,11 +64,11 @@ public class trafficDirectorMenu : MonoBehaviour
 		Vector3 spawnPos = new Vector3(xPos,0,carSpawnZ);
 		
 		moveCar newCar = null;
-		float r = UnityEngine.Random.Range(0,totalSum);
+		float roll = UnityEngine.Random.Range(0,totalSum);
 		int carVariant = 0;
 		foreach(float chance in carChanceSums)
 		{
-			if(r <= chance)
+			if(roll <= chance)
 			{
 				foreach(moveCar poolCar in pool[carVariant].cars)
 				{
