@@ -28,7 +28,6 @@ public class trafficDirectorMenu : MonoBehaviour
 	public virtual Bounds GetRenderBounds(GameObject obj)
 	{
 		Bounds bounds = new Bounds();
-		bool hasStart = false;
 		int erbIndex = 0;
 		Component[] renderers = obj.GetComponentsInChildren(typeof(Renderer));
 		if(obj.renderer)
