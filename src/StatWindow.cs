@@ -474,29 +474,29 @@ public class StatWindow : MonoBehaviour {
 		if( uiActive == 0 || !parentActive ) return;
 
 
-		Font f = null;
+		Font font = null;
 		float textHeight;
 		
 
 		if( Screen.width >= 700 ){
 			textHeight = largeTextHeight;
-			f = largeFont;
+			font = largeFont;
 		} else if( Screen.width >= 480 ){
 			textHeight = medTextHeight;
-			f = medFont;
+			font = medFont;
 		} else {
 			textHeight = smallTextHeight;
-			f = smallFont;
+			font = smallFont;
 		}
 
 		GUIStyle rightTextAlign = new GUIStyle();
 		rightTextAlign.alignment = TextAnchor.MiddleRight;
-		rightTextAlign.font = f;
+		rightTextAlign.font = font;
 		rightTextAlign.normal.textColor = Color.white;
 		
 		GUIStyle leftTextAlign = new GUIStyle();
 		leftTextAlign.alignment = TextAnchor.MiddleLeft;
-		leftTextAlign.font = f;
+		leftTextAlign.font = font;
 		leftTextAlign.normal.textColor = Color.white;
 		
 		
@@ -542,18 +542,18 @@ public class StatWindow : MonoBehaviour {
 
 		Vector2 scrollRange = new Vector2(scrollPosition.y, scrollPosition.y + (btmRgt.y-upLft.y ) );
 		
-		int i = 0;
+		int rowY = 0;
 		for( int scoreI = 0; scoreI < scores.Length; scoreI++ ){
-			if( i + textHeight < scrollRange[0] || i > scrollRange[1] ){
-				i+=(int)textHeight;
+			if( rowY + textHeight < scrollRange[0] || rowY > scrollRange[1] ){
+				rowY+=(int)textHeight;
 				continue;
 			} else {
 				
 				
-				GUI.Label( new Rect(0,i,boxWidth*0.65f,textHeight), scores[scoreI].playerName, leftTextAlign); 
-				GUI.Label( new Rect(boxWidth*0.65f,i,boxWidth*0.35f,textHeight), scores[scoreI].score, rightTextAlign);
+				GUI.Label( new Rect(0,rowY,boxWidth*0.65f,textHeight), scores[scoreI].playerName, leftTextAlign); 
+				GUI.Label( new Rect(boxWidth*0.65f,rowY,boxWidth*0.35f,textHeight), scores[scoreI].score, rightTextAlign);
 				
-				i+=(int)textHeight;
+				rowY+=(int)textHeight;
 			}
 		}
 		GUI.EndScrollView ();
