@@ -92,7 +92,7 @@ public class UIScrollingElement : MonoBehaviour
 		for (;;)
 		{
 			float t = MathS.Clamp((Time.time - startTime) / duration, 0f, 1f);
-			float axisPos = default(float);
+			float axisPos;
 			if (smooth)
 			{
 				axisPos = MathS.SmoothStep(start, end, t);
